@@ -1,0 +1,25 @@
+using System;
+
+/// <summary>
+/// Summary description for Admin_PayrollCalendar
+/// </summary>
+public partial class Admin_PayrollCalendar : AdminBaseClass
+{
+    #region "Event Handler"
+
+    #region "Page Related"
+
+    /// <summary>
+    /// Page_Load
+    /// </summary>
+    /// <param name="sender"> PayrollCalendar.aspx</param>
+    /// <param name="e">Page_Load event handler</param>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+
+    #endregion
+
+    #endregion
+}
