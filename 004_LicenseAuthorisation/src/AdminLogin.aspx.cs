@@ -10,6 +10,8 @@ using System.Net.Mail;
 using System.Web.Util;
 using TimeAttendanceClient;
 using System.Collections.Specialized;
+using DAL;
+using TAClientCommon;
 
 public partial class AdminLogin : ControlBase
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using System.Configuration;
 using System.IO;
 using System.Data;
@@ -377,6 +378,14 @@ public class clsCommon
             ddlList.Items.Insert(0, new ListItem(strSelectString, strSelectValue));
         }
         BindTooltip(ddlList);
+    }
+    /// <summary>
+    /// Fills a list without a "select" entry; the value field comes first, as the sign-in page's
+    /// language list passes it.
+    /// </summary>
+    public static void FillDropDownList(DropDownList ddlList, DataTable dtSource, string strValueField, string strTextField)
+    {
+        FillDropDownList(ddlList, dtSource, strTextField, strValueField, "", "", false, false);
     }
     public static void FillDropDownList(DropDownList ddlList, DataTable dtSource, string strTextField, string strValueField, string strSelectString, string strSelectValue, bool blnSelectMessage,bool isSort)
     {
@@ -849,7 +858,23 @@ public class clsCommon
 
         query = new System.Management.ObjectQuery("SELECT * FROM Win32_NetworkAdapter Where (Manufacturer IS Not NULL) And (Manufacturer <>'Microsoft')");
         searcher = new ManagementObjectSearcher(query);
-        theNICs = searcher.Get();
+        try
+        {
+            theNICs = searcher.Get();
+        }
+        catch (NotImplementedException)
+        {
+            // Mono has no WMI: the first network adapter with an address gives the MAC address.
+            foreach (System.Net.NetworkInformation.NetworkInterface nic in System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces())
+            {
+                string mac = nic.GetPhysicalAddress().ToString();
+                if (mac.Trim('0') != string.Empty)
+                {
+                    return string.Join(":", Enumerable.Range(0, mac.Length / 2).Select(i => mac.Substring(i * 2, 2)));
+                }
+            }
+            return strMACAddress;
+        }
 
         foreach (ManagementObject currentNIC in theNICs)
         {

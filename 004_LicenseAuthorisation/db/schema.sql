@@ -1,0 +1,179 @@
+-- Schema of the time-and-attendance database (MariaDB). Tables and columns are named as the
+-- code reads them. Loaded by the start command when the database is missing; seed.sql follows.
+
+CREATE TABLE Languages (
+  LanguageCode VARCHAR(10) PRIMARY KEY,
+  LanguageDescpription VARCHAR(100) NOT NULL,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1
+);
+
+CREATE TABLE SystemSettings (
+  SystemSettingsID INT AUTO_INCREMENT PRIMARY KEY,
+  DateCulture VARCHAR(10) NOT NULL DEFAULT 'en-GB'
+);
+
+CREATE TABLE Company (
+  CompanyID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  CompanyCode VARCHAR(50) NOT NULL,
+  CompanyName VARCHAR(200) NOT NULL,
+  LastCalculationDate DATETIME NULL,
+  NewLastCalculationDate DATETIME NULL,
+  IsCalculationDone TINYINT(1) NOT NULL DEFAULT 0
+);
+
+CREATE TABLE Branch (
+  BranchId BIGINT AUTO_INCREMENT PRIMARY KEY,
+  BranchCode VARCHAR(50) NOT NULL,
+  BranchName VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE Department (
+  DepartmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
+  DepartmentCode VARCHAR(50) NOT NULL,
+  DepartmentName VARCHAR(200) NOT NULL,
+  CompanyIdRef DECIMAL(18,0) NULL
+);
+
+CREATE TABLE Designation (
+  DesignationId BIGINT AUTO_INCREMENT PRIMARY KEY,
+  DesignationCode VARCHAR(50) NOT NULL,
+  DesignationName VARCHAR(200) NOT NULL,
+  DepartmentIdRef DECIMAL(18,0) NULL
+);
+
+CREATE TABLE Grade (
+  GradeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+  GradeCode VARCHAR(50) NOT NULL,
+  GradeName VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE Role (
+  RoleId BIGINT AUTO_INCREMENT PRIMARY KEY,
+  RoleCode VARCHAR(50) NOT NULL,
+  RoleName VARCHAR(200) NOT NULL
+);
+
+-- Users with their scope: a user limited to some companies sees only those.
+CREATE TABLE Users (
+  UserID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  UserName VARCHAR(100) NOT NULL UNIQUE,
+  Password VARCHAR(500) NOT NULL,
+  EmailAddress VARCHAR(200) NOT NULL,
+  IsSystemAdmin TINYINT(1) NOT NULL DEFAULT 0,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1,
+  EmployeeId DECIMAL(18,0) NULL
+);
+
+CREATE TABLE UserCompany (
+  UserIdRef DECIMAL(18,0) NOT NULL,
+  CompanyIdRef DECIMAL(18,0) NOT NULL,
+  PRIMARY KEY (UserIdRef, CompanyIdRef)
+);
+
+CREATE TABLE Menu (
+  MenuID DECIMAL(18,0) PRIMARY KEY,
+  MenuName VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE UserRightsDetail (
+  UserRightsDetailID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  UserIdRef DECIMAL(18,0) NOT NULL,
+  MenuIdRef DECIMAL(18,0) NOT NULL,
+  IsAllow TINYINT(1) NOT NULL DEFAULT 0,
+  IsView TINYINT(1) NOT NULL DEFAULT 0,
+  IsInsert TINYINT(1) NOT NULL DEFAULT 0,
+  IsUpdate TINYINT(1) NOT NULL DEFAULT 0,
+  IsDelete TINYINT(1) NOT NULL DEFAULT 0,
+  UNIQUE KEY (UserIdRef, MenuIdRef)
+);
+
+-- One row: the registered licence, its values encrypted as the licence service sends them.
+CREATE TABLE LicenseInfo (
+  CustomerId VARCHAR(100) PRIMARY KEY,
+  CustomerCode VARCHAR(500), CustomerName VARCHAR(500), CompanyName VARCHAR(500),
+  Email VARCHAR(500), EmailDecrpted VARCHAR(200), Website VARCHAR(500),
+  Key1 VARCHAR(1000), Key2 VARCHAR(1000), MacAddress VARCHAR(500),
+  UserName VARCHAR(200), Password VARCHAR(500), Type VARCHAR(500),
+  NoOfEmployee VARCHAR(500), NoOfDays VARCHAR(500), RegistrationDate VARCHAR(500),
+  ExpiryDate VARCHAR(500), ExpiredInDays VARCHAR(500), IncCount VARCHAR(500),
+  LicenseMessage VARCHAR(500), LoginStatus VARCHAR(500), LicenseLastCheckDate VARCHAR(500),
+  CompanyLoginDateTime VARCHAR(500), IsNotificationEnable VARCHAR(500), IsViewWhosIn VARCHAR(500),
+  IsAllowEmployeeClocking VARCHAR(500), IsAllowEmployeeInformation VARCHAR(500), IsEnableRosterToRoll VARCHAR(500)
+);
+
+CREATE TABLE ClockingDataStatus (
+  ClockingDataStatusID DECIMAL(18,0) PRIMARY KEY,
+  Symbol VARCHAR(10) NOT NULL,
+  StatusName VARCHAR(100) NOT NULL,
+  Description VARCHAR(500) NOT NULL
+);
+
+CREATE TABLE ClockingDevice (
+  ClockingDeviceID DECIMAL(18,0) PRIMARY KEY,
+  ClockingDeviceName VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE ClockingDeviceFileType (
+  ClockingDeviceIDref DECIMAL(18,0) NOT NULL,
+  FileIDref DECIMAL(18,0) NOT NULL,
+  FileName VARCHAR(200) NOT NULL,
+  PRIMARY KEY (ClockingDeviceIDref, FileIDref)
+);
+
+CREATE TABLE Employee (
+  EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeCode VARCHAR(50) NOT NULL,
+  FirstName VARCHAR(100) NOT NULL,
+  LastName VARCHAR(100) NOT NULL,
+  CompanyIdRef DECIMAL(18,0) NULL,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1
+);
+
+CREATE TABLE EmployeeLeave (
+  EmployeeLeaveID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIdRef DECIMAL(18,0) NOT NULL,
+  StartDate DATE NOT NULL,
+  EndDate DATE NOT NULL
+);
+
+CREATE TABLE WorkingRule (
+  WorkingRuleID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  WorkingRuleName VARCHAR(200) NOT NULL,
+  StartDate DATE NOT NULL,
+  PayrollPeriodTypeID INT NOT NULL DEFAULT 1
+);
+
+CREATE TABLE EmployeeWorkingRule (
+  EmployeeIdRef DECIMAL(18,0) NOT NULL,
+  WorkingRuleIDref DECIMAL(18,0) NOT NULL,
+  PRIMARY KEY (EmployeeIdRef, WorkingRuleIDref)
+);
+
+CREATE TABLE SchedulePattern (
+  SchedulePatternID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  PatternName VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE ShiftSchedule (
+  ShiftScheduleID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIdRef DECIMAL(18,0) NOT NULL,
+  WorkingRuleIDref DECIMAL(18,0) NOT NULL,
+  ScheduleDate DATE NOT NULL
+);
+
+CREATE TABLE TimeCategory (
+  TimeCategoryID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  CategoryName VARCHAR(200) NOT NULL
+);
+
+CREATE TABLE AbsenceCode (
+  AbsenceCodeID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  AbsenceCode VARCHAR(50) NOT NULL,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1,
+  IsAllowLeaveRequest TINYINT(1) NOT NULL DEFAULT 1
+);
+
+CREATE TABLE PayrollCalendar (
+  PayrollCalendarID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  PayrollCalendarName VARCHAR(200) NOT NULL
+);

@@ -1,0 +1,54 @@
+using System;
+using System.Data;
+using System.Web;
+using System.Web.Security;
+using TAClientCommon;
+
+/// <summary>Signs a user in: checks the user name and password and fills the session.</summary>
+public class AdminClass : IDisposable
+{
+    public string ValidationMessage { get; private set; }
+
+    public bool ValidateLogin(string userName, string password, string languageCode, bool rememberMe)
+    {
+        DAL.clsUserDAL objUserDAL = new DAL.clsUserDAL();
+        DataTable dt = objUserDAL.getPassWord(userName.Trim());
+        clsCommon.DisposeOf(objUserDAL);
+
+        clsEncryptionDecryption objCrypto = new clsEncryptionDecryption();
+        if (dt.Rows.Count == 0 || password == string.Empty || objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dt.Rows[0]["Password"])) != password)
+        {
+            ValidationMessage = Resources.ErrorMessage.INVALID_LOGIN;
+            return false;
+        }
+        DataRow user = dt.Rows[0];
+        if (!clsCheckDBNull.ToBool(user["IsActive"]))
+        {
+            ValidationMessage = Resources.ErrorMessage.INACTIVE_USER;
+            return false;
+        }
+
+        SessionUtility.UserID = clsCheckDBNull.ToDecimal(user["UserID"]);
+        SessionUtility.AdminUserID = SessionUtility.UserID;
+        SessionUtility.UserName = clsCheckDBNull.ToStr(user["UserName"]);
+        SessionUtility.IsSystemAdmin = clsCheckDBNull.ToBool(user["IsSystemAdmin"]);
+        SessionUtility.EmployeeId = clsCheckDBNull.ToDecimal(user["EmployeeId"]);
+        HttpContext.Current.Session["EmailAddress"] = clsCheckDBNull.ToStr(user["EmailAddress"]);
+        clsCommon.SetCurrentCalture();
+        if (languageCode != string.Empty)
+        {
+            SessionUtility.DefaultUICulture = languageCode;
+        }
+        FormsAuthentication.SetAuthCookie(SessionUtility.UserName, false);
+        if (rememberMe)
+        {
+            clsCookieMgmt objCookie = new clsCookieMgmt();
+            objCookie.SetRememberMyCredentials(true, userName, password);
+        }
+        return true;
+    }
+
+    public void Dispose()
+    {
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Data;
+using EAL;
+
+namespace DAL
+{
+    public class clsCompanyDAL : clsDALBase
+    {
+        /// <summary>Companies in the user's scope: all of them unless the user is limited to some.</summary>
+        private const string UserScope = "(NOT EXISTS (SELECT 1 FROM UserCompany WHERE UserIdRef = @UserIdRef)"
+            + " OR CompanyID IN (SELECT CompanyIdRef FROM UserCompany WHERE UserIdRef = @UserIdRef))";
+
+        public DataSet PagingData(int pageIndex, int pageSize, string sortExpression, string sortDirection, clsCompanyEAL objEAL)
+        {
+            return GetPage("SELECT CompanyID, CompanyCode, CompanyName FROM Company",
+                "WHERE CompanyCode LIKE CONCAT('%', @CompanyCode, '%') AND CompanyName LIKE CONCAT('%', @CompanyName, '%') AND " + UserScope,
+                sortExpression, sortDirection, pageIndex, pageSize, new[] { "CompanyCode", "CompanyName" },
+                "@CompanyCode", objEAL.CompanyCode ?? "", "@CompanyName", objEAL.CompanyName ?? "", "@UserIdRef", objEAL.UserIdRef);
+        }
+
+        public DataSet SelectCustomRecords(clsCompanyEAL objEAL)
+        {
+            return GetDataSet("SELECT CompanyID, CompanyCode, CompanyName FROM Company WHERE " + UserScope + " ORDER BY CompanyName", "@UserIdRef", objEAL.UserIdRef);
+        }
+
+        public DataTable SelectById(decimal companyId)
+        {
+            return GetTable("SELECT CompanyID, CompanyCode, CompanyName FROM Company WHERE CompanyID = @CompanyID", "@CompanyID", companyId);
+        }
+
+        /// <summary>Adds the company when its CompanyID is 0, else updates it.</summary>
+        public void Save(clsCompanyEAL objEAL)
+        {
+            if (objEAL.CompanyID == 0)
+            {
+                Execute("INSERT INTO Company (CompanyCode, CompanyName) VALUES (@CompanyCode, @CompanyName)", "@CompanyCode", objEAL.CompanyCode, "@CompanyName", objEAL.CompanyName);
+            }
+            else
+            {
+                Execute("UPDATE Company SET CompanyCode = @CompanyCode, CompanyName = @CompanyName WHERE CompanyID = @CompanyID",
+                    "@CompanyCode", objEAL.CompanyCode, "@CompanyName", objEAL.CompanyName, "@CompanyID", objEAL.CompanyID);
+            }
+        }
+
+        /// <summary>Deletes a company that no department or employee uses; false when it is in use.</summary>
+        public bool Delete(decimal companyId)
+        {
+            if (Convert.ToInt32(Scalar("SELECT (SELECT COUNT(*) FROM Department WHERE CompanyIdRef = @CompanyID) + (SELECT COUNT(*) FROM Employee WHERE CompanyIdRef = @CompanyID)", "@CompanyID", companyId)) > 0)
+            {
+                return false;
+            }
+            Execute("DELETE FROM UserCompany WHERE CompanyIdRef = @CompanyID; DELETE FROM Company WHERE CompanyID = @CompanyID", "@CompanyID", companyId);
+            return true;
+        }
+
+        /// <summary>The clocking calculation dates of a company (0: the first one), with the licence's registration date.</summary>
+        public DataTable SelectLastCalculationDate(decimal companyId)
+        {
+            return GetTable("SELECT c.LastCalculationDate, c.NewLastCalculationDate, c.IsCalculationDone, (SELECT RegistrationDate FROM LicenseInfo LIMIT 1) AS RegistrationDate"
+                + " FROM Company c WHERE @CompanyID = 0 OR c.CompanyID = @CompanyID ORDER BY c.CompanyID LIMIT 1", "@CompanyID", companyId);
+        }
+
+        public void InsertLastCalculationDate(DateTime calculationDate)
+        {
+            Execute("UPDATE Company SET NewLastCalculationDate = @CalculationDate, IsCalculationDone = 0", "@CalculationDate", calculationDate);
+        }
+    }
+}

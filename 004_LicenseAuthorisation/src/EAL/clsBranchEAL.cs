@@ -1,0 +1,7 @@
+namespace EAL
+{
+    public class clsBranchEAL
+    {
+        public decimal UserIdRef { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EAL
+{
+    public class clsDepartmentEAL
+    {
+        public decimal UserIdRef { get; set; }
+    }
+}

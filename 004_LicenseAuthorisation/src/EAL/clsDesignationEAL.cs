@@ -1,0 +1,8 @@
+namespace EAL
+{
+    public class clsDesignationEAL
+    {
+        public string DepartmentIdList { get; set; }
+        public decimal UserIdRef { get; set; }
+    }
+}

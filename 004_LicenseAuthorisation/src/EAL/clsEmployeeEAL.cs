@@ -1,0 +1,7 @@
+namespace EAL
+{
+    public class clsEmployeeEAL
+    {
+        public decimal EmployeeId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace EAL
+{
+    public class clsGradeEAL
+    {
+        public decimal UserIdRef { get; set; }
+    }
+}

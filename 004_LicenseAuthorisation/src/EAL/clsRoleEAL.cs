@@ -1,0 +1,7 @@
+namespace EAL
+{
+    public class clsRoleEAL
+    {
+        public decimal UserIdRef { get; set; }
+    }
+}

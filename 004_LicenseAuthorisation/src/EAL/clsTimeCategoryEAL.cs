@@ -1,0 +1,6 @@
+namespace EAL
+{
+    public class clsTimeCategoryEAL
+    {
+    }
+}

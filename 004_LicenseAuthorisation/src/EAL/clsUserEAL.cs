@@ -1,0 +1,7 @@
+namespace EAL
+{
+    public class clsUserEAL
+    {
+        public string UserName { get; set; }
+    }
+}
