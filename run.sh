@@ -115,7 +115,7 @@ case "${1:-}" in
   build) install; build ;;
   start) install; build; database; serve "$SITE"; echo "Serving http://127.0.0.1:8080/ (Ctrl-C stops)"; trap 'stop; exit 0' INT TERM; while true; do sleep 3600; done ;;
   test) install; build; database; run_tests ;;
-  serve-tests) serve_tests ;;
+  serve-tests) database; serve_tests ;;
   stop) stop ;;
   *) echo "usage: ./run.sh start|test|build|stop"; exit 1 ;;
 esac

@@ -13,7 +13,7 @@ namespace Tests
         static readonly string MailDir = Environment.GetEnvironmentVariable("MAIL_DIR") ?? "/var/tmp/timeattendance-mail";
 
         /// <summary>A user of the tests' own, with the administrator's password and the given rights on one menu.</summary>
-        static void MakeUser(string userName, int menuId = 0, bool view = false)
+        internal static void MakeUser(string userName, int menuId = 0, bool view = false)
         {
             WebSite.Scalar("DELETE r FROM UserRightsDetail r JOIN Users u ON u.UserID = r.UserIdRef WHERE u.UserName = @u; DELETE FROM Users WHERE UserName = @u;"
                 + " INSERT INTO Users (UserName, Password, EmailAddress, IsSystemAdmin, IsActive) SELECT @u, Password, @mail, 0, 1 FROM Users WHERE UserName = 'admin'",

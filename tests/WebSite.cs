@@ -48,9 +48,13 @@ namespace Tests
             return Read(client.PostAsync(Address, new FormUrlEncodedContent(fields)).Result);
         }
 
+        /// <summary>Clicks a button or image button, with the given fields (id, value, ...) changed; a null value leaves a check box unticked.</summary>
         public string Click(string buttonName, params string[] fieldValues)
         {
-            Dictionary<string, string> changes = new Dictionary<string, string> { { Field(buttonName), ButtonText(buttonName) } };
+            string name = Field(buttonName);
+            Dictionary<string, string> changes = Regex.IsMatch(Html, "<input[^>]*type=\"image\"[^>]*name=\"" + Regex.Escape(name) + "\"")
+                ? new Dictionary<string, string> { { name + ".x", "1" }, { name + ".y", "1" } }
+                : new Dictionary<string, string> { { name, ButtonText(buttonName) } };
             for (int i = 0; i + 1 < fieldValues.Length; i += 2) changes[Field(fieldValues[i])] = fieldValues[i + 1];
             return Post(changes);
         }
@@ -67,6 +71,24 @@ namespace Tests
             if (m.Groups[3].Success) return m.Groups[3].Value;
             if (!m.Success) throw new InvalidOperationException("no field " + id + " on " + Address);
             return m.Groups[1].Value;
+        }
+
+        /// <summary>The full name of the control with the given id that follows the first place where text stands, as in a grid row.</summary>
+        public string RowControl(string text, string id)
+        {
+            int at = Html.IndexOf(text, StringComparison.Ordinal);
+            if (at < 0) throw new InvalidOperationException("no row " + text + " on " + Address);
+            Match m = new Regex("name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"").Match(Html, at);
+            if (!m.Success) throw new InvalidOperationException("no " + id + " after " + text);
+            return m.Groups[1].Value;
+        }
+
+        /// <summary>The first link that follows the place where text stands, as in a grid row.</summary>
+        public string RowHref(string text)
+        {
+            int at = Html.IndexOf(text, StringComparison.Ordinal);
+            if (at < 0) throw new InvalidOperationException("no row " + text + " on " + Address);
+            return new Regex("href=\"([^\"]*)\"").Match(Html, at).Groups[1].Value;
         }
 
         string ButtonText(string id)

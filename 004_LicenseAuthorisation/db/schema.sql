@@ -21,54 +21,81 @@ CREATE TABLE Company (
   IsCalculationDone TINYINT(1) NOT NULL DEFAULT 0
 );
 
+-- Classifications: codes are unique; a row that others refer to can't be deleted.
 CREATE TABLE Branch (
   BranchId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  BranchCode VARCHAR(50) NOT NULL,
-  BranchName VARCHAR(200) NOT NULL
+  BranchCode VARCHAR(50) NOT NULL UNIQUE,
+  BranchName VARCHAR(200) NOT NULL,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );
 
 CREATE TABLE Department (
   DepartmentId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  DepartmentCode VARCHAR(50) NOT NULL,
+  DepartmentCode VARCHAR(50) NOT NULL UNIQUE,
   DepartmentName VARCHAR(200) NOT NULL,
-  CompanyIdRef DECIMAL(18,0) NULL
+  CompanyIdRef BIGINT NULL REFERENCES Company (CompanyID),
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );
 
 CREATE TABLE Designation (
   DesignationId BIGINT AUTO_INCREMENT PRIMARY KEY,
   DesignationCode VARCHAR(50) NOT NULL,
   DesignationName VARCHAR(200) NOT NULL,
-  DepartmentIdRef DECIMAL(18,0) NULL
+  DepartmentIdRef BIGINT NULL REFERENCES Department (DepartmentId),
+  UNIQUE KEY (DepartmentIdRef, DesignationCode),
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );
 
 CREATE TABLE Grade (
   GradeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  GradeCode VARCHAR(50) NOT NULL,
-  GradeName VARCHAR(200) NOT NULL
+  GradeCode VARCHAR(50) NOT NULL UNIQUE,
+  GradeName VARCHAR(200) NOT NULL,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );
 
 CREATE TABLE Role (
   RoleId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  RoleCode VARCHAR(50) NOT NULL,
-  RoleName VARCHAR(200) NOT NULL
+  RoleCode VARCHAR(50) NOT NULL UNIQUE,
+  RoleName VARCHAR(200) NOT NULL,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );
 
--- Users with their scope: a user limited to some companies sees only those.
+CREATE TABLE PayrollCalendar (
+  PayrollCalendarID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  PayrollCalendarCode VARCHAR(50) NOT NULL UNIQUE,
+  PayrollCalendarName VARCHAR(200) NOT NULL,
+  PayrollCalendarType INT NOT NULL DEFAULT 1,
+  StartDate DATE NULL,
+  EndDate DATE NULL,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
+);
+
+-- Users with their scope: a user limited to some companies (branches, ...) sees only those.
 CREATE TABLE Users (
   UserID BIGINT AUTO_INCREMENT PRIMARY KEY,
   UserName VARCHAR(100) NOT NULL UNIQUE,
   Password VARCHAR(500) NOT NULL,
+  FirstName VARCHAR(100) NOT NULL DEFAULT '',
+  LastName VARCHAR(100) NOT NULL DEFAULT '',
   EmailAddress VARCHAR(200) NOT NULL,
   IsSystemAdmin TINYINT(1) NOT NULL DEFAULT 0,
   IsActive TINYINT(1) NOT NULL DEFAULT 1,
-  EmployeeId DECIMAL(18,0) NULL
+  EmployeeId DECIMAL(18,0) NULL,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );
 
-CREATE TABLE UserCompany (
-  UserIdRef DECIMAL(18,0) NOT NULL,
-  CompanyIdRef DECIMAL(18,0) NOT NULL,
-  PRIMARY KEY (UserIdRef, CompanyIdRef)
-);
+CREATE TABLE UserCompany (UserIdRef BIGINT NOT NULL, CompanyIdRef BIGINT NOT NULL REFERENCES Company (CompanyID), PRIMARY KEY (UserIdRef, CompanyIdRef));
+CREATE TABLE UserBranch (UserIdRef BIGINT NOT NULL, BranchIdRef BIGINT NOT NULL REFERENCES Branch (BranchId), PRIMARY KEY (UserIdRef, BranchIdRef));
+CREATE TABLE UserDepartment (UserIdRef BIGINT NOT NULL, DepartmentIdRef BIGINT NOT NULL REFERENCES Department (DepartmentId), PRIMARY KEY (UserIdRef, DepartmentIdRef));
+CREATE TABLE UserDesignation (UserIdRef BIGINT NOT NULL, DesignationIdRef BIGINT NOT NULL REFERENCES Designation (DesignationId), PRIMARY KEY (UserIdRef, DesignationIdRef));
+CREATE TABLE UserGrade (UserIdRef BIGINT NOT NULL, GradeIdRef BIGINT NOT NULL REFERENCES Grade (GradeId), PRIMARY KEY (UserIdRef, GradeIdRef));
 
 CREATE TABLE Menu (
   MenuID DECIMAL(18,0) PRIMARY KEY,
@@ -125,7 +152,12 @@ CREATE TABLE Employee (
   EmployeeCode VARCHAR(50) NOT NULL,
   FirstName VARCHAR(100) NOT NULL,
   LastName VARCHAR(100) NOT NULL,
-  CompanyIdRef DECIMAL(18,0) NULL,
+  CompanyIdRef BIGINT NULL REFERENCES Company (CompanyID),
+  BranchIdRef BIGINT NULL REFERENCES Branch (BranchId),
+  DepartmentIdRef BIGINT NULL REFERENCES Department (DepartmentId),
+  DesignationIdRef BIGINT NULL REFERENCES Designation (DesignationId),
+  GradeIdRef BIGINT NULL REFERENCES Grade (GradeId),
+  PayrollCalendarIdref BIGINT NULL REFERENCES PayrollCalendar (PayrollCalendarID),
   IsActive TINYINT(1) NOT NULL DEFAULT 1
 );
 
@@ -163,7 +195,11 @@ CREATE TABLE ShiftSchedule (
 
 CREATE TABLE TimeCategory (
   TimeCategoryID BIGINT AUTO_INCREMENT PRIMARY KEY,
-  CategoryName VARCHAR(200) NOT NULL
+  CategoryCode VARCHAR(50) NOT NULL UNIQUE,
+  CategoryName VARCHAR(200) NOT NULL,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );
 
 CREATE TABLE AbsenceCode (
@@ -171,9 +207,4 @@ CREATE TABLE AbsenceCode (
   AbsenceCode VARCHAR(50) NOT NULL,
   IsActive TINYINT(1) NOT NULL DEFAULT 1,
   IsAllowLeaveRequest TINYINT(1) NOT NULL DEFAULT 1
-);
-
-CREATE TABLE PayrollCalendar (
-  PayrollCalendarID BIGINT AUTO_INCREMENT PRIMARY KEY,
-  PayrollCalendarName VARCHAR(200) NOT NULL
 );

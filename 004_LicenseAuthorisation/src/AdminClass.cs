@@ -35,11 +35,17 @@ public class AdminClass : IDisposable
         SessionUtility.EmployeeId = clsCheckDBNull.ToDecimal(user["EmployeeId"]);
         HttpContext.Current.Session["EmailAddress"] = clsCheckDBNull.ToStr(user["EmailAddress"]);
         clsCommon.SetCurrentCalture();
+        // The licence decides whether rosters (and with them roles) are in use.
+        DAL.clsLicenseInfoDAL objLicenseDAL = new DAL.clsLicenseInfoDAL();
+        DataTable dtLicense = objLicenseDAL.SelectAll();
+        clsCommon.DisposeOf(objLicenseDAL);
+        SessionUtility.IsEnableRosterToRoll = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsEnableRosterToRoll"])));
         if (languageCode != string.Empty)
         {
             SessionUtility.DefaultUICulture = languageCode;
         }
-        FormsAuthentication.SetAuthCookie(SessionUtility.UserName, false);
+        // The signed-in identity's name is the user id, which the pages save as CreatedBy and ModifiedBy.
+        FormsAuthentication.SetAuthCookie(SessionUtility.UserID.ToString(), false);
         if (rememberMe)
         {
             clsCookieMgmt objCookie = new clsCookieMgmt();

@@ -123,6 +123,8 @@ public partial class UserControl_ucPayrollCalendar : System.Web.UI.UserControl
             gvPayrollCalendar.EditIndex = -1;
             return;
         }
+        if (PageMode == "Add")
+            e.NewEditIndex = e.NewEditIndex - 1;
         PageMode = string.Empty;
         gvPayrollCalendar.EditIndex = e.NewEditIndex;
         BindPayrollCalendarGrid();

@@ -6,21 +6,17 @@ namespace DAL
 {
     public class clsCompanyDAL : clsDALBase
     {
-        /// <summary>Companies in the user's scope: all of them unless the user is limited to some.</summary>
-        private const string UserScope = "(NOT EXISTS (SELECT 1 FROM UserCompany WHERE UserIdRef = @UserIdRef)"
-            + " OR CompanyID IN (SELECT CompanyIdRef FROM UserCompany WHERE UserIdRef = @UserIdRef))";
-
         public DataSet PagingData(int pageIndex, int pageSize, string sortExpression, string sortDirection, clsCompanyEAL objEAL)
         {
             return GetPage("SELECT CompanyID, CompanyCode, CompanyName FROM Company",
-                "WHERE CompanyCode LIKE CONCAT('%', @CompanyCode, '%') AND CompanyName LIKE CONCAT('%', @CompanyName, '%') AND " + UserScope,
+                "WHERE CompanyCode LIKE CONCAT('%', @CompanyCode, '%') AND CompanyName LIKE CONCAT('%', @CompanyName, '%') AND " + UserScope("CompanyID", "Company"),
                 sortExpression, sortDirection, pageIndex, pageSize, new[] { "CompanyCode", "CompanyName" },
                 "@CompanyCode", objEAL.CompanyCode ?? "", "@CompanyName", objEAL.CompanyName ?? "", "@UserIdRef", objEAL.UserIdRef);
         }
 
         public DataSet SelectCustomRecords(clsCompanyEAL objEAL)
         {
-            return GetDataSet("SELECT CompanyID, CompanyCode, CompanyName FROM Company WHERE " + UserScope + " ORDER BY CompanyName", "@UserIdRef", objEAL.UserIdRef);
+            return GetDataSet("SELECT CompanyID, CompanyCode, CompanyName FROM Company WHERE " + UserScope("CompanyID", "Company") + " ORDER BY CompanyName", "@UserIdRef", objEAL.UserIdRef);
         }
 
         public DataTable SelectById(decimal companyId)

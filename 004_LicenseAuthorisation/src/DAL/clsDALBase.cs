@@ -71,6 +71,88 @@ namespace DAL
                 + " SELECT COUNT(*) FROM (" + select + " " + where + ") AS t;", parameters);
         }
 
+        /// <summary>
+        /// Rows whose id column is in the signed-in user's scope of that kind (UserCompany,
+        /// UserBranch, ...): all rows unless the user is limited to some. Reads @UserIdRef.
+        /// </summary>
+        protected static string UserScope(string idColumn, string kind)
+        {
+            return "(NOT EXISTS (SELECT 1 FROM User" + kind + " WHERE UserIdRef = @UserIdRef) OR " + idColumn
+                + " IN (SELECT " + kind + "IdRef FROM User" + kind + " WHERE UserIdRef = @UserIdRef))";
+        }
+
+        /// <summary>Runs an INSERT and returns the new row's id, or 0 when its code is taken already.</summary>
+        protected decimal InsertRow(string sql, params object[] parameters)
+        {
+            try
+            {
+                return Convert.ToDecimal(Scalar(sql + "; SELECT LAST_INSERT_ID();", parameters));
+            }
+            catch (MySqlException ex) when (ex.ErrorCode == MySqlErrorCode.DuplicateKeyEntry)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>Runs an UPDATE of the row with the given id and returns the id, or 0 when the new code is taken already.</summary>
+        protected decimal UpdateRow(decimal id, string sql, params object[] parameters)
+        {
+            try
+            {
+                Execute(sql, parameters);
+                return id;
+            }
+            catch (MySqlException ex) when (ex.ErrorCode == MySqlErrorCode.DuplicateKeyEntry)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>Runs a DELETE; a row that other rows still refer to is refused with the given message.</summary>
+        protected void DeleteRow(string inUseMessage, string sql, params object[] parameters)
+        {
+            try
+            {
+                Execute(sql, parameters);
+            }
+            catch (MySqlException ex) when (ex.ErrorCode == MySqlErrorCode.RowIsReferenced2)
+            {
+                throw new InvalidOperationException(inUseMessage);
+            }
+        }
+
+        /// <summary>
+        /// One page of a code-and-name table (branches, departments, grades, roles), searched by
+        /// code and name and limited to the user's scope of that kind when scopeKind is given.
+        /// </summary>
+        protected DataSet PageCodeNameTable(string kind, string scopeKind, int pageIndex, int pageSize, string sortExpression, string sortDirection, string code, string name, decimal userId)
+        {
+            return GetPage("SELECT " + kind + "Id, " + kind + "Code, " + kind + "Name FROM " + kind,
+                "WHERE " + kind + "Code LIKE CONCAT('%', @Code, '%') AND " + kind + "Name LIKE CONCAT('%', @Name, '%')" + (scopeKind == null ? "" : " AND " + UserScope(kind + "Id", scopeKind)),
+                sortExpression, sortDirection, pageIndex, pageSize, new[] { kind + "Id", kind + "Code", kind + "Name" },
+                "@Code", code ?? "", "@Name", name ?? "", "@UserIdRef", userId);
+        }
+
+        /// <summary>Adds a row to a code-and-name table; its id, or 0 when the code exists already.</summary>
+        protected decimal InsertCodeName(string kind, string code, string name, decimal createdBy, DateTime createdDate)
+        {
+            return InsertRow("INSERT INTO " + kind + " (" + kind + "Code, " + kind + "Name, CreatedBy, CreatedDate) VALUES (@Code, @Name, @CreatedBy, @CreatedDate)",
+                "@Code", code, "@Name", name, "@CreatedBy", createdBy, "@CreatedDate", createdDate);
+        }
+
+        /// <summary>Saves a row of a code-and-name table; its id, or 0 when the new code belongs to another row.</summary>
+        protected decimal UpdateCodeName(string kind, decimal id, string code, string name, decimal modifiedBy, DateTime modifiedDate)
+        {
+            return UpdateRow(id, "UPDATE " + kind + " SET " + kind + "Code = @Code, " + kind + "Name = @Name, ModifiedBy = @ModifiedBy, ModifiedDate = @ModifiedDate WHERE " + kind + "Id = @Id",
+                "@Code", code, "@Name", name, "@ModifiedBy", modifiedBy, "@ModifiedDate", modifiedDate, "@Id", id);
+        }
+
+        /// <summary>Deletes a row of a table whose key is kind + "Id"; refused while other rows refer to it.</summary>
+        protected void DeleteById(string kind, string label, decimal id)
+        {
+            DeleteRow(label + " is already in use so you can not delete it.", "DELETE FROM " + kind + " WHERE " + kind + "Id = @Id", "@Id", id);
+        }
+
         public void Dispose()
         {
         }

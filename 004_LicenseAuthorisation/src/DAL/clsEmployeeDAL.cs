@@ -10,8 +10,7 @@ namespace DAL
         public DataSet SelectAllActive(decimal userId)
         {
             return GetDataSet("SELECT EmployeeId, CONCAT(FirstName, ' ', LastName) AS EmployeeName FROM Employee WHERE IsActive = 1"
-                + " AND (CompanyIdRef IS NULL OR NOT EXISTS (SELECT 1 FROM UserCompany WHERE UserIdRef = @UserIdRef)"
-                + " OR CompanyIdRef IN (SELECT CompanyIdRef FROM UserCompany WHERE UserIdRef = @UserIdRef)) ORDER BY EmployeeName", "@UserIdRef", userId);
+                + " AND (CompanyIdRef IS NULL OR " + UserScope("CompanyIdRef", "Company") + ") ORDER BY EmployeeName", "@UserIdRef", userId);
         }
 
         /// <summary>"registered employees,licensed employees", the limit as the licence stores it (encrypted).</summary>
