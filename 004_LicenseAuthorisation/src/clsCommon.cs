@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Linq;
 using System.Configuration;
 using System.IO;
 using System.Data;
@@ -870,7 +869,7 @@ public class clsCommon
                 string mac = nic.GetPhysicalAddress().ToString();
                 if (mac.Trim('0') != string.Empty)
                 {
-                    return string.Join(":", Enumerable.Range(0, mac.Length / 2).Select(i => mac.Substring(i * 2, 2)));
+                    return mac;
                 }
             }
             return strMACAddress;

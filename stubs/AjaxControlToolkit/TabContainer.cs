@@ -1,14 +1,11 @@
 // STAND-IN for AjaxControlToolkit's TabContainer (the library can't be had here), written for this
-// project; it is not the real library. Renders its TabPanels as a row of header links that post back
-// (the tab index is the event argument) above the panels; only the active panel is shown, the others
-// are rendered with display:none so their fields still post. ActiveTabIndex is kept in control state.
-// Picking another tab raises ActiveTabChanged; setting ActiveTabIndex or ActiveTab in code switches the
-// shown tab without raising it. Without client script every tab change posts back, so AutoPostBack is
+// project; it is not the real library. Renders the headers of its visible TabPanels as links that post
+// back (the tab index is the event argument) above the panels; only the active panel is shown, the
+// others are rendered with display:none so their fields still post. ActiveTabIndex is kept in control
+// state; picking another tab raises ActiveTabChanged. Every tab change posts back, so AutoPostBack is
 // only kept.
 using System;
-using System.ComponentModel;
-using System.Globalization;
-using System.Web;
+using System.Linq;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
@@ -18,218 +15,82 @@ namespace AjaxControlToolkit
     [PersistChildren(false)]
     public class TabContainer : WebControl, INamingContainer, IPostBackEventHandler
     {
-        private static readonly object ActiveTabChangedKey = new object();
-
-        private int activeTabIndex;
-
         public TabContainer()
             : base(HtmlTextWriterTag.Div)
         {
         }
 
-        public event EventHandler ActiveTabChanged
+        public event EventHandler ActiveTabChanged;
+
+        public int ActiveTabIndex { get; set; }
+
+        public bool AutoPostBack { get; set; }
+
+        private TabPanel[] Tabs
         {
-            add { Events.AddHandler(ActiveTabChangedKey, value); }
-            remove { Events.RemoveHandler(ActiveTabChangedKey, value); }
+            get { return Controls.OfType<TabPanel>().ToArray(); }
         }
 
-        public TabPanelCollection Tabs
-        {
-            get { return (TabPanelCollection)Controls; }
-        }
-
-        /// <summary>Index into Tabs (hidden tabs count too) of the tab shown.</summary>
-        [DefaultValue(0)]
-        public virtual int ActiveTabIndex
-        {
-            get { return activeTabIndex; }
-            set
-            {
-                if (value < -1 || (Tabs.Count > 0 && value >= Tabs.Count))
-                {
-                    throw new ArgumentOutOfRangeException("value");
-                }
-                activeTabIndex = value;
-            }
-        }
-
-        public TabPanel ActiveTab
+        /// <summary>The tab shown: the active one, or the first visible one when that is hidden.</summary>
+        internal TabPanel ActiveTab
         {
             get
             {
-                int index = ActiveTabIndex;
-                return index >= 0 && index < Tabs.Count ? Tabs[index] : null;
-            }
-            set
-            {
-                int index = value == null ? -1 : Tabs.IndexOf(value);
-                if (index < 0)
-                {
-                    throw new ArgumentException("The tab is not in this TabContainer.", "value");
-                }
-                ActiveTabIndex = index;
-            }
-        }
-
-        [DefaultValue(false)]
-        public bool AutoPostBack
-        {
-            get { return (bool?)ViewState["AutoPostBack"] ?? false; }
-            set { ViewState["AutoPostBack"] = value; }
-        }
-
-        protected virtual void OnActiveTabChanged(EventArgs e)
-        {
-            EventHandler handler = (EventHandler)Events[ActiveTabChangedKey];
-            if (handler != null)
-            {
-                handler(this, e);
-            }
-        }
-
-        protected override ControlCollection CreateControlCollection()
-        {
-            return new TabPanelCollection(this);
-        }
-
-        protected override void AddParsedSubObject(object obj)
-        {
-            TabPanel tab = obj as TabPanel;
-            if (tab != null)
-            {
-                Controls.Add(tab);
-            }
-            else if (!(obj is LiteralControl) || ((LiteralControl)obj).Text.Trim().Length > 0)
-            {
-                throw new HttpParseException("A TabContainer can only contain TabPanel controls.");
+                TabPanel[] tabs = Tabs;
+                return ActiveTabIndex < tabs.Length && tabs[ActiveTabIndex].Visible ? tabs[ActiveTabIndex] : tabs.FirstOrDefault(tab => tab.Visible);
             }
         }
 
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
-            if (Page != null)
-            {
-                Page.RegisterRequiresControlState(this);
-            }
+            Page.RegisterRequiresControlState(this);
         }
 
         protected override object SaveControlState()
         {
-            return new Pair(base.SaveControlState(), activeTabIndex);
+            return ActiveTabIndex;
         }
 
         protected override void LoadControlState(object savedState)
         {
-            Pair pair = savedState as Pair;
-            if (pair == null)
-            {
-                base.LoadControlState(savedState);
-                return;
-            }
-            base.LoadControlState(pair.First);
-            activeTabIndex = (int)pair.Second;
-        }
-
-        protected override void OnPreRender(EventArgs e)
-        {
-            base.OnPreRender(e);
-            // A hidden or missing active tab gives way to the first visible one, so that what is
-            // shown and ActiveTabIndex agree.
-            TabPanel active = ActiveTab;
-            if (active == null || !active.Visible)
-            {
-                for (int i = 0; i < Tabs.Count; i++)
-                {
-                    if (Tabs[i].Visible)
-                    {
-                        activeTabIndex = i;
-                        break;
-                    }
-                }
-            }
+            ActiveTabIndex = (int)savedState;
         }
 
         protected override void RenderContents(HtmlTextWriter writer)
         {
-            writer.AddAttribute(HtmlTextWriterAttribute.Class, "ajax__tab_header");
+            TabPanel[] tabs = Tabs;
             writer.RenderBeginTag(HtmlTextWriterTag.Div);
-            for (int i = 0; i < Tabs.Count; i++)
+            for (int i = 0; i < tabs.Length; i++)
             {
-                TabPanel tab = Tabs[i];
-                if (!tab.Visible)
+                if (tabs[i].Visible)
                 {
-                    continue;
+                    writer.AddAttribute(HtmlTextWriterAttribute.Id, "__tab_" + tabs[i].ClientID);
+                    if (tabs[i] != ActiveTab)
+                    {
+                        writer.AddAttribute(HtmlTextWriterAttribute.Href, Page.ClientScript.GetPostBackClientHyperlink(this, i.ToString(), true));
+                    }
+                    writer.RenderBeginTag(HtmlTextWriterTag.A);
+                    writer.Write(tabs[i].HeaderText);
+                    writer.RenderEndTag();
+                    writer.Write(' ');
                 }
-                bool active = i == ActiveTabIndex;
-                bool clickable = !active && tab.Enabled && Enabled && Page != null;
-                string link = clickable
-                    ? Page.ClientScript.GetPostBackClientHyperlink(this, i.ToString(CultureInfo.InvariantCulture), true)
-                    : null;
-                tab.RenderHeader(writer, active, link);
-                writer.Write(' ');
             }
             writer.RenderEndTag();
-
-            writer.AddAttribute(HtmlTextWriterAttribute.Class, "ajax__tab_body");
-            writer.RenderBeginTag(HtmlTextWriterTag.Div);
-            for (int i = 0; i < Tabs.Count; i++)
+            foreach (TabPanel tab in tabs)
             {
-                Tabs[i].RenderControl(writer);
+                tab.RenderControl(writer);
             }
-            writer.RenderEndTag();
         }
 
         void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
         {
             Page.ClientScript.ValidateEvent(UniqueID, eventArgument);
-            int index;
-            if (!int.TryParse(eventArgument, NumberStyles.Integer, CultureInfo.InvariantCulture, out index)
-                || index < 0 || index >= Tabs.Count || index == ActiveTabIndex)
+            ActiveTabIndex = int.Parse(eventArgument);
+            if (ActiveTabChanged != null)
             {
-                return;
+                ActiveTabChanged(this, EventArgs.Empty);
             }
-            TabPanel tab = Tabs[index];
-            if (!tab.Visible || !tab.Enabled || !Enabled)
-            {
-                return;
-            }
-            activeTabIndex = index;
-            OnActiveTabChanged(EventArgs.Empty);
-        }
-    }
-
-    /// <summary>The TabPanels of a TabContainer (its Controls), by index.</summary>
-    public class TabPanelCollection : ControlCollection
-    {
-        public TabPanelCollection(TabContainer owner)
-            : base(owner)
-        {
-        }
-
-        public new TabPanel this[int index]
-        {
-            get { return (TabPanel)base[index]; }
-        }
-
-        public override void Add(Control child)
-        {
-            base.Add(AsTabPanel(child));
-        }
-
-        public override void AddAt(int index, Control child)
-        {
-            base.AddAt(index, AsTabPanel(child));
-        }
-
-        private static TabPanel AsTabPanel(Control child)
-        {
-            TabPanel tab = child as TabPanel;
-            if (tab == null)
-            {
-                throw new ArgumentException("A TabContainer can only contain TabPanel controls.", "child");
-            }
-            return tab;
         }
     }
 }

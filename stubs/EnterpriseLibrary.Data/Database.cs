@@ -2,7 +2,6 @@
 // callers, with only the members they use. Each call opens a connection through the ADO.NET provider
 // that the connection string names (DbProviderFactories, registered in <system.data>), runs the
 // command and closes the connection again.
-using System;
 using System.Data;
 using System.Data.Common;
 
@@ -15,10 +14,6 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
 
         public Database(string connectionString, string providerName)
         {
-            if (connectionString == null)
-            {
-                throw new ArgumentNullException("connectionString");
-            }
             this.connectionString = connectionString;
             this.factory = DbProviderFactories.GetFactory(providerName);
         }
@@ -26,35 +21,19 @@ namespace Microsoft.Practices.EnterpriseLibrary.Data
         public int ExecuteNonQuery(CommandType commandType, string commandText)
         {
             using (DbConnection connection = this.OpenConnection())
-            using (DbCommand command = this.CreateCommand(connection, commandType, commandText))
             {
-                return command.ExecuteNonQuery();
+                return this.CreateCommand(connection, commandType, commandText).ExecuteNonQuery();
             }
         }
 
         public DataSet ExecuteDataSet(CommandType commandType, string commandText)
         {
             using (DbConnection connection = this.OpenConnection())
-            using (DbCommand command = this.CreateCommand(connection, commandType, commandText))
+            using (DbDataAdapter adapter = this.factory.CreateDataAdapter())
             {
                 DataSet dataSet = new DataSet();
-                DbDataAdapter adapter = this.factory.CreateDataAdapter();
-                if (adapter != null)
-                {
-                    // As Enterprise Library does: the adapter names the tables "Table", "Table1", ...
-                    using (adapter)
-                    {
-                        adapter.SelectCommand = command;
-                        adapter.Fill(dataSet);
-                    }
-                }
-                else
-                {
-                    using (DbDataReader reader = command.ExecuteReader())
-                    {
-                        dataSet.Load(reader, LoadOption.OverwriteChanges, "Table");
-                    }
-                }
+                adapter.SelectCommand = this.CreateCommand(connection, commandType, commandText);
+                adapter.Fill(dataSet);
                 return dataSet;
             }
         }

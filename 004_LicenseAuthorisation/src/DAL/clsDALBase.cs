@@ -108,19 +108,6 @@ namespace DAL
             }
         }
 
-        /// <summary>Runs a DELETE; a row that other rows still refer to is refused with the given message.</summary>
-        protected void DeleteRow(string inUseMessage, string sql, params object[] parameters)
-        {
-            try
-            {
-                Execute(sql, parameters);
-            }
-            catch (MySqlException ex) when (ex.ErrorCode == MySqlErrorCode.RowIsReferenced2)
-            {
-                throw new InvalidOperationException(inUseMessage);
-            }
-        }
-
         /// <summary>
         /// One page of a code-and-name table (branches, departments, grades, roles), searched by
         /// code and name and limited to the user's scope of that kind when scopeKind is given.
@@ -150,7 +137,14 @@ namespace DAL
         /// <summary>Deletes a row of a table whose key is kind + "Id"; refused while other rows refer to it.</summary>
         protected void DeleteById(string kind, string label, decimal id)
         {
-            DeleteRow(label + " is already in use so you can not delete it.", "DELETE FROM " + kind + " WHERE " + kind + "Id = @Id", "@Id", id);
+            try
+            {
+                Execute("DELETE FROM " + kind + " WHERE " + kind + "Id = @Id", "@Id", id);
+            }
+            catch (MySqlException ex) when (ex.ErrorCode == MySqlErrorCode.RowIsReferenced2)
+            {
+                throw new InvalidOperationException(label + " is already in use so you can not delete it.");
+            }
         }
 
         public void Dispose()

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Linq;
 using EAL;
 
 namespace DAL
@@ -10,20 +9,8 @@ namespace DAL
         /// <summary>Designations, narrowed to the departments of DepartmentIdList when it is given.</summary>
         public DataTable SelectByCriteria(clsDesignationEAL objEAL, bool isActiveOnly)
         {
-            DataTable dt = GetTable("SELECT DesignationId, DesignationName, DepartmentIdRef FROM Designation WHERE " + UserScope("DesignationId", "Designation") + " ORDER BY DesignationName",
-                "@UserIdRef", objEAL.UserIdRef);
-            if (!string.IsNullOrEmpty(objEAL.DepartmentIdList))
-            {
-                string[] departments = objEAL.DepartmentIdList.Split(',').Select(id => id.Trim()).ToArray();
-                foreach (DataRow row in dt.Select())
-                {
-                    if (!departments.Contains(TAClientCommon.clsCheckDBNull.ToDecimal(row["DepartmentIdRef"]).ToString()))
-                    {
-                        dt.Rows.Remove(row);
-                    }
-                }
-            }
-            return dt;
+            return GetTable("SELECT DesignationId, DesignationName, DepartmentIdRef FROM Designation WHERE (@DepartmentIdList = '' OR FIND_IN_SET(DepartmentIdRef, @DepartmentIdList))"
+                + " AND " + UserScope("DesignationId", "Designation") + " ORDER BY DesignationName", "@DepartmentIdList", objEAL.DepartmentIdList ?? "", "@UserIdRef", objEAL.UserIdRef);
         }
 
         public DataSet PagingData(int pageIndex, int pageSize, string sortExpression, string sortDirection, clsDesignationEAL objEAL)

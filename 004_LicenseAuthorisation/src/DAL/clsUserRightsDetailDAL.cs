@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Linq;
 
 namespace DAL
 {
@@ -15,16 +14,8 @@ namespace DAL
         /// <summary>Rights of the user on each menu of a comma-separated list of menu ids.</summary>
         public DataTable GetQuickMenuRightsByUserIdAndMenuIdList(decimal userId, string menuIdList)
         {
-            decimal[] menuIds = menuIdList.Split(',').Select(id => Convert.ToDecimal(id.Trim())).ToArray();
-            DataTable dt = GetTable("SELECT MenuIdRef, IsAllow, IsView, IsInsert, IsUpdate, IsDelete FROM UserRightsDetail WHERE UserIdRef = @UserIdRef", "@UserIdRef", userId);
-            foreach (DataRow row in dt.Select())
-            {
-                if (!menuIds.Contains(Convert.ToDecimal(row["MenuIdRef"])))
-                {
-                    dt.Rows.Remove(row);
-                }
-            }
-            return dt;
+            return GetTable("SELECT MenuIdRef, IsAllow, IsView, IsInsert, IsUpdate, IsDelete FROM UserRightsDetail WHERE UserIdRef = @UserIdRef AND FIND_IN_SET(MenuIdRef, @MenuIdList)",
+                "@UserIdRef", userId, "@MenuIdList", menuIdList);
         }
 
         /// <summary>Every menu with the user's rights on it (none where the user has no row yet).</summary>
