@@ -12,6 +12,7 @@ SITE="$ROOT/004_LicenseAuthorisation/site"
 XUNIT="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 RUN=/tmp/timeattendance
 MAIL=/var/tmp/timeattendance-mail
+EXPORT=/var/tmp/timeattendance-export
 
 install() {
   local missing=""
@@ -51,7 +52,7 @@ stop() {
 # Starts the stand-in, the FastCGI server on the given site folder and nginx in front of it.
 serve() {
   local site=$1
-  mkdir -p "$RUN" "$MAIL"
+  mkdir -p "$RUN" "$MAIL" "$EXPORT"
   stop
   mono stubs/LicenseService/bin/LicenseService.exe http://127.0.0.1:8091/ > "$RUN/licenseservice.log" 2>&1 &
   echo $! > "$RUN/licenseservice.pid"

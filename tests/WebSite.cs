@@ -59,6 +59,16 @@ namespace Tests
             return Post(changes);
         }
 
+        /// <summary>Posts the current page's form as multipart data with a file in the given file field, clicking the given button.</summary>
+        public string Upload(string buttonName, string fileField, string fileName, byte[] content)
+        {
+            MultipartFormDataContent form = new MultipartFormDataContent();
+            foreach (KeyValuePair<string, string> field in FormFields(Html)) form.Add(new StringContent(field.Value), field.Key);
+            form.Add(new StringContent(ButtonText(buttonName)), Field(buttonName));
+            form.Add(new ByteArrayContent(content), Field(fileField), fileName);
+            return Read(client.PostAsync(Address, form).Result);
+        }
+
         public string PostBack(string eventTarget, string argument = "")
         {
             return Post(new Dictionary<string, string> { { "__EVENTTARGET", eventTarget }, { "__EVENTARGUMENT", argument } });

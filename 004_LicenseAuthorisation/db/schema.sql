@@ -9,7 +9,9 @@ CREATE TABLE Languages (
 
 CREATE TABLE SystemSettings (
   SystemSettingsID INT AUTO_INCREMENT PRIMARY KEY,
-  DateCulture VARCHAR(10) NOT NULL DEFAULT 'en-GB'
+  DateCulture VARCHAR(10) NOT NULL DEFAULT 'en-GB',
+  IsEnableEmployeeExport TINYINT(1) NOT NULL DEFAULT 0,
+  EmployeeExportFilePath VARCHAR(500) NULL
 );
 
 CREATE TABLE Company (
@@ -149,48 +151,116 @@ CREATE TABLE ClockingDeviceFileType (
 
 CREATE TABLE Employee (
   EmployeeId BIGINT AUTO_INCREMENT PRIMARY KEY,
-  EmployeeCode VARCHAR(50) NOT NULL,
+  EmployeeCode VARCHAR(50) NOT NULL UNIQUE,
+  Title VARCHAR(20) NULL,
   FirstName VARCHAR(100) NOT NULL,
+  MiddleNameInitial VARCHAR(50) NULL,
   LastName VARCHAR(100) NOT NULL,
+  ClockingNumber VARCHAR(50) NULL,
   CompanyIdRef BIGINT NULL REFERENCES Company (CompanyID),
   BranchIdRef BIGINT NULL REFERENCES Branch (BranchId),
   DepartmentIdRef BIGINT NULL REFERENCES Department (DepartmentId),
   DesignationIdRef BIGINT NULL REFERENCES Designation (DesignationId),
   GradeIdRef BIGINT NULL REFERENCES Grade (GradeId),
   PayrollCalendarIdref BIGINT NULL REFERENCES PayrollCalendar (PayrollCalendarID),
-  IsActive TINYINT(1) NOT NULL DEFAULT 1
+  BirthDate DATE NULL, StartDate DATE NULL,
+  Gender VARCHAR(10) NULL, MaritalStatus INT NULL, Children INT NULL,
+  Religion VARCHAR(100) NULL, PayrollNumber VARCHAR(50) NULL, Nationality VARCHAR(100) NULL,
+  Email VARCHAR(200) NULL, Mobile VARCHAR(50) NULL,
+  UserName VARCHAR(100) NULL, Password VARCHAR(500) NULL,
+  IsAllowEmployeeClocking TINYINT(1) NOT NULL DEFAULT 0,
+  IsAllowEmployeeInformation TINYINT(1) NOT NULL DEFAULT 0,
+  Address VARCHAR(500) NULL, PostalCode VARCHAR(20) NULL, Telephone1 VARCHAR(50) NULL, Telephone2 VARCHAR(50) NULL,
+  EmploymentType VARCHAR(20) NULL,
+  NextOfKin_FirstName VARCHAR(100) NULL, NextOfKin_LastName VARCHAR(100) NULL, NextOfKin_Telephone VARCHAR(50) NULL,
+  NextOfKin_Address VARCHAR(500) NULL, NextOfKin_Mobile VARCHAR(50) NULL, NextOfKin_PostCode VARCHAR(20) NULL,
+  NextOfKin_FirstName2 VARCHAR(100) NULL, NextOfKin_LastName2 VARCHAR(100) NULL, NextOfKin_Telephone2 VARCHAR(50) NULL,
+  NextOfKin_Address2 VARCHAR(500) NULL, NextOfKin_Mobile2 VARCHAR(50) NULL, NextOfKin_PostCode2 VARCHAR(20) NULL,
+  ResignedDate DATE NULL, ReasonForResignation VARCHAR(500) NULL, SignedContract VARCHAR(20) NULL,
+  WorkingTimeDirectiveWaiver TINYINT(1) NOT NULL DEFAULT 0,
+  -- C: current; T: terminated (its clocking number is cleared).
+  EmployeeStatus VARCHAR(5) NOT NULL DEFAULT 'C',
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );
 
+-- An employee's leave entitlement per period, in days or in hours (hhh:mm) as the display unit says.
 CREATE TABLE EmployeeLeave (
   EmployeeLeaveID BIGINT AUTO_INCREMENT PRIMARY KEY,
-  EmployeeIdRef DECIMAL(18,0) NOT NULL,
+  EmployeeIdRef BIGINT NOT NULL REFERENCES Employee (EmployeeId),
   StartDate DATE NOT NULL,
-  EndDate DATE NOT NULL
+  EndDate DATE NOT NULL,
+  HolidayEntitlementInDays DECIMAL(8,2) NULL, SickDaysInDays DECIMAL(8,2) NULL,
+  HolidayEntitlementInHours VARCHAR(10) NULL, SickDaysInHours VARCHAR(10) NULL
 );
 
 CREATE TABLE WorkingRule (
   WorkingRuleID BIGINT AUTO_INCREMENT PRIMARY KEY,
   WorkingRuleName VARCHAR(200) NOT NULL,
   StartDate DATE NOT NULL,
-  PayrollPeriodTypeID INT NOT NULL DEFAULT 1
+  PayrollPeriodTypeID INT NOT NULL DEFAULT 1,
+  OvertimeOptions INT NOT NULL DEFAULT 0
 );
 
+-- The working rules an employee works under, each from its effective start to its end (open when null).
 CREATE TABLE EmployeeWorkingRule (
-  EmployeeIdRef DECIMAL(18,0) NOT NULL,
-  WorkingRuleIDref DECIMAL(18,0) NOT NULL,
-  PRIMARY KEY (EmployeeIdRef, WorkingRuleIDref)
+  EmployeeWorkingRuleID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIdRef BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  WorkingRuleIDref BIGINT NOT NULL REFERENCES WorkingRule (WorkingRuleID),
+  EffectiveStartDate DATE NOT NULL,
+  EffectiveEndDate DATE NULL
 );
 
+-- Clocking devices (terminals); ClockingDeviceIDref 2 is a face scanner.
+CREATE TABLE ClockingDeviceConfiguration (
+  ClockingDeviceConfigurationID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  ClockingDeviceIDref DECIMAL(18,0) NOT NULL,
+  DeviceID DECIMAL(18,0) NULL, IPAddress VARCHAR(50) NULL, PortNumber VARCHAR(10) NULL,
+  TerminalName VARCHAR(200) NOT NULL, FilePath VARCHAR(500) NULL,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
+);
+
+-- The face scanners an employee is enrolled on.
+CREATE TABLE EmployeeDeviceConfiguration (
+  EmployeeDeviceConfigurationID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIDref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  ClockingDeviceConfigurationIDRef BIGINT NOT NULL REFERENCES ClockingDeviceConfiguration (ClockingDeviceConfigurationID),
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
+);
+
+-- A pattern saved from one employee's shifts between two dates, to be applied to others.
 CREATE TABLE SchedulePattern (
   SchedulePatternID BIGINT AUTO_INCREMENT PRIMARY KEY,
-  PatternName VARCHAR(200) NOT NULL
+  PatternName VARCHAR(200) NOT NULL,
+  EmployeeIDref BIGINT NULL REFERENCES Employee (EmployeeId),
+  StartDate DATE NULL,
+  EndDate DATE NULL,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL
+);
+
+-- A pattern applied to an employee over a date range, under one working rule.
+CREATE TABLE AppliedPattern (
+  AppliedPatternID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIDref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  SchedulePatternID BIGINT NOT NULL REFERENCES SchedulePattern (SchedulePatternID),
+  WorkingRuleIDref DECIMAL(18,0) NULL,
+  PatternStartDate DATE NOT NULL,
+  PatternEndDate DATE NULL,
+  IsActive TINYINT(1) NOT NULL DEFAULT 1,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL
 );
 
 CREATE TABLE ShiftSchedule (
   ShiftScheduleID BIGINT AUTO_INCREMENT PRIMARY KEY,
-  EmployeeIdRef DECIMAL(18,0) NOT NULL,
+  EmployeeIdRef BIGINT NOT NULL REFERENCES Employee (EmployeeId),
   WorkingRuleIDref DECIMAL(18,0) NOT NULL,
-  ScheduleDate DATE NOT NULL
+  ScheduleDate DATE NOT NULL,
+  AppliedPatternIDref BIGINT NULL REFERENCES AppliedPattern (AppliedPatternID),
+  IsApproved TINYINT(1) NOT NULL DEFAULT 0
 );
 
 CREATE TABLE TimeCategory (
@@ -206,5 +276,17 @@ CREATE TABLE AbsenceCode (
   AbsenceCodeID BIGINT AUTO_INCREMENT PRIMARY KEY,
   AbsenceCode VARCHAR(50) NOT NULL,
   IsActive TINYINT(1) NOT NULL DEFAULT 1,
-  IsAllowLeaveRequest TINYINT(1) NOT NULL DEFAULT 1
+  IsAllowLeaveRequest TINYINT(1) NOT NULL DEFAULT 1,
+  -- Which entitlement a booking reduces: 1 holidays, 2 sick days.
+  Reduce_E_H_S_DayUnit INT NOT NULL DEFAULT 1
+);
+
+-- Booked absence, one row a day, in minutes and in days.
+CREATE TABLE AbsenceBooking (
+  AbsenceBookingID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIdRef BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  AbsenceCodeIDref BIGINT NOT NULL REFERENCES AbsenceCode (AbsenceCodeID),
+  AbsenceDate DATE NOT NULL,
+  LeaveMinutes INT NOT NULL DEFAULT 0,
+  LeaveDays DECIMAL(8,2) NOT NULL DEFAULT 0
 );

@@ -4,7 +4,7 @@
 INSERT INTO Languages (LanguageCode, LanguageDescpription, IsActive) VALUES
   ('en-GB', 'English (United Kingdom)', 1), ('en-US', 'English (United States)', 1), ('fr-FR', 'French', 0);
 
-INSERT INTO SystemSettings (DateCulture) VALUES ('en-GB');
+INSERT INTO SystemSettings (DateCulture, EmployeeExportFilePath) VALUES ('en-GB', '/var/tmp/timeattendance-export');
 
 -- The first administrator: user name admin, password Admin@123.
 INSERT INTO Users (UserName, Password, EmailAddress, IsSystemAdmin, IsActive) VALUES
@@ -40,3 +40,6 @@ INSERT INTO ClockingDataStatus (ClockingDataStatusID, Symbol, StatusName, Descri
   (6, 'H', 'Holiday', 'Booked absence');
 
 INSERT INTO Company (CompanyCode, CompanyName) VALUES ('HO', 'Head Office');
+
+-- The working rule that a new employee gets when none is chosen.
+INSERT INTO WorkingRule (WorkingRuleName, StartDate, PayrollPeriodTypeID) VALUES ('Standard', '2026-01-05', 1);

@@ -40,6 +40,12 @@ public class AdminClass : IDisposable
         DataTable dtLicense = objLicenseDAL.SelectAll();
         clsCommon.DisposeOf(objLicenseDAL);
         SessionUtility.IsEnableRosterToRoll = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsEnableRosterToRoll"])));
+        SessionUtility.IsAllowEmployeeInformation = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsAllowEmployeeInformation"])));
+        SessionUtility.IsAllowEmployeeClocking = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsAllowEmployeeClocking"])));
+        DAL.clsSystemSettingsDAL objSettingsDAL = new DAL.clsSystemSettingsDAL();
+        DataTable dtSettings = objSettingsDAL.Select();
+        clsCommon.DisposeOf(objSettingsDAL);
+        SessionUtility.IsEnableEmployeeExport = dtSettings.Rows.Count > 0 && clsCheckDBNull.ToBool(dtSettings.Rows[0]["IsEnableEmployeeExport"]);
         if (languageCode != string.Empty)
         {
             SessionUtility.DefaultUICulture = languageCode;

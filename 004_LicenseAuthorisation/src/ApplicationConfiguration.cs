@@ -20,4 +20,15 @@ public static class ApplicationConfiguration
     public static string EmailFrom { get { return Setting("EmailFrom"); } }
     public static string EmailFromName { get { return Setting("EmailFromName"); } }
     public static int NotificationCount { get { return clsCheckDBNull.ToInt(Setting("NotificationCount")); } }
+    public static string TempUploadPath { get { return Setting("TempUploadPath"); } }
+    public static string ImportExcelDataFileSchemaPath { get { return Setting("ImportExcelDataFileSchemaPath"); } }
+    public static string ImportTextDataFileSchemaPath { get { return Setting("ImportTextDataFileSchemaPath"); } }
+    public static string ImportUSBDataFileSchemaPath { get { return Setting("ImportUSBDataFileSchemaPath"); } }
+    public static string USBImportDefaultDate { get { return Setting("USBImportDefaultDate"); } }
+
+    /// <summary>The folder of the sample import files on disk, as the download reads it.</summary>
+    public static string ImportDataSampleFilesFolderPath
+    {
+        get { return System.Web.Hosting.HostingEnvironment.MapPath(Setting("ImportDataSampleFilesFolderPath")) + System.IO.Path.DirectorySeparatorChar; }
+    }
 }

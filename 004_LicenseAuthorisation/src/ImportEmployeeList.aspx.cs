@@ -712,8 +712,8 @@ public partial class Admin_ImportEmployeeList : AdminBaseClass
             // Enum.Parse throws when ImportFileCategory is not a defined value. When it throws,
             // the catch leaves an empty table and shows "Can not read file."
             clsEnum.ImportFileCategory myStatus = (clsEnum.ImportFileCategory)Enum.Parse(myEnumType, category.ToString());
-            // Every category is read as comma-delimited text.
-            dtFileData = ParseDelimitedStringText();
+            // An Excel workbook is read through the data layer, any other file as comma-delimited text.
+            dtFileData = Path.GetExtension(UploadedFilePath).StartsWith(".xls", StringComparison.OrdinalIgnoreCase) ? clsCommonDAL.SelectExcelSheetData(UploadedFilePath, false) : ParseDelimitedStringText();
                 
         }
         catch (Exception)

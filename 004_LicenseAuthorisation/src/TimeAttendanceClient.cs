@@ -1,1 +1,2 @@
+namespace EncryptionDecryption { }
 namespace TimeAttendanceClient { }

@@ -1504,6 +1504,7 @@ public class clsCommon
 
             case "manageemployee.aspx":
             case "employee.aspx":
+            case "employeeexportpopup.aspx":
                 intMenuID = clsEnum.Menu.Manage_Employee.GetHashCode(); break;
 
             case "absencewizard.aspx":

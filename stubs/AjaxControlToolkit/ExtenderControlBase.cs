@@ -9,6 +9,8 @@ namespace AjaxControlToolkit
     {
         public string TargetControlID { get; set; }
 
+        public bool Enabled { get; set; } = true;
+
         protected override void Render(HtmlTextWriter writer)
         {
         }

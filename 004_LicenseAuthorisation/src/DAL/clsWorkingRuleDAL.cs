@@ -18,6 +18,13 @@ namespace DAL
                 + " WHERE e.EmployeeIdRef = @EmployeeId ORDER BY w.WorkingRuleName", "@EmployeeId", objEAL.EmployeeId);
         }
 
+        /// <summary>The dates of the employee's working rule in force on the given day (end null while open).</summary>
+        public DataTable GetWorkingRuleEnddate(decimal employeeId, DateTime date)
+        {
+            return GetTable("SELECT EffectiveStartDate, EffectiveEndDate FROM EmployeeWorkingRule WHERE EmployeeIdRef = @EmployeeId"
+                + " AND @Date BETWEEN EffectiveStartDate AND IFNULL(EffectiveEndDate, '9999-12-31') ORDER BY EffectiveStartDate DESC LIMIT 1", "@EmployeeId", employeeId, "@Date", date.Date);
+        }
+
         public DataTable SelectByCriteriaPattern(clsWorkingRuleEAL objEAL)
         {
             return GetTable("SELECT SchedulePatternID, PatternName FROM SchedulePattern ORDER BY PatternName");

@@ -1,7 +1,88 @@
+using System;
+using System.Data;
+
 namespace EAL
 {
+    /// <summary>An employee with the detail tables that the employee screen saves with it.</summary>
     public class clsEmployeeEAL
     {
+        public clsEmployeeEAL()
+        {
+        }
+
+        /// <summary>Takes the first row of an employee table: each property from the column of its name.</summary>
+        public clsEmployeeEAL(DataTable dtEmployee)
+        {
+            if (dtEmployee == null || dtEmployee.Rows.Count == 0)
+            {
+                return;
+            }
+            foreach (System.Reflection.PropertyInfo property in GetType().GetProperties())
+            {
+                if (dtEmployee.Columns.Contains(property.Name) && dtEmployee.Rows[0][property.Name] != DBNull.Value)
+                {
+                    property.SetValue(this, Convert.ChangeType(dtEmployee.Rows[0][property.Name], property.PropertyType), null);
+                }
+            }
+        }
+
         public decimal EmployeeId { get; set; }
+        public string EmployeeCode { get; set; }
+        public string Title { get; set; }
+        public string FirstName { get; set; }
+        public string MiddleNameInitial { get; set; }
+        public string LastName { get; set; }
+        public string ClockingNumber { get; set; }
+        public decimal CompanyIdRef { get; set; }
+        public decimal BranchIdRef { get; set; }
+        public decimal DepartmentIdRef { get; set; }
+        public decimal DesignationIdRef { get; set; }
+        public decimal GradeIdRef { get; set; }
+        public DateTime BirthDate { get; set; }
+        public DateTime StartDate { get; set; }
+        public string Gender { get; set; }
+        public int MaritalStatus { get; set; }
+        public int Children { get; set; }
+        public string Religion { get; set; }
+        public string PayrollNumber { get; set; }
+        public string Nationality { get; set; }
+        public string Email { get; set; }
+        public string Mobile { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        public bool IsAllowEmployeeClocking { get; set; }
+        public bool IsAllowEmployeeInformation { get; set; }
+        public string Address { get; set; }
+        public string PostalCode { get; set; }
+        public string Telephone1 { get; set; }
+        public string Telephone2 { get; set; }
+        public string EmploymentType { get; set; }
+        public string NextOfKin_FirstName { get; set; }
+        public string NextOfKin_LastName { get; set; }
+        public string NextOfKin_Telephone { get; set; }
+        public string NextOfKin_Address { get; set; }
+        public string NextOfKin_Mobile { get; set; }
+        public string NextOfKin_PostCode { get; set; }
+        public string NextOfKin_FirstName2 { get; set; }
+        public string NextOfKin_LastName2 { get; set; }
+        public string NextOfKin_Telephone2 { get; set; }
+        public string NextOfKin_Address2 { get; set; }
+        public string NextOfKin_Mobile2 { get; set; }
+        public string NextOfKin_PostCode2 { get; set; }
+        public DateTime ResignedDate { get; set; }
+        public string ReasonForResignation { get; set; }
+        public string SignedContract { get; set; }
+        public bool WorkingTimeDirectiveWaiver { get; set; }
+        public string EmployeeStatus { get; set; }
+        public decimal CreatedBy { get; set; }
+        public DateTime CreatedDate { get; set; }
+        public decimal ModifiedBy { get; set; }
+        public DateTime ModifiedDate { get; set; }
+        public long NoOfEmployeeLimit { get; set; }
+        public decimal NoOfTerminals { get; set; }
+        public DataTable dtLeaveEntitlementDetails { get; set; }
+        public DataTable dtWorkingRuleDetails { get; set; }
+        public DataTable dtAppliedPatternDetails { get; set; }
+        public DataTable dtEmployeeDeviceConfig { get; set; }
     }
 }

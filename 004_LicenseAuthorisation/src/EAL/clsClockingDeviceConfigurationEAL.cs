@@ -1,0 +1,8 @@
+namespace EAL
+{
+    public class clsClockingDeviceConfigurationEAL
+    {
+        public decimal ClockingDeviceIDref { get; set; }
+        public bool IsActive { get; set; }
+    }
+}

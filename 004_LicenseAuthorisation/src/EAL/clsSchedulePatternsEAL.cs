@@ -1,0 +1,18 @@
+using System;
+using System.Data;
+
+namespace EAL
+{
+    public class clsSchedulePatternsEAL
+    {
+        public decimal SchedulePatternID { get; set; }
+        public decimal EmployeeIDref { get; set; }
+        public DateTime PatternStartDate { get; set; }
+        public DateTime PatternEndDate { get; set; }
+        public decimal WorkingRuleIDref { get; set; }
+        public bool IsActive { get; set; }
+        public decimal CreatedBy { get; set; }
+        public DateTime CreatedDate { get; set; }
+        public DataTable dtShiftDayWiseOvertimeTargets { get; set; }
+    }
+}
