@@ -19,6 +19,7 @@ namespace Tests
         {
             const string ids = " IN (SELECT EmployeeId FROM Employee WHERE EmployeeCode LIKE CONCAT(@p0, '%'))";
             WebSite.Scalar("DELETE FROM AppliedPattern WHERE EmployeeIDref" + ids + "; DELETE FROM SchedulePattern WHERE EmployeeIDref" + ids
+                + "; DELETE FROM EmployeeDeviceConfiguration WHERE EmployeeIDref" + ids + "; DELETE FROM ShiftSchedule WHERE EmployeeIdRef" + ids
                 + "; DELETE FROM EmployeeLeave WHERE EmployeeIdRef" + ids + "; DELETE FROM EmployeeWorkingRule WHERE EmployeeIdRef" + ids
                 + "; DELETE FROM Employee WHERE EmployeeCode LIKE CONCAT(@p0, '%')", "@p0", prefix);
         }
