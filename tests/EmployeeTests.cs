@@ -9,11 +9,6 @@ namespace Tests
     [Collection("site")]
     public class EmployeeTests
     {
-        static long Count(string sql, params object[] parameters)
-        {
-            return Convert.ToInt64(WebSite.Scalar(sql, parameters));
-        }
-
         /// <summary>Deletes the employees whose code starts with the prefix, with what refers to them.</summary>
         static void DeleteEmployees(string prefix)
         {
@@ -26,7 +21,7 @@ namespace Tests
 
         static long EmployeeId(string code)
         {
-            return Count("SELECT EmployeeId FROM Employee WHERE EmployeeCode = @p0", "@p0", code);
+            return WebSite.Count("SELECT EmployeeId FROM Employee WHERE EmployeeCode = @p0", "@p0", code);
         }
 
         /// <summary>Adds an employee through the list's Add button and the employee screen.</summary>
@@ -168,11 +163,11 @@ namespace Tests
                 Assert.Contains("Employee number already exists.", page);
                 Assert.Contains("Company &#39;Nowhere Ltd&#39; does not exist.", page.Replace("'", "&#39;"));
                 Assert.Equal("Head Office", WebSite.Scalar("SELECT c.CompanyName FROM Employee e JOIN Company c ON c.CompanyID = e.CompanyIdRef WHERE e.EmployeeCode = 'TD4A'"));
-                Assert.Equal(1, Count("SELECT COUNT(*) FROM EmployeeWorkingRule WHERE EmployeeIdRef = @p0 AND EffectiveStartDate = '2026-02-01'", "@p0", EmployeeId("TD4A")));
+                Assert.Equal(1, WebSite.Count("SELECT COUNT(*) FROM EmployeeWorkingRule WHERE EmployeeIdRef = @p0 AND EffectiveStartDate = '2026-02-01'", "@p0", EmployeeId("TD4A")));
 
                 string workbook = Path.Combine(Path.GetDirectoryName(typeof(EmployeeTests).Assembly.Location), "..", "data", "employees.xlsx");
                 Import(site, "employees.xlsx", File.ReadAllBytes(workbook));
-                Assert.Equal(2, Count("SELECT COUNT(*) FROM Employee WHERE EmployeeCode LIKE 'TD4X%'"));
+                Assert.Equal(2, WebSite.Count("SELECT COUNT(*) FROM Employee WHERE EmployeeCode LIKE 'TD4X%'"));
 
                 site.Get("Admin/ImportEmployeeList.aspx");
                 Assert.StartsWith("E001,1001,", site.PostBack(site.Field("lbDownloadSampleFile")));
@@ -199,7 +194,7 @@ namespace Tests
                 site.Get("TestLink.aspx?to=Admin/EmployeePattern.aspx&data=" + Uri.EscapeDataString("EmployeeID=" + b + "&StartDate=2026-11-01&EndDate=2026-11-30&EmpName=Pat"));
                 site.Click(site.RowControl("TD5 week", "lnkDeleteUser"));
                 Assert.Contains("Applied Pattern deleted successfully.", site.Html);
-                Assert.Equal(0, Count("SELECT COUNT(*) FROM AppliedPattern WHERE EmployeeIDref = @p0", "@p0", b));
+                Assert.Equal(0, WebSite.Count("SELECT COUNT(*) FROM AppliedPattern WHERE EmployeeIDref = @p0", "@p0", b));
             }
         }
     }

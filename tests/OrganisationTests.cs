@@ -8,11 +8,6 @@ namespace Tests
     [Collection("site")]
     public class OrganisationTests
     {
-        static long Count(string sql, params object[] parameters)
-        {
-            return Convert.ToInt64(WebSite.Scalar(sql, parameters));
-        }
-
         /// <summary>Adds a row through a list control's Add button and the grid's edit row.</summary>
         static void AddRow(WebSite site, string control, string grid, params string[] fields)
         {
@@ -47,7 +42,7 @@ namespace Tests
                 site.Click("Branch1$btnSearch", "Branch1$txtSearchBranchCode", "TC1");
                 Assert.Contains("North East", site.Html);
                 site.Click(site.RowControl("TC1A", "ibDelete"));
-                Assert.Equal(0, Count("SELECT COUNT(*) FROM Branch WHERE BranchCode = 'TC1A'"));
+                Assert.Equal(0, WebSite.Count("SELECT COUNT(*) FROM Branch WHERE BranchCode = 'TC1A'"));
             }
         }
 
@@ -60,14 +55,14 @@ namespace Tests
                 AddRow(site, "Department1", "gvDepartment", "txtDepartmentCode", "TC2A", "txtDepartmentName", "Sales");
                 AddRow(site, "Department1", "gvDepartment", "txtDepartmentCode", "TC2A", "txtDepartmentName", "Sales again");
                 Assert.Contains("Department is already exist.", site.Html);
-                Assert.Equal(1, Count("SELECT COUNT(*) FROM Department WHERE DepartmentCode = 'TC2A'"));
+                Assert.Equal(1, WebSite.Count("SELECT COUNT(*) FROM Department WHERE DepartmentCode = 'TC2A'"));
 
                 WebSite.Scalar("INSERT INTO Designation (DesignationCode, DesignationName, DepartmentIdRef) SELECT 'TC2X', 'Clerk', DepartmentId FROM Department WHERE DepartmentCode = 'TC2A'");
                 site.Get("Admin/Classifications.aspx");
                 site.Click("Department1$btnSearch", "Department1$txtSearchDepartmentCode", "TC2");
                 site.Click(site.RowControl("TC2A", "ibDelete"));
                 Assert.Contains("Department is already in use so you can not delete it.", site.Html);
-                Assert.Equal(1, Count("SELECT COUNT(*) FROM Department WHERE DepartmentCode = 'TC2A'"));
+                Assert.Equal(1, WebSite.Count("SELECT COUNT(*) FROM Department WHERE DepartmentCode = 'TC2A'"));
             }
         }
 
@@ -82,7 +77,7 @@ namespace Tests
                 AddRow(site, "Designation1", "gvDesignation", "ddlDepartment", departmentId.ToString(), "txtDesignationCode", "TC3A", "txtDesignationName", "Picker");
                 Assert.Equal(departmentId, WebSite.Scalar("SELECT DepartmentIdRef FROM Designation WHERE DesignationCode = 'TC3A'"));
                 site.Click(site.RowControl("TC3A", "ibDelete"));
-                Assert.Equal(0, Count("SELECT COUNT(*) FROM Designation WHERE DesignationCode = 'TC3A'"));
+                Assert.Equal(0, WebSite.Count("SELECT COUNT(*) FROM Designation WHERE DesignationCode = 'TC3A'"));
             }
         }
 
@@ -106,9 +101,9 @@ namespace Tests
             using (WebSite site = Classifications())
             {
                 AddRow(site, "Role1", "gvRole", "txtRoleCode", "TC5A", "txtRoleName", "Driver");
-                Assert.Equal(1, Count("SELECT COUNT(*) FROM Role WHERE RoleCode = 'TC5A'"));
+                Assert.Equal(1, WebSite.Count("SELECT COUNT(*) FROM Role WHERE RoleCode = 'TC5A'"));
                 site.Click(site.RowControl("TC5A", "ibDelete"));
-                Assert.Equal(0, Count("SELECT COUNT(*) FROM Role WHERE RoleCode = 'TC5A'"));
+                Assert.Equal(0, WebSite.Count("SELECT COUNT(*) FROM Role WHERE RoleCode = 'TC5A'"));
             }
         }
 
@@ -123,7 +118,7 @@ namespace Tests
                 site.Get("Admin/Classifications.aspx");
                 Assert.Contains("You do not have sufficient rights to delete this record.", site.Html);
                 site.Click(site.RowControl("TC5K", "ibDelete"));
-                Assert.Equal(1, Count("SELECT COUNT(*) FROM Role WHERE RoleCode = 'TC5K'"));
+                Assert.Equal(1, WebSite.Count("SELECT COUNT(*) FROM Role WHERE RoleCode = 'TC5K'"));
             }
         }
 
@@ -181,7 +176,7 @@ namespace Tests
                 site.Click(site.RowControl("TC8A", "ibUpdate"), site.RowControl("TC8A", "txtCategoryName"), "Overtime 1.5");
                 Assert.Equal("Overtime 1.5", WebSite.Scalar("SELECT CategoryName FROM TimeCategory WHERE CategoryCode = 'TC8A'"));
                 site.Click(site.RowControl("TC8A", "ibDelete"));
-                Assert.Equal(0, Count("SELECT COUNT(*) FROM TimeCategory WHERE CategoryCode = 'TC8A'"));
+                Assert.Equal(0, WebSite.Count("SELECT COUNT(*) FROM TimeCategory WHERE CategoryCode = 'TC8A'"));
             }
         }
 
@@ -241,7 +236,7 @@ namespace Tests
                 site.Click("btnSave", "gvRights$ctl02$chkView", "on");
                 Assert.Contains("User menu rights saved successfully.", site.Html);
             }
-            Assert.Equal(1, Count("SELECT COUNT(*) FROM UserRightsDetail WHERE UserIdRef = @u AND MenuIdRef = 1 AND IsView = 1 AND IsAllow = 1", "@u", userId));
+            Assert.Equal(1, WebSite.Count("SELECT COUNT(*) FROM UserRightsDetail WHERE UserIdRef = @u AND MenuIdRef = 1 AND IsView = 1 AND IsAllow = 1", "@u", userId));
             using (WebSite site = WebSite.SignedIn("tc10a"))
                 Assert.Contains("Demo Company Ltd", site.Get("Admin/MyLicense.aspx"));
             using (WebSite site = WebSite.SignedIn("tc10b"))

@@ -153,6 +153,11 @@ namespace Tests
             }
         }
 
+        public static long Count(string sql, params object[] parameters)
+        {
+            return Convert.ToInt64(Scalar(sql, parameters));
+        }
+
         public void Dispose()
         {
             client.Dispose();
