@@ -196,10 +196,74 @@ CREATE TABLE EmployeeLeave (
 
 CREATE TABLE WorkingRule (
   WorkingRuleID BIGINT AUTO_INCREMENT PRIMARY KEY,
-  WorkingRuleName VARCHAR(200) NOT NULL,
+  WorkingRuleName VARCHAR(200) NOT NULL UNIQUE,
   StartDate DATE NOT NULL,
   PayrollPeriodTypeID INT NOT NULL DEFAULT 1,
-  OvertimeOptions INT NOT NULL DEFAULT 0
+  Comment VARCHAR(1000) NULL,
+  BeforeShiftINClockingRounding INT NOT NULL DEFAULT 0, BeforeShiftINClockingGrace INT NOT NULL DEFAULT 0,
+  BeforeShiftOUTClockingRounding INT NOT NULL DEFAULT 0, BeforeShiftOUTClockingGrace INT NOT NULL DEFAULT 0,
+  RoundForwardZone INT NOT NULL DEFAULT 0,
+  DuringShiftINClockingRounding INT NOT NULL DEFAULT 0, DuringShiftINClockingGrace INT NOT NULL DEFAULT 0,
+  DuringShiftOUTClockingRounding INT NOT NULL DEFAULT 0, DuringShiftOUTClockingGrace INT NOT NULL DEFAULT 0,
+  RoundBackZone INT NOT NULL DEFAULT 0,
+  AfterShiftINClockingRounding INT NOT NULL DEFAULT 0, AfterShiftINClockingGrace INT NOT NULL DEFAULT 0,
+  AfterShiftOUTClockingRounding INT NOT NULL DEFAULT 0, AfterShiftOUTClockingGrace INT NOT NULL DEFAULT 0,
+  IsAfterShiftZoneUse TINYINT(1) NOT NULL DEFAULT 0,
+  PhaseHours VARCHAR(8) NULL,
+  LateAfterMinutes INT NOT NULL DEFAULT 0, IsFirstClockingisLateMarked TINYINT(1) NOT NULL DEFAULT 0,
+  EarlyOutBeforeMinutes INT NOT NULL DEFAULT 0, IsLastClockingisEarlyOutMarked TINYINT(1) NOT NULL DEFAULT 0,
+  NormalRateTimeCategoryIDref DECIMAL(18,0) NULL,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
+);
+
+-- The breaks of a working rule, each with one detail row per break taken.
+CREATE TABLE WorkingRuleBreak (
+  WorkingRuleBreakID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  WorkingRuleIDref BIGINT NOT NULL,
+  WorkingRuleBreakName VARCHAR(200) NOT NULL,
+  HoursAfterBreaks DATETIME NULL,
+  NoOfBreaks INT NOT NULL DEFAULT 0, RoundingMinutes INT NOT NULL DEFAULT 0, GraceMinutes INT NOT NULL DEFAULT 0,
+  IsScheduled TINYINT(1) NOT NULL DEFAULT 0,
+  IsBreakApplied_Monday TINYINT(1) NOT NULL DEFAULT 0, IsBreakApplied_Tuesday TINYINT(1) NOT NULL DEFAULT 0,
+  IsBreakApplied_Wednesday TINYINT(1) NOT NULL DEFAULT 0, IsBreakApplied_Thursday TINYINT(1) NOT NULL DEFAULT 0,
+  IsBreakApplied_Friday TINYINT(1) NOT NULL DEFAULT 0, IsBreakApplied_Saturday TINYINT(1) NOT NULL DEFAULT 0,
+  IsBreakApplied_Sunday TINYINT(1) NOT NULL DEFAULT 0,
+  FOREIGN KEY (WorkingRuleIDref) REFERENCES WorkingRule (WorkingRuleID) ON DELETE CASCADE
+);
+
+CREATE TABLE WorkingRuleBreakDetail (
+  WorkingRuleBreakDetailID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  WorkingRuleBreakIDref BIGINT NOT NULL,
+  BreakDuration INT NOT NULL DEFAULT 0,
+  IsPaidBreak TINYINT(1) NOT NULL DEFAULT 0,
+  FOREIGN KEY (WorkingRuleBreakIDref) REFERENCES WorkingRuleBreak (WorkingRuleBreakID) ON DELETE CASCADE
+);
+
+-- The overtime options of a working rule (clsEnum.WorkingRuleOvertimeOptions) and their targets:
+-- TargetType 1 hour targets, 2 hour targets per weekday, 3 time bands.
+CREATE TABLE WorkingRuleOverTimeOption (
+  WorkingRuleOverTimeOptionID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  WorkingRuleIDref BIGINT NOT NULL,
+  WorkingRuleOverTimeOptionName VARCHAR(200) NOT NULL,
+  OvertimeOptions INT NOT NULL, OverTimeCalculationType INT NOT NULL,
+  IsUnScheduledAsOvertime TINYINT(1) NOT NULL DEFAULT 0,
+  OverTimeRateTimeCategoryIDref DECIMAL(18,0) NULL,
+  MonTimeCategoryIDref DECIMAL(18,0) NULL, TueTimeCategoryIDref DECIMAL(18,0) NULL, WedTimeCategoryIDref DECIMAL(18,0) NULL,
+  ThuTimeCategoryIDref DECIMAL(18,0) NULL, FriTimeCategoryIDref DECIMAL(18,0) NULL, SatTimeCategoryIDref DECIMAL(18,0) NULL,
+  SunTimeCategoryIDref DECIMAL(18,0) NULL,
+  BeforeShiftTimeCategoryIDRef DECIMAL(18,0) NULL, DuringShiftTimeCategoryIDRef DECIMAL(18,0) NULL, AfterShiftTimeCategoryIDRef DECIMAL(18,0) NULL,
+  FOREIGN KEY (WorkingRuleIDref) REFERENCES WorkingRule (WorkingRuleID) ON DELETE CASCADE
+);
+
+CREATE TABLE WorkingRuleOverTimeTarget (
+  WorkingRuleOverTimeTargetID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  WorkingRuleOverTimeOptionIDref BIGINT NOT NULL,
+  TargetType INT NOT NULL,
+  TargetHours VARCHAR(10) NULL, StartTime VARCHAR(10) NULL, EndTime VARCHAR(10) NULL,
+  TimeCategoryIdRef DECIMAL(18,0) NULL,
+  OverTimeOption INT NULL, Weekday INT NULL, WeekdayName VARCHAR(20) NULL,
+  FOREIGN KEY (WorkingRuleOverTimeOptionIDref) REFERENCES WorkingRuleOverTimeOption (WorkingRuleOverTimeOptionID) ON DELETE CASCADE
 );
 
 -- The working rules an employee works under, each from its effective start to its end (open when null).

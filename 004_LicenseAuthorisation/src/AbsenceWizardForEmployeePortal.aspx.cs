@@ -342,7 +342,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
 
             // In hours-and-minutes mode the entitlement, absence and remaining cells are stored as
             // minutes and shown as hours.
-            if (SessionUtility.Holiday_SickDay_DisplayUnit == (int)TAClientCommon.clsEnum.Holiday_Sick_Day_DisplayUnit.Hours_and_Minutes)
+            if (SessionUtility.Holiday_SickDay_DisplayUnit == (int)clsEnum.Holiday_Sick_Day_DisplayUnit.Hours_and_Minutes)
             {
                 try
                 {
@@ -490,7 +490,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
         this.txtBookingHours.Enabled = true;
 
         //--For Hours & Minutes Wise Booking
-        if (SessionUtility.Holiday_SickDay_DisplayUnit == (int)TAClientCommon.clsEnum.Holiday_Sick_Day_DisplayUnit.Hours_and_Minutes)
+        if (SessionUtility.Holiday_SickDay_DisplayUnit == (int)clsEnum.Holiday_Sick_Day_DisplayUnit.Hours_and_Minutes)
         {
             // Hours mode forces booking option "2" (by hours) and locks the choice; daily mode
             // forces "1".
@@ -502,7 +502,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
             meeBookingHours.Enabled = true;
             cvBookingHours.Visible = true;
 
-            if (SessionUtility.DurationDisplayUnit == (int)TAClientCommon.clsEnum.DurationDisplayUnits.Decimal_Equivalent)
+            if (SessionUtility.DurationDisplayUnit == (int)clsEnum.DurationDisplayUnits.Decimal_Equivalent)
             {
                 // With a decimal-hours mask, the unfilled mask text has to count as empty for the
                 // required-field check to work.
@@ -599,7 +599,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
             lblAbsentFor.Text = this.ddlFullOrHalf.SelectedItem.Text;
         }
         else
-            if (SessionUtility.DurationDisplayUnit == (int)TAClientCommon.clsEnum.DurationDisplayUnits.Decimal_Equivalent)
+            if (SessionUtility.DurationDisplayUnit == (int)clsEnum.DurationDisplayUnits.Decimal_Equivalent)
             {
                 lblAbsentFor.Text = clsCommon.ConvertTime24ToDecimalEquivalent(clsCommon.ConvertToTime24(this.txtBookingHours.Text));
             }
@@ -637,7 +637,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
         {
             // Only one of IsFullDay and IsHalfDay is set; anything other than Full_Day counts as a
             // half day.
-            if (ddlFullOrHalf.SelectedValue == ((int)TAClientCommon.clsEnum.BookingDayFullOrHalf.Full_Day).ToString())
+            if (ddlFullOrHalf.SelectedValue == ((int)clsEnum.BookingDayFullOrHalf.Full_Day).ToString())
             {
                 objAbsenceBookingsEAL.IsFullDay = true;
             }
@@ -687,10 +687,10 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
             // selection.
             if (objAbsenceBookingsEAL.IsHalfDay != null && objAbsenceBookingsEAL.IsHalfDay == true)
             {
-                ddlFullOrHalf.SelectedValue = ((int)TAClientCommon.clsEnum.BookingDayFullOrHalf.Half_Day).ToString();
+                ddlFullOrHalf.SelectedValue = ((int)clsEnum.BookingDayFullOrHalf.Half_Day).ToString();
             }
 
-            if (SessionUtility.DurationDisplayUnit == (int)TAClientCommon.clsEnum.DurationDisplayUnits.Decimal_Equivalent)
+            if (SessionUtility.DurationDisplayUnit == (int)clsEnum.DurationDisplayUnits.Decimal_Equivalent)
             {
                 txtBookingHours.Text = clsCommon.ConvertTime24ToDecimalEquivalent(objAbsenceBookingsEAL.BookingInTime);
             }

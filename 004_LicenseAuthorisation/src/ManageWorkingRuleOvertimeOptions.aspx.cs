@@ -2166,8 +2166,8 @@ public partial class Common_ManageWorkingRuleOvertimeOptions : AdminBaseClass, S
                 {
                     // The same Monday rows are changed in place on each pass. ImportRow copies
                     // their values at this moment, so each imported copy keeps its own day.
-                    // ParentRowIndex here holds the weekday, not the option's RowIndex.
-                    drTemp["ParentRowIndex"] = i;
+                    // ParentRowIndex links each copy to the option being edited.
+                    drTemp["ParentRowIndex"] = RowIndex;
                     drTemp["Weekday"] = i;
                     if (i == 1)
                     {

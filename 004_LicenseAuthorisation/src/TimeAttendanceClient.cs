@@ -1,2 +1,5 @@
 namespace EncryptionDecryption { }
 namespace TimeAttendanceClient { }
+namespace TA.AuthenticationLibrary { }
+namespace TA.BusinessLogicLayer { }
+namespace TA.ClientData { }

@@ -72,8 +72,8 @@ public partial class Maintenance_WorkingSchedule : AdminBaseClass
         string strAns = string.Empty;
         // The start date is written out in the session's default UI culture and read back through
         // ToFormatedDate before any arithmetic.
-        DateTime StartDate = TAClientCommon.clsCommon.ToFormatedDate(strStartDate.ToString(System.Globalization.CultureInfo.CreateSpecificCulture(SessionUtility.DefaultUICulture)));
-        DateTime endDate = TAClientCommon.clsCommon.ToFormatedDate((object)strStartDate);
+        DateTime StartDate = clsCommon.ToFormatedDate(strStartDate.ToString(System.Globalization.CultureInfo.CreateSpecificCulture(SessionUtility.DefaultUICulture)));
+        DateTime endDate = clsCommon.ToFormatedDate((object)strStartDate);
         if (MonthsToAdd == 0)
         {
             endDate = StartDate.AddDays((double)daysToAdd);
@@ -84,7 +84,7 @@ public partial class Maintenance_WorkingSchedule : AdminBaseClass
             // February, not 3 March.
             endDate = StartDate.AddMonths(MonthsToAdd);
         }
-        DateTime NEwStartDateString = TAClientCommon.clsCommon.ToFormatedDate(endDate.ToString(System.Globalization.CultureInfo.CreateSpecificCulture(SessionUtility.DefaultUICulture)));
+        DateTime NEwStartDateString = clsCommon.ToFormatedDate(endDate.ToString(System.Globalization.CultureInfo.CreateSpecificCulture(SessionUtility.DefaultUICulture)));
         strAns = NEwStartDateString.ToShortDateString();
         // This overwrites the value from the line above, so the returned text is endDate in the
         // server thread's short date format.

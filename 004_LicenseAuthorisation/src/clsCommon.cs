@@ -1390,7 +1390,7 @@ public class clsCommon
     /// </summary>
     /// <param name="meeHours"></param>
     /// <param name="rfvHours"></param>
-    public static void SetWeeklyHourMasking(MaskedEditExtender meeHours, RequiredFieldValidator rfvHours)
+    public static void SetWeeklyHourMasking(MaskedEditExtender meeHours, RequiredFieldValidator rfvHours = null)
     {
         if (SessionUtility.DurationDisplayUnit == (int)clsEnum.DurationDisplayUnits.Decimal_Equivalent)
         {
@@ -1488,6 +1488,8 @@ public class clsCommon
             case "workingrulelist.aspx":
             case "manageworkingrulebreak1.aspx":
             case "manageworkingruleovertimeoptions.aspx":
+            case "recurrencetargets.aspx":
+            case "managetimebandsforeachday.aspx":
                 intMenuID = clsEnum.Menu.Working_Rules.GetHashCode(); break;
             case "absencecode.aspx":
             case "manageabsencecode.aspx":
@@ -1524,6 +1526,7 @@ public class clsCommon
             case "shiftplanner.aspx":
             case "shiftwizard.aspx":
             case "copypasteandapplypatternpopup.aspx":
+            case "normaltimeovertimepopup.aspx":
             case "scheduledpatternlist.aspx":
             case "employeepattern.aspx":
                 intMenuID = clsEnum.Menu.Schedule_Planner.GetHashCode(); break;

@@ -276,12 +276,12 @@ public partial class UserControl_ucWorkingschedule : System.Web.UI.UserControl
         //============ For Insert Only ======================
         if (!((IMasterPage)Page.Master).HasInsertRights && WorkingRuleID == 0)
         {
-            TAClientCommon.clsCommon.RedirectToErrorPage(Page.Title);
+            clsCommon.RedirectToErrorPage(Page.Title);
         }
         //============ For Edit Only ======================
         if (!((IMasterPage)Page.Master).HasEditRights && WorkingRuleID > 0)
         {
-            TAClientCommon.clsCommon.RedirectToErrorPage(Page.Title);
+            clsCommon.RedirectToErrorPage(Page.Title);
         }
     }
 
@@ -358,9 +358,9 @@ public partial class UserControl_ucWorkingschedule : System.Web.UI.UserControl
     private void FilPayrollCalendarType(DropDownList ddlPayrollCalendarType)
     {
         ddlPayrollCalendarType.Items.Add(new ListItem("Select Type", String.Empty));
-        foreach (TAClientCommon.clsEnum.PayrollCalendarType enumPayrollCalendarType in Enum.GetValues(typeof(TAClientCommon.clsEnum.PayrollCalendarType)))
+        foreach (clsEnum.PayrollCalendarType enumPayrollCalendarType in Enum.GetValues(typeof(clsEnum.PayrollCalendarType)))
         {
-            ListItem list = new ListItem(TAClientCommon.clsCommon.ClearTextFromEnum(enumPayrollCalendarType.ToString()), Convert.ToInt32(enumPayrollCalendarType).ToString());
+            ListItem list = new ListItem(clsCommon.ClearTextFromEnum(enumPayrollCalendarType.ToString()), Convert.ToInt32(enumPayrollCalendarType).ToString());
             ddlPayrollCalendarType.Items.Add(list);
         }
     }
@@ -504,8 +504,8 @@ public partial class UserControl_ucWorkingschedule : System.Web.UI.UserControl
                 Session.Remove("tmpWorkingRuleOvertimeOptionDetailSetWeekday");
                 SessionUtility.tmpTimebandsOverTimeDetailSet = null;
                 Session.Remove("tmpTimebandsOverTimeDetailSet");
-                TAClientCommon.clsCommon.DisposeOf(objWorkingRuleDAL);
-                TAClientCommon.clsCommon.DisposeOf(objWorkingRuleEAL);                
+                clsCommon.DisposeOf(objWorkingRuleDAL);
+                clsCommon.DisposeOf(objWorkingRuleEAL);                
                 // Redirect(url) ends the response by default, so the DisposeOf calls below run
                 // only when the save did not succeed.
                 Response.Redirect("workingrulelist.aspx");
@@ -520,8 +520,8 @@ public partial class UserControl_ucWorkingschedule : System.Web.UI.UserControl
             {
                 lblMessageStep5.Text = "Error Occured";
             }
-            TAClientCommon.clsCommon.DisposeOf(objWorkingRuleDAL);
-            TAClientCommon.clsCommon.DisposeOf(objWorkingRuleEAL);
+            clsCommon.DisposeOf(objWorkingRuleDAL);
+            clsCommon.DisposeOf(objWorkingRuleEAL);
         }
     }
     #endregion
@@ -612,7 +612,7 @@ public partial class UserControl_ucWorkingschedule : System.Web.UI.UserControl
 
             // Phase hours are shown in the format set by the system settings, which is the reverse
             // of ConvertToTime24 in SaveRecord.
-            txtPhaseHours.Text = TAClientCommon.clsCommon.DisplayHoursBasedOnSystemSettings(objWorkingRuleEAL.PhaseHours, true, true);
+            txtPhaseHours.Text = clsCommon.DisplayHoursBasedOnSystemSettings(objWorkingRuleEAL.PhaseHours, true, true);
             chkLastAsEarlyOUT.Checked = TAClientCommon.clsCheckDBNull.ToBool(objWorkingRuleEAL.IsLastClockingisEarlyOutMarked);
             chkFirstAsLateIN.Checked = TAClientCommon.clsCheckDBNull.ToBool(objWorkingRuleEAL.IsFirstClockingisLateMarked);
             if (objWorkingRuleEAL.LateAfterMinutes > 0)

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Web;
 using System.Web.UI;
@@ -10,7 +11,7 @@ public partial class Maintenance_workingrulelist : AdminBaseClass
 {
     #region Page Properties
 
-    public TAClientCommon.clsEnum.SortDirectionType gvWorkingRuleSortDirection
+    public clsEnum.SortDirectionType gvWorkingRuleSortDirection
     {
         get
         {
@@ -18,11 +19,11 @@ public partial class Maintenance_workingrulelist : AdminBaseClass
             // request sorts ascending.
             if (!string.IsNullOrEmpty(TAClientCommon.clsCheckDBNull.ToStr(ViewState["gvWorkingRuleSortDirection"])))
             {
-                return (TAClientCommon.clsEnum.SortDirectionType)ViewState["gvWorkingRuleSortDirection"];
+                return (clsEnum.SortDirectionType)ViewState["gvWorkingRuleSortDirection"];
             }
             else
             {
-                return TAClientCommon.clsEnum.SortDirectionType.Asc;
+                return clsEnum.SortDirectionType.Asc;
             }
         }
         set
@@ -90,11 +91,11 @@ public partial class Maintenance_workingrulelist : AdminBaseClass
         // The empty value means no filter; ToDecimal on it is expected to give zero for the data
         // layer.
         ddlPayrollCalendarType.Items.Add(new ListItem("All Payroll Period Type", string.Empty));
-        foreach (TAClientCommon.clsEnum.PayrollCalendarType type in Enum.GetValues(typeof(TAClientCommon.clsEnum.PayrollCalendarType)))
+        foreach (clsEnum.PayrollCalendarType type in Enum.GetValues(typeof(clsEnum.PayrollCalendarType)))
         {            
             // Values are the enum's integer codes, while text is the enum name passed through
             // ClearTextFromEnum.
-            ddlPayrollCalendarType.Items.Add(new ListItem(TAClientCommon.clsCommon.ClearTextFromEnum(type.ToString()), Convert.ToInt32(type).ToString()));
+            ddlPayrollCalendarType.Items.Add(new ListItem(clsCommon.ClearTextFromEnum(type.ToString()), Convert.ToInt32(type).ToString()));
         }
     }
 

@@ -26,7 +26,7 @@ namespace AjaxControlToolkit
 
         public bool AutoPostBack { get; set; }
 
-        private TabPanel[] Tabs
+        public TabPanel[] Tabs
         {
             get { return Controls.OfType<TabPanel>().ToArray(); }
         }
@@ -66,7 +66,7 @@ namespace AjaxControlToolkit
                 if (tabs[i].Visible)
                 {
                     writer.AddAttribute(HtmlTextWriterAttribute.Id, "__tab_" + tabs[i].ClientID);
-                    if (tabs[i] != ActiveTab)
+                    if (tabs[i] != ActiveTab && tabs[i].Enabled)
                     {
                         writer.AddAttribute(HtmlTextWriterAttribute.Href, Page.ClientScript.GetPostBackClientHyperlink(this, i.ToString(), true));
                     }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using EAL;
 
 namespace DAL
 {
@@ -8,6 +9,22 @@ namespace DAL
         private static readonly string[] PatternSortColumns = { "PatternName", "StartDate", "EndDate" };
 
         /// <summary>One page of the patterns saved from the employee's shifts over dates that the range overlaps.</summary>
+        private const string EffectiveDays = "SELECT DISTINCT WEEKDAY(ScheduleDate) + 1 AS DayNo, DAYNAME(ScheduleDate) AS DayName FROM ShiftSchedule"
+            + " WHERE EmployeeIdRef = @EmployeeId AND ScheduleDate BETWEEN @StartDate AND @EndDate ORDER BY DayNo";
+
+        /// <summary>The weekdays (1 Monday to 7 Sunday) on which the employee has shifts within the applied pattern's dates.</summary>
+        public DataSet GetEffectiveDaysByShiftScheduleID(clsSchedulePatternsEAL objEAL)
+        {
+            return GetDataSet(EffectiveDays, "@EmployeeId", objEAL.EmployeeIDref, "@StartDate", objEAL.PatternStartDate.Date,
+                "@EndDate", objEAL.PatternEndDate == DateTime.MinValue ? DateTime.MaxValue.Date : objEAL.PatternEndDate.Date);
+        }
+
+        /// <summary>The weekdays (1 Monday to 7 Sunday) on which the employee copied from has shifts within the copied dates.</summary>
+        public DataSet GetEffectiveDaysAndShiftForCopyPattern(clsSchedulePatternsEAL objEAL)
+        {
+            return GetDataSet(EffectiveDays, "@EmployeeId", objEAL.CopiedFromEmployeeIdRef, "@StartDate", objEAL.CopiedStartDate.Date, "@EndDate", objEAL.CopiedEndDate.Date);
+        }
+
         public DataSet ScheduledPatternSelectByEmployeeIDAndDateRange_PagingData(int pageIndex, int pageSize, string sortExpression, string sortDirection, decimal employeeId, DateTime startDate, DateTime endDate)
         {
             return GetPage("SELECT SchedulePatternID, PatternName, StartDate, EndDate, IsActive FROM SchedulePattern",

@@ -9,8 +9,8 @@ namespace DAL
         /// <summary>The working rules (with their overtime option) that an employee works under between two dates.</summary>
         public DataTable SelectWorkingRuleListByDateRangeAndEmployeeId(decimal employeeId, DateTime startDate, DateTime endDate)
         {
-            return GetTable("SELECT e.WorkingRuleIDref AS WorkingRuleID, w.OvertimeOptions, e.EffectiveStartDate, e.EffectiveEndDate FROM EmployeeWorkingRule e"
-                + " JOIN WorkingRule w ON w.WorkingRuleID = e.WorkingRuleIDref WHERE e.EmployeeIdRef = @EmployeeId"
+            return GetTable("SELECT e.WorkingRuleIDref AS WorkingRuleID, IFNULL(o.OvertimeOptions, 0) AS OvertimeOptions, e.EffectiveStartDate, e.EffectiveEndDate FROM EmployeeWorkingRule e"
+                + " LEFT JOIN WorkingRuleOverTimeOption o ON o.WorkingRuleIDref = e.WorkingRuleIDref WHERE e.EmployeeIdRef = @EmployeeId"
                 + " AND e.EffectiveStartDate <= @EndDate AND IFNULL(e.EffectiveEndDate, '9999-12-31') >= @StartDate ORDER BY e.EffectiveStartDate",
                 "@EmployeeId", employeeId, "@StartDate", startDate.Date, "@EndDate", endDate.Date);
         }

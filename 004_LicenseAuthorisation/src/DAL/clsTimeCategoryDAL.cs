@@ -11,6 +11,11 @@ namespace DAL
             return GetTable("SELECT TimeCategoryID, CategoryName FROM TimeCategory ORDER BY CategoryName");
         }
 
+        public DataTable SelectAll()
+        {
+            return SelectByCriteria(null);
+        }
+
         public DataSet PagingData(int pageIndex, int pageSize, string sortExpression, string sortDirection, clsTimeCategoryEAL objEAL)
         {
             return GetPage("SELECT t.TimeCategoryID AS TimeCategoryId, t.CategoryCode, t.CategoryName, t.Description FROM TimeCategory t",

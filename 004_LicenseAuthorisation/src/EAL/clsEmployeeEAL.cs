@@ -4,26 +4,14 @@ using System.Data;
 namespace EAL
 {
     /// <summary>An employee with the detail tables that the employee screen saves with it.</summary>
-    public class clsEmployeeEAL
+    public class clsEmployeeEAL : clsEALBase
     {
         public clsEmployeeEAL()
         {
         }
 
-        /// <summary>Takes the first row of an employee table: each property from the column of its name.</summary>
-        public clsEmployeeEAL(DataTable dtEmployee)
+        public clsEmployeeEAL(DataTable dtEmployee) : base(dtEmployee)
         {
-            if (dtEmployee == null || dtEmployee.Rows.Count == 0)
-            {
-                return;
-            }
-            foreach (System.Reflection.PropertyInfo property in GetType().GetProperties())
-            {
-                if (dtEmployee.Columns.Contains(property.Name) && dtEmployee.Rows[0][property.Name] != DBNull.Value)
-                {
-                    property.SetValue(this, Convert.ChangeType(dtEmployee.Rows[0][property.Name], property.PropertyType), null);
-                }
-            }
         }
 
         public decimal EmployeeId { get; set; }

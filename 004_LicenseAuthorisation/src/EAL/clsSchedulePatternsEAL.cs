@@ -10,6 +10,10 @@ namespace EAL
         public DateTime PatternStartDate { get; set; }
         public DateTime PatternEndDate { get; set; }
         public decimal WorkingRuleIDref { get; set; }
+        public decimal ShiftScheduleIDref { get; set; }
+        public decimal CopiedFromEmployeeIdRef { get; set; }
+        public DateTime CopiedStartDate { get; set; }
+        public DateTime CopiedEndDate { get; set; }
         public bool IsActive { get; set; }
         public decimal CreatedBy { get; set; }
         public DateTime CreatedDate { get; set; }
