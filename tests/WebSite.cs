@@ -24,6 +24,17 @@ namespace Tests
             client = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { BaseAddress = new Uri(Url) };
         }
 
+        WebSite(HttpClient client)
+        {
+            this.client = client;
+        }
+
+        /// <summary>Another page of the same session, as a popup frame beside the page (not to be disposed).</summary>
+        public WebSite Frame()
+        {
+            return new WebSite(client);
+        }
+
         /// <summary>A site signed in as the administrator through the tests' sign-in page.</summary>
         public static WebSite SignedIn(string user = "admin", string password = "Admin@123")
         {
@@ -67,6 +78,20 @@ namespace Tests
             form.Add(new StringContent(ButtonText(buttonName)), Field(buttonName));
             form.Add(new ByteArrayContent(content), Field(fileField), fileName);
             return Read(client.PostAsync(Address, form).Result);
+        }
+
+        /// <summary>Changes a field that posts back by itself (a list, check box or radio button with AutoPostBack).</summary>
+        public string Select(string id, string value)
+        {
+            string name = Field(id);
+            return Post(new Dictionary<string, string> { { "__EVENTTARGET", name }, { "__EVENTARGUMENT", "" }, { name, value } });
+        }
+
+        /// <summary>The value the current page's form would post for the field.</summary>
+        public string Value(string id)
+        {
+            string value;
+            return FormFields(Html).TryGetValue(Field(id), out value) ? value : null;
         }
 
         public string PostBack(string eventTarget, string argument = "")
