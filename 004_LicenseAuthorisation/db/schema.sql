@@ -338,19 +338,53 @@ CREATE TABLE TimeCategory (
 
 CREATE TABLE AbsenceCode (
   AbsenceCodeID BIGINT AUTO_INCREMENT PRIMARY KEY,
-  AbsenceCode VARCHAR(50) NOT NULL,
+  AbsenceCode VARCHAR(50) NOT NULL UNIQUE,
+  Description VARCHAR(500) NOT NULL DEFAULT '',
+  TimeCategoryIDref BIGINT NULL REFERENCES TimeCategory (TimeCategoryID),
+  -- clsEnum.AbsenceBookingOption: 1 hours from the daily settings, 2 the code's BookingHours.
+  AbsenceBookingOption INT NOT NULL DEFAULT 1,
+  BookingHours VARCHAR(8) NULL,
+  DisplayColor VARCHAR(10) NOT NULL DEFAULT '#FFFFFF',
   IsActive TINYINT(1) NOT NULL DEFAULT 1,
-  IsAllowLeaveRequest TINYINT(1) NOT NULL DEFAULT 1,
-  -- Which entitlement a booking reduces: 1 holidays, 2 sick days.
-  Reduce_E_H_S_DayUnit INT NOT NULL DEFAULT 1
+  IsAllowleaveType TINYINT(1) NOT NULL DEFAULT 0,
+  IsFixed TINYINT(1) NOT NULL DEFAULT 0,
+  -- Which entitlement a booking reduces (clsEnum.Reduce_E_H_S_DayUnit): 1 holidays, 2 sick days, 3 none.
+  Reduce_E_H_S_DayUnit INT NOT NULL DEFAULT 1,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
+);
+
+-- A booking of one employee's absence over a date range, as the absence wizard made it, with
+-- its days below; and the employees' leave requests (Status 0 pending, 1 booked, 2 unbooked).
+CREATE TABLE AbsenceBookingHeaderRequest (
+  AbsenceBookingHeaderRequestID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIdref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  AbsenceCodeIDref BIGINT NOT NULL REFERENCES AbsenceCode (AbsenceCodeID),
+  AbsenceStartDate DATE NOT NULL, AbsenceEndDate DATE NOT NULL,
+  BookingOption INT NOT NULL DEFAULT 1, IsFullDay TINYINT(1) NULL, IsHalfDay TINYINT(1) NULL, BookingInTime VARCHAR(8) NULL,
+  Note VARCHAR(500) NULL, Status INT NOT NULL DEFAULT 0,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL
+);
+
+CREATE TABLE AbsenceBookingHeader (
+  AbsenceBookingHeaderID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIdref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  AbsenceCodeIDref BIGINT NOT NULL REFERENCES AbsenceCode (AbsenceCodeID),
+  AbsenceStartDate DATE NOT NULL, AbsenceEndDate DATE NOT NULL,
+  BookingOption INT NOT NULL DEFAULT 1, IsFullDay TINYINT(1) NULL, IsHalfDay TINYINT(1) NULL, BookingInTime VARCHAR(8) NULL,
+  Note VARCHAR(500) NULL,
+  AbsenceBookingHeaderRequestID BIGINT NULL,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL
 );
 
 -- Booked absence, one row a day, in minutes and in days.
 CREATE TABLE AbsenceBooking (
   AbsenceBookingID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  AbsenceBookingHeaderIDref BIGINT NULL,
   EmployeeIdRef BIGINT NOT NULL REFERENCES Employee (EmployeeId),
   AbsenceCodeIDref BIGINT NOT NULL REFERENCES AbsenceCode (AbsenceCodeID),
   AbsenceDate DATE NOT NULL,
   LeaveMinutes INT NOT NULL DEFAULT 0,
-  LeaveDays DECIMAL(8,2) NOT NULL DEFAULT 0
+  LeaveDays DECIMAL(8,2) NOT NULL DEFAULT 0,
+  FOREIGN KEY (AbsenceBookingHeaderIDref) REFERENCES AbsenceBookingHeader (AbsenceBookingHeaderID) ON DELETE CASCADE
 );

@@ -13,6 +13,15 @@ public class AdminBaseClass : ControlBase
         base.InitializeCulture();
     }
 
+    /// <summary>
+    /// A writer that does not indent: Mono indents the text it writes after a multi-line text box's
+    /// opening tag, so that the box's value would gain tabs on every post.
+    /// </summary>
+    protected override System.Web.UI.HtmlTextWriter CreateHtmlTextWriter(System.IO.TextWriter tw)
+    {
+        return new System.Web.UI.HtmlTextWriter(tw, string.Empty);
+    }
+
     protected override void OnLoad(EventArgs e)
     {
         IMasterPage master = Master as IMasterPage;

@@ -9,6 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Net.Mail;
 using System.Web.Util;
 using TimeAttendanceClient;
+using TAClientCommon;
 
 public partial class Admin_HolidayPlanningInfoPopup : AdminBaseClass
 {

@@ -1337,7 +1337,7 @@ public class clsCommon
     /// Set Hour Masking according to setting
     /// </summary>
     /// <param name="meeHours"></param>
-    public static void SetHourMasking(MaskedEditExtender meeHours, RequiredFieldValidator rfvHours, bool Fix_Hours_and_Minutes = false)
+    public static void SetHourMasking(MaskedEditExtender meeHours, RequiredFieldValidator rfvHours = null, bool Fix_Hours_and_Minutes = false)
     {
         if (Fix_Hours_and_Minutes)
         {
@@ -1514,6 +1514,7 @@ public class clsCommon
                 intMenuID = clsEnum.Menu.Book_UnBook_Absence.GetHashCode(); break;
 
             case "leaveplanner.aspx":
+            case "holidayplanner.aspx":
             case "employeeleaverequestlist.aspx":
             case "holidayplanninginfopopup.aspx":
                 intMenuID = clsEnum.Menu.Leave_Planner.GetHashCode(); break;

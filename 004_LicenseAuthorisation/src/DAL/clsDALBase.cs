@@ -147,6 +147,23 @@ namespace DAL
             }
         }
 
+        /// <summary>"(@name0, @name1, ...)" for the numbers of a comma-separated list, their values added to the parameters; "(NULL)" when it holds none.</summary>
+        protected static string InList(string numbers, string name, System.Collections.Generic.List<object> parameters)
+        {
+            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>();
+            foreach (string number in (numbers ?? "").Split(','))
+            {
+                decimal value;
+                if (decimal.TryParse(number.Trim(), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out value))
+                {
+                    names.Add("@" + name + names.Count);
+                    parameters.Add(names[names.Count - 1]);
+                    parameters.Add(value);
+                }
+            }
+            return names.Count == 0 ? "(NULL)" : "(" + string.Join(", ", names) + ")";
+        }
+
         public void Dispose()
         {
         }

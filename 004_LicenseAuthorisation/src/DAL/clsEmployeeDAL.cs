@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using EAL;
 
@@ -170,6 +171,81 @@ namespace DAL
             return GetDataSet("SELECT c.Reduce_E_H_S_DayUnit, SUM(b.LeaveMinutes) AS LeaveMinutes, SUM(b.LeaveDays) AS leaveDays FROM AbsenceBooking b"
                 + " JOIN AbsenceCode c ON c.AbsenceCodeID = b.AbsenceCodeIDref WHERE b.EmployeeIdRef = @Id AND b.AbsenceDate BETWEEN @StartDate AND @EndDate"
                 + " GROUP BY c.Reduce_E_H_S_DayUnit", "@Id", employeeId, "@StartDate", startDate.Date, "@EndDate", endDate.Date);
+        }
+
+        /// <summary>
+        /// Current employees in the user's company scope for the absence wizard's list: the one whose
+        /// id is set (-1 matches none), or those found by code, department or company.
+        /// </summary>
+        public DataTable SelectCustomRecords(clsEmployeeEAL objEAL, decimal userId)
+        {
+            return GetTable("SELECT e.EmployeeId, e.EmployeeCode, CONCAT(e.FirstName, ' ', e.LastName) AS EmployeeName, c.CompanyName, d.DepartmentName FROM Employee e"
+                + " LEFT JOIN Company c ON c.CompanyID = e.CompanyIdRef LEFT JOIN Department d ON d.DepartmentId = e.DepartmentIdRef"
+                + " WHERE e.EmployeeStatus <> 'T' AND (@EmployeeId = 0 OR e.EmployeeId = @EmployeeId) AND " + EmployeeFilter
+                + " AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ") ORDER BY e.EmployeeCode",
+                new List<object>(FilterParameters(objEAL, userId)) { "@EmployeeId", objEAL.EmployeeId }.ToArray());
+        }
+
+        public DataTable SelectById(decimal employeeId, decimal userId)
+        {
+            return SelectCustomRecords(new clsEmployeeEAL { EmployeeId = employeeId }, userId);
+        }
+
+        /// <summary>
+        /// For each employee of the list, the holiday entitlement of its leave period that holds the
+        /// start date, the holiday absence booked in that period and what is left (minutes when the
+        /// settings show hours, else days), and the days of the booking asked for.
+        /// </summary>
+        public DataTable SelectLeaveTotalByEmployeeIdList(string employeeIdList, DateTime startDate, DateTime endDate, string bookingHours)
+        {
+            List<object> parameters = new List<object> { "@StartDate", startDate.Date };
+            DataTable dt = GetTable("SELECT e.EmployeeId, e.EmployeeCode, CONCAT(e.FirstName, ' ', e.LastName) AS EmployeeName, l.HolidayEntitlementInDays, l.HolidayEntitlementInHours,"
+                + " (SELECT IFNULL(SUM(b.LeaveMinutes), 0) FROM AbsenceBooking b JOIN AbsenceCode c ON c.AbsenceCodeID = b.AbsenceCodeIDref WHERE b.EmployeeIdRef = e.EmployeeId"
+                + " AND c.Reduce_E_H_S_DayUnit = 1 AND b.AbsenceDate BETWEEN l.StartDate AND l.EndDate) AS AbsenceMinutes,"
+                + " (SELECT IFNULL(SUM(b.LeaveDays), 0) FROM AbsenceBooking b JOIN AbsenceCode c ON c.AbsenceCodeID = b.AbsenceCodeIDref WHERE b.EmployeeIdRef = e.EmployeeId"
+                + " AND c.Reduce_E_H_S_DayUnit = 1 AND b.AbsenceDate BETWEEN l.StartDate AND l.EndDate) AS AbsenceDays"
+                + " FROM Employee e LEFT JOIN EmployeeLeave l ON l.EmployeeIdRef = e.EmployeeId AND @StartDate BETWEEN l.StartDate AND l.EndDate"
+                + " WHERE e.EmployeeId IN " + InList(employeeIdList, "Id", parameters) + " ORDER BY e.EmployeeCode", parameters.ToArray());
+            bool inHours = SessionUtility.Holiday_SickDay_DisplayUnit == (int)clsEnum.Holiday_Sick_Day_DisplayUnit.Hours_and_Minutes;
+            DataTable dtTotals = new DataTable();
+            dtTotals.Columns.Add("EmployeeId", typeof(decimal));
+            dtTotals.Columns.Add("EmployeeCode", typeof(string));
+            dtTotals.Columns.Add("EmployeeName", typeof(string));
+            dtTotals.Columns.Add("HolidayEntitlement", typeof(decimal));
+            dtTotals.Columns.Add("TotalAbsence", typeof(decimal));
+            dtTotals.Columns.Add("TotalRemaining", typeof(decimal));
+            dtTotals.Columns.Add("CurrentBookingDays", typeof(int));
+            dtTotals.Columns.Add("CurrentBookingHours", typeof(string));
+            foreach (DataRow dr in dt.Rows)
+            {
+                string[] hours = Convert.ToString(dr["HolidayEntitlementInHours"]).Split(':');
+                int minutes;
+                decimal entitlement = inHours ? (int.TryParse(hours[0], out minutes) ? minutes * 60 : 0) + (hours.Length > 1 && int.TryParse(hours[1], out minutes) ? minutes : 0)
+                    : (dr["HolidayEntitlementInDays"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["HolidayEntitlementInDays"]));
+                decimal absence = Convert.ToDecimal(inHours ? dr["AbsenceMinutes"] : dr["AbsenceDays"]);
+                dtTotals.Rows.Add(dr["EmployeeId"], dr["EmployeeCode"], dr["EmployeeName"], entitlement, absence, entitlement - absence, (endDate.Date - startDate.Date).Days + 1, bookingHours);
+            }
+            return dtTotals;
+        }
+
+        /// <summary>
+        /// The holiday planner: one page of the current employees of the company, department and
+        /// payroll calendar (0 for all) in the order asked for, their count, and their bookings of the
+        /// codes listed within the dates, by month and day, in the code's colour.
+        /// </summary>
+        public DataSet SelectHolidayPlanningDetails(clsEmployeeEAL objEAL, decimal userId)
+        {
+            List<object> parameters = new List<object> { "@CompanyIdRef", objEAL.CompanyIdRef, "@DepartmentIdRef", objEAL.DepartmentIdRef, "@PayrollCalendarIdref", objEAL.PayrollCalendarIdref,
+                "@UserIdRef", userId, "@FromDate", objEAL.FromDate.Date, "@ToDate", objEAL.ToDate.Date };
+            string employees = "FROM Employee e WHERE e.EmployeeStatus <> 'T' AND (@CompanyIdRef = 0 OR e.CompanyIdRef = @CompanyIdRef) AND (@DepartmentIdRef = 0 OR e.DepartmentIdRef = @DepartmentIdRef)"
+                + " AND (@PayrollCalendarIdref = 0 OR e.PayrollCalendarIdref = @PayrollCalendarIdref) AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ")";
+            string sort = Array.IndexOf(new[] { "EmployeeName", "ClockingNumber", "EmployeeCode" }, objEAL.SortExpression) >= 0 ? objEAL.SortExpression : "EmployeeName";
+            string page = "SELECT e.EmployeeId, e.EmployeeCode, e.ClockingNumber, CONCAT(e.FirstName, ' ', e.LastName) AS EmployeeName " + employees
+                + " ORDER BY " + sort + " LIMIT " + Math.Max(objEAL.PageIndex - 1, 0) * objEAL.PageRecord + ", " + objEAL.PageRecord;
+            return GetDataSet(page + "; SELECT COUNT(*) " + employees + ";"
+                + " SELECT b.AbsenceBookingHeaderIDref AS AbsenceBookingID, b.EmployeeIdRef AS EmployeeIdref, MONTH(b.AbsenceDate) AS AbsenceMonth, DAY(b.AbsenceDate) AS AbsenceDay, c.DisplayColor"
+                + " FROM AbsenceBooking b JOIN AbsenceCode c ON c.AbsenceCodeID = b.AbsenceCodeIDref JOIN (" + page + ") p ON p.EmployeeId = b.EmployeeIdRef"
+                + " WHERE b.AbsenceDate BETWEEN @FromDate AND @ToDate AND b.AbsenceCodeIDref IN " + InList(objEAL.AbsenceCodeList, "Code", parameters), parameters.ToArray());
         }
 
         private static object[] FilterParameters(clsEmployeeEAL e, decimal userId)

@@ -20,7 +20,7 @@ namespace EAL
             {
                 if (dt.Columns.Contains(property.Name) && dt.Rows[0][property.Name] != DBNull.Value)
                 {
-                    property.SetValue(this, Convert.ChangeType(dt.Rows[0][property.Name], property.PropertyType), null);
+                    property.SetValue(this, Convert.ChangeType(dt.Rows[0][property.Name], Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType), null);
                 }
             }
         }

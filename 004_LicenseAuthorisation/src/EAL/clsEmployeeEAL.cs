@@ -22,6 +22,7 @@ namespace EAL
         public string LastName { get; set; }
         public string ClockingNumber { get; set; }
         public decimal CompanyIdRef { get; set; }
+        public decimal PayrollCalendarIdref { get; set; }
         public decimal BranchIdRef { get; set; }
         public decimal DepartmentIdRef { get; set; }
         public decimal DesignationIdRef { get; set; }
@@ -72,5 +73,14 @@ namespace EAL
         public DataTable dtWorkingRuleDetails { get; set; }
         public DataTable dtAppliedPatternDetails { get; set; }
         public DataTable dtEmployeeDeviceConfig { get; set; }
+
+        // The holiday planner's page of employees and its booking filter.
+        public int PageIndex { get; set; }
+        public int PageRecord { get; set; }
+        public string SortExpression { get; set; }
+        public string SortDirection { get; set; }
+        public DateTime FromDate { get; set; }
+        public DateTime ToDate { get; set; }
+        public string AbsenceCodeList { get; set; }
     }
 }
