@@ -323,8 +323,34 @@ CREATE TABLE ShiftSchedule (
   EmployeeIdRef BIGINT NOT NULL REFERENCES Employee (EmployeeId),
   WorkingRuleIDref DECIMAL(18,0) NOT NULL,
   ScheduleDate DATE NOT NULL,
+  StartTime DATETIME NULL, EndTime DATETIME NULL,
+  -- The second part of a split shift.
+  StartTime2 DATETIME NULL, EndTime2 DATETIME NULL,
+  Role DECIMAL(18,0) NULL, Role2 DECIMAL(18,0) NULL,
+  IsMainShift TINYINT(1) NOT NULL DEFAULT 1, IsSplitShift TINYINT(1) NOT NULL DEFAULT 0,
+  IsIgnoreBreakRule TINYINT(1) NOT NULL DEFAULT 0, NoOfBreaks INT NOT NULL DEFAULT 0,
+  DisplayColor VARCHAR(10) NULL,
   AppliedPatternIDref BIGINT NULL REFERENCES AppliedPattern (AppliedPatternID),
-  IsApproved TINYINT(1) NOT NULL DEFAULT 0
+  IsApproved TINYINT(1) NOT NULL DEFAULT 0,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL
+);
+
+-- A shift's scheduled breaks, and its daily overtime targets (Day 1 Monday to 7 Sunday when per day).
+CREATE TABLE ShiftScheduleBreak (
+  ShiftScheduleBreakID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  ShiftScheduleIDref BIGINT NOT NULL,
+  BreakStartTime DATETIME NOT NULL, BreakEndTime DATETIME NOT NULL,
+  IsPaidBreak TINYINT(1) NOT NULL DEFAULT 0,
+  FOREIGN KEY (ShiftScheduleIDref) REFERENCES ShiftSchedule (ShiftScheduleID) ON DELETE CASCADE
+);
+
+CREATE TABLE ShiftScheduleOverTimeTarget (
+  ShiftScheduleOverTimeTargetID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  ShiftScheduleIDref BIGINT NOT NULL,
+  Day INT NULL,
+  TargetHours VARCHAR(10) NOT NULL,
+  TimeCategoryIDref DECIMAL(18,0) NULL,
+  FOREIGN KEY (ShiftScheduleIDref) REFERENCES ShiftSchedule (ShiftScheduleID) ON DELETE CASCADE
 );
 
 CREATE TABLE TimeCategory (

@@ -22,6 +22,30 @@ public class AdminBaseClass : ControlBase
         return new System.Web.UI.HtmlTextWriter(tw, string.Empty);
     }
 
+    /// <summary>
+    /// "from|to|days" for a date search: the end date is the start plus the days given (when
+    /// daysSetEndDate and a number of days is given), else the days are counted from the two dates;
+    /// "" when the start date is not a date.
+    /// </summary>
+    public static string SetToDateAndDays(string fromDate, string toDate, string days, bool daysSetEndDate)
+    {
+        DateTime from, to;
+        int count;
+        if (!DateTime.TryParse(fromDate, out from))
+        {
+            return "";
+        }
+        if (daysSetEndDate && int.TryParse(days, out count) && count > 0)
+        {
+            to = from.AddDays(count - 1);
+        }
+        else
+        {
+            to = DateTime.TryParse(toDate, out to) && to >= from ? to : from;
+        }
+        return from.ToShortDateString() + "|" + to.ToShortDateString() + "|" + ((to - from).Days + 1);
+    }
+
     protected override void OnLoad(EventArgs e)
     {
         IMasterPage master = Master as IMasterPage;

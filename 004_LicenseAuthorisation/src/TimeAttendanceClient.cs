@@ -3,3 +3,4 @@ namespace TimeAttendanceClient { }
 namespace TA.AuthenticationLibrary { }
 namespace TA.BusinessLogicLayer { }
 namespace TA.ClientData { }
+namespace TimeAttendanceManager { }

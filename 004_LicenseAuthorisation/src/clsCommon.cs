@@ -423,7 +423,7 @@ public class clsCommon
     }
 
 
-    public static void FillCompanyDropdown(DropDownList ddlDepartment, string strSelectString, string strSelectValue, bool blnSelectMessage)
+    public static void FillCompanyDropdown(DropDownList ddlDepartment, string strSelectString, string strSelectValue = "", bool blnSelectMessage = true)
     {
 
         DAL.clsCompanyDAL objCompanyDAL = new DAL.clsCompanyDAL();
@@ -1507,6 +1507,8 @@ public class clsCommon
             case "manageemployee.aspx":
             case "employee.aspx":
             case "employeeexportpopup.aspx":
+            case "applypatterntabforemployeepopup.aspx":
+            case "normaltimeovertimepopupforemployee.aspx":
                 intMenuID = clsEnum.Menu.Manage_Employee.GetHashCode(); break;
 
             case "absencewizard.aspx":
@@ -1528,6 +1530,7 @@ public class clsCommon
             case "shiftwizard.aspx":
             case "copypasteandapplypatternpopup.aspx":
             case "normaltimeovertimepopup.aspx":
+            case "shiftschedule.aspx":
             case "scheduledpatternlist.aspx":
             case "employeepattern.aspx":
                 intMenuID = clsEnum.Menu.Schedule_Planner.GetHashCode(); break;
@@ -1600,7 +1603,7 @@ public class clsCommon
     /// </summary>
     /// <param name="objDataTable"></param>
     /// <returns></returns>
-    public static string ValidateTotalTargetHours(DataTable dtOvertimeTarget, string targetColumnName, int ValidHours, string PayrollCalenderType, bool IsdtOvertimeTargetWeekday, int MinimumOverTimeTarget = 2)
+    public static string ValidateTotalTargetHours(DataTable dtOvertimeTarget, string targetColumnName, int ValidHours, string PayrollCalenderType = "", bool IsdtOvertimeTargetWeekday = false, int MinimumOverTimeTarget = 2)
     {
         string strErrMsg = string.Empty;
 

@@ -28,6 +28,14 @@ public class clsSendEmail : clsEnum
             body.Append("<p>Dear " + HttpUtility.HtmlEncode(clsCheckDBNull.ToStr(user["UserName"])) + ",</p>");
             body.Append("<p>Your password is: " + HttpUtility.HtmlEncode(new clsEncryptionDecryption().GetDecrypt(clsCheckDBNull.ToStr(user["Password"]))) + "</p>");
         }
+        else if (emailType == EmailTypes.EMPLOYEE_SHIFT_SCHEDULES)
+        {
+            // The rota arrives as the HTML the schedule planner made of it.
+            DataRow rota = dtData.Rows[0];
+            subject = "Your rota " + clsCheckDBNull.ToStr(rota["ScheduleDuration"]);
+            body.Append("<p>Dear " + HttpUtility.HtmlEncode(clsCheckDBNull.ToStr(rota["EmployeeName"])) + ",</p>");
+            body.Append(clsCheckDBNull.ToStr(rota["EmployeeSchedulePlanner"]));
+        }
         else
         {
             subject = clsCommon.ClearTextFromEnum(emailType.ToString());

@@ -1,8 +1,10 @@
 // STAND-IN for DayPilot's context menu (the library can't be had here), written for this project; it
 // is not the real library. Renders nothing itself: a DayPilotScheduler writes the menu's items as
-// plain post-back links on each event whose ContextMenuClientName is this menu's ClientObjectName
-// (or, when an event names no menu, on every event of the scheduler whose ContextMenuID is this
-// menu's ID). Clicking one raises the scheduler's EventMenuClick with the item's Action as Command.
+// plain links on each event whose ContextMenuClientName is this menu's ClientObjectName (or, when an
+// event names no menu, on every event of the scheduler whose ContextMenuID is this menu's ID), and
+// its JavaScript items on each day cell when the scheduler's ContextMenuSelectionID is this menu's
+// ID. Clicking a post-back item raises the scheduler's EventMenuClick with the item's Command (or
+// Action) as Command; a JavaScript item runs its script (see MenuItem).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

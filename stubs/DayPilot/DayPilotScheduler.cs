@@ -4,8 +4,11 @@
 // of columns whose values each event carries as its Tag). The control renders an HTML table: one row
 // per resource (name and extra columns), one column per day from StartDate for Days days, and in each
 // cell the events of that resource on that day, as the page's BeforeEventRender shapes them, each
-// followed by one post-back link per item of its context menu (raising EventMenuClick) and, when
-// BubbleID names a DayPilotBubble, a "Details" link whose bubble HTML is shown below the grid. A
+// followed by one link per item of its context menu (a post-back raising EventMenuClick, or the item's
+// JavaScript run with "e" = {value, start, end, resource, text}) and, when BubbleID names a
+// DayPilotBubble, a "Details" link whose bubble HTML is shown below the grid. When
+// ContextMenuSelectionID names a menu, each day cell also offers that menu's JavaScript items in a
+// drop-down list, run with "e" = {start, end, resource} (the day; dates as yyyy-MM-ddTHH:mm:ss). A
 // message given to UpdateWithMessage is shown above the grid. Resources and events are kept in view
 // state, so the grid survives a postback that does not bind again. Export draws the same grid as an
 // image (row headers and event texts) with System.Drawing.
@@ -86,6 +89,9 @@ namespace DayPilot.Web.Ui
 
         /// <summary>ID of the DayPilotMenu offered on events whose ContextMenuClientName is left empty.</summary>
         public string ContextMenuID { get; set; }
+
+        /// <summary>ID of the DayPilotMenu whose JavaScript items each day cell offers (the real control's time-range selection menu).</summary>
+        public string ContextMenuSelectionID { get; set; }
 
         /// <summary>ID of the DayPilotBubble raised by each event's "Details" link.</summary>
         public string BubbleID { get; set; }
@@ -230,6 +236,8 @@ namespace DayPilot.Web.Ui
             BeforeEventRenderEventArgs[] shown;
             Prepare(out corner, out rowHeaders, out shown);
             DayPilotMenu defaultMenu = string.IsNullOrEmpty(ContextMenuID) ? null : NamingContainer.FindControl(ContextMenuID) as DayPilotMenu;
+            DayPilotMenu cellMenu = string.IsNullOrEmpty(ContextMenuSelectionID) ? null : NamingContainer.FindControl(ContextMenuSelectionID) as DayPilotMenu;
+            List<Menu.MenuItem> cellItems = cellMenu == null || !cellMenu.Visible ? new List<Menu.MenuItem>() : cellMenu.MenuItems.Where(i => i.IsClientSide).ToList();
             bool hasBubble = Bubble != null;
             ILookup<string, int> byResource = EventsByResource();
 
@@ -285,9 +293,17 @@ namespace DayPilot.Web.Ui
                         writer.Write(ev.InnerHTML);
                         if (menu != null)
                         {
+                            SchedulerEvent source = events[index];
                             foreach (Menu.MenuItem item in menu.MenuItems)
                             {
-                                RenderLink(writer, "menu:" + index.ToString(CultureInfo.InvariantCulture) + ":" + item.Action, item.Text);
+                                if (item.IsClientSide)
+                                {
+                                    RenderScriptLink(writer, ClientObject("value", source.Value, "start", source.Start, "end", source.End, "resource", source.ResourceId, "text", source.Text), item);
+                                }
+                                else
+                                {
+                                    RenderLink(writer, "menu:" + index.ToString(CultureInfo.InvariantCulture) + ":" + item.CommandName, item.Text);
+                                }
                             }
                         }
                         if (hasBubble)
@@ -295,6 +311,11 @@ namespace DayPilot.Web.Ui
                             RenderLink(writer, "bubble:" + index.ToString(CultureInfo.InvariantCulture), "Details");
                         }
                         writer.RenderEndTag();
+                    }
+                    if (cellItems.Count > 0)
+                    {
+                        DateTime day = StartDate.Date.AddDays(d);
+                        RenderCellMenu(writer, ClientObject("start", day, "end", day.AddDays(1), "resource", Resources[r].Id), cellItems);
                     }
                     writer.RenderEndTag();
                 }
@@ -451,6 +472,50 @@ namespace DayPilot.Web.Ui
             writer.RenderBeginTag(HtmlTextWriterTag.A);
             writer.WriteEncodedText(text ?? "");
             writer.RenderEndTag();
+        }
+
+        /// <summary>A link running the item's JavaScript with "e" set to the object given.</summary>
+        private static void RenderScriptLink(HtmlTextWriter writer, string clientObject, Menu.MenuItem item)
+        {
+            writer.Write(' ');
+            writer.AddAttribute(HtmlTextWriterAttribute.Href, "#");
+            writer.AddAttribute(HtmlTextWriterAttribute.Onclick, "var e=" + clientObject + ";" + item.JavaScript + ";return false;");
+            writer.RenderBeginTag(HtmlTextWriterTag.A);
+            writer.WriteEncodedText(item.Text ?? "");
+            writer.RenderEndTag();
+        }
+
+        /// <summary>A drop-down list of the day cell's menu items (no name, so it is not posted): choosing one runs its JavaScript.</summary>
+        private static void RenderCellMenu(HtmlTextWriter writer, string clientObject, List<Menu.MenuItem> items)
+        {
+            string script = "var e=" + clientObject + ";var i=this.selectedIndex;this.selectedIndex=0;switch(i){"
+                + string.Concat(items.Select((item, i) => "case " + (i + 1).ToString(CultureInfo.InvariantCulture) + ":" + item.JavaScript + ";break;")) + "}";
+            writer.AddAttribute(HtmlTextWriterAttribute.Onchange, script);
+            writer.AddAttribute(HtmlTextWriterAttribute.Title, "Menu");
+            writer.RenderBeginTag(HtmlTextWriterTag.Select);
+            writer.RenderBeginTag(HtmlTextWriterTag.Option);
+            writer.Write("...");
+            writer.RenderEndTag();
+            foreach (Menu.MenuItem item in items)
+            {
+                writer.RenderBeginTag(HtmlTextWriterTag.Option);
+                writer.WriteEncodedText(item.Text ?? "");
+                writer.RenderEndTag();
+            }
+            writer.RenderEndTag();
+        }
+
+        /// <summary>A JavaScript object literal of the name/value pairs given (dates as yyyy-MM-ddTHH:mm:ss).</summary>
+        private static string ClientObject(params object[] pairs)
+        {
+            List<string> members = new List<string>();
+            for (int i = 0; i + 1 < pairs.Length; i += 2)
+            {
+                object value = pairs[i + 1];
+                string text = value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) : Convert.ToString(value, CultureInfo.InvariantCulture);
+                members.Add(pairs[i] + ":'" + HttpUtility.JavaScriptStringEncode(text ?? "") + "'");
+            }
+            return "{" + string.Join(",", members) + "}";
         }
 
         private static object Field(DataRow row, string column)

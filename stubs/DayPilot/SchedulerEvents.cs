@@ -102,7 +102,7 @@ namespace DayPilot.Web.Ui.Events
             Tag = ev.Tag;
         }
 
-        /// <summary>The Action of the menu item clicked.</summary>
+        /// <summary>The Command (or, when it has none, the Action) of the menu item clicked.</summary>
         public string Command { get; private set; }
 
         public string Value { get; private set; }

@@ -186,6 +186,21 @@ namespace DAL
                 new List<object>(FilterParameters(objEAL, userId)) { "@EmployeeId", objEAL.EmployeeId }.ToArray());
         }
 
+        /// <summary>
+        /// The shift wizard's employees: current ones in the user's scope working on the day under the
+        /// rule (any rule when 0), the one whose id is set (-1 none) or those found by code,
+        /// department or company, with the rule they work under that day.
+        /// </summary>
+        public DataTable SelectCustomRecordsByWorkingRuleAndDate(clsEmployeeEAL objEAL, decimal userId)
+        {
+            return GetTable("SELECT e.EmployeeId, e.EmployeeCode, CONCAT(e.FirstName, ' ', e.LastName) AS EmployeeName, w.WorkingRuleName, r.WorkingRuleIDref, c.CompanyName, d.DepartmentName"
+                + " FROM Employee e JOIN EmployeeWorkingRule r ON r.EmployeeIdRef = e.EmployeeId AND @ShiftDate BETWEEN r.EffectiveStartDate AND IFNULL(r.EffectiveEndDate, '9999-12-31')"
+                + " JOIN WorkingRule w ON w.WorkingRuleID = r.WorkingRuleIDref LEFT JOIN Company c ON c.CompanyID = e.CompanyIdRef LEFT JOIN Department d ON d.DepartmentId = e.DepartmentIdRef"
+                + " WHERE e.EmployeeStatus <> 'T' AND (@WorkingRuleIDref = 0 OR r.WorkingRuleIDref = @WorkingRuleIDref) AND (@EmployeeId = 0 OR e.EmployeeId = @EmployeeId) AND " + EmployeeFilter
+                + " AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ") ORDER BY e.EmployeeCode",
+                new List<object>(FilterParameters(objEAL, userId)) { "@EmployeeId", objEAL.EmployeeId, "@WorkingRuleIDref", objEAL.WorkingRuleIDref, "@ShiftDate", objEAL.ShiftDate.Date }.ToArray());
+        }
+
         public DataTable SelectById(decimal employeeId, decimal userId)
         {
             return SelectCustomRecords(new clsEmployeeEAL { EmployeeId = employeeId }, userId);

@@ -159,6 +159,13 @@ namespace DAL
             return InsertRow("INSERT INTO " + table + " (" + string.Join(", ", names) + ") VALUES (@" + string.Join(", @", names) + ")", parameters.ToArray());
         }
 
+        /// <summary>The overtime options of the rule, one row each.</summary>
+        public DataTable SelectWorkingRuleDetails(clsWorkingRuleEAL objEAL)
+        {
+            return GetTable("SELECT w.WorkingRuleID, w.WorkingRuleName, o.OvertimeOptions, o.OverTimeCalculationType FROM WorkingRule w"
+                + " JOIN WorkingRuleOverTimeOption o ON o.WorkingRuleIDref = w.WorkingRuleID WHERE w.WorkingRuleID = @Id", "@Id", objEAL.WorkingRuleID);
+        }
+
         public DataTable SelectByCriteria(clsWorkingRuleEAL objEAL)
         {
             return GetTable("SELECT WorkingRuleID, WorkingRuleName FROM WorkingRule ORDER BY WorkingRuleName");

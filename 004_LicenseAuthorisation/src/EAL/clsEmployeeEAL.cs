@@ -82,5 +82,9 @@ namespace EAL
         public DateTime FromDate { get; set; }
         public DateTime ToDate { get; set; }
         public string AbsenceCodeList { get; set; }
+
+        // The shift wizard's employees on a working rule on a day.
+        public decimal WorkingRuleIDref { get; set; }
+        public DateTime ShiftDate { get; set; }
     }
 }

@@ -6,6 +6,7 @@ namespace EAL
     public class clsSchedulePatternsEAL
     {
         public decimal SchedulePatternID { get; set; }
+        public string PatternName { get; set; }
         public decimal EmployeeIDref { get; set; }
         public DateTime PatternStartDate { get; set; }
         public DateTime PatternEndDate { get; set; }
