@@ -94,6 +94,12 @@ namespace Tests
             return FormFields(Html).TryGetValue(Field(id), out value) ? value : null;
         }
 
+        /// <summary>Calls a page's [WebMethod] with its arguments as JSON, as the page's script does.</summary>
+        public string PostJson(string path, string json)
+        {
+            return client.PostAsync(path, new StringContent(json, System.Text.Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
+        }
+
         public string PostBack(string eventTarget, string argument = "")
         {
             return Post(new Dictionary<string, string> { { "__EVENTTARGET", eventTarget }, { "__EVENTARGUMENT", argument } });
