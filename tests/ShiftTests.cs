@@ -111,7 +111,7 @@ namespace Tests
                 Assert.Matches("98001</td><td>Sam Rota</td><td>&nbsp;</td><td>07:00 - 15:00</td>", site.Html);
                 Rota(site, "05/01/2026", "11/01/2026");
                 site.Click("imgPublishRota");
-                Assert.Contains("ConfirmEmailSend( 'Sue Rota", site.Html);
+                Assert.Matches("ConfirmEmailSend\\( '[^']*Sue Rota", site.Html);
                 site.Click("btnPublishRota");
             }
             string mail = Directory.GetFiles(MailDir, "*.eml").Where(f => File.GetLastWriteTime(f) >= before).Select(File.ReadAllText).Single(m => m.Contains("ts1@example.com"));

@@ -14,6 +14,7 @@ namespace Tests
         {
             WebSite.Scalar("DELETE FROM EmployeeWorkingRule WHERE WorkingRuleIDref IN (SELECT WorkingRuleID FROM WorkingRule WHERE WorkingRuleName LIKE CONCAT(@p0, '%'))"
                 + " OR EmployeeIdRef IN (SELECT EmployeeId FROM Employee WHERE EmployeeCode LIKE 'TF%'); DELETE FROM ShiftSchedule WHERE EmployeeIdRef IN (SELECT EmployeeId FROM Employee WHERE EmployeeCode LIKE 'TF%');"
+                + " DELETE FROM EmployeeDeviceConfiguration WHERE EmployeeIDref IN (SELECT EmployeeId FROM Employee WHERE EmployeeCode LIKE 'TF%');"
                 + " DELETE FROM Employee WHERE EmployeeCode LIKE 'TF%'; DELETE FROM WorkingRule WHERE WorkingRuleName LIKE CONCAT(@p0, '%');"
                 + " INSERT IGNORE INTO TimeCategory (CategoryCode, CategoryName) VALUES ('TFOT', 'TF Overtime'), ('TFNT', 'TF Normal')", "@p0", prefix);
         }

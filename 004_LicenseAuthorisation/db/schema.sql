@@ -142,10 +142,12 @@ CREATE TABLE ClockingDevice (
   ClockingDeviceName VARCHAR(200) NOT NULL
 );
 
+-- The import file types a device supports; FileCategory is clsEnum.ImportFileCategory.
 CREATE TABLE ClockingDeviceFileType (
   ClockingDeviceIDref DECIMAL(18,0) NOT NULL,
   FileIDref DECIMAL(18,0) NOT NULL,
   FileName VARCHAR(200) NOT NULL,
+  FileCategory INT NOT NULL,
   PRIMARY KEY (ClockingDeviceIDref, FileIDref)
 );
 
@@ -413,4 +415,72 @@ CREATE TABLE AbsenceBooking (
   LeaveMinutes INT NOT NULL DEFAULT 0,
   LeaveDays DECIMAL(8,2) NOT NULL DEFAULT 0,
   FOREIGN KEY (AbsenceBookingHeaderIDref) REFERENCES AbsenceBookingHeader (AbsenceBookingHeaderID) ON DELETE CASCADE
+);
+
+-- Clockings as recorded (imported or added by hand): ClockingDateTime as amended, OriginalClockingDateTime
+-- as first recorded; ClockingType is clsEnum.ClockingType.
+CREATE TABLE ClockingData (
+  ActualClockingID VARCHAR(40) PRIMARY KEY,
+  OriginalClockingID VARCHAR(40) NULL,
+  EmployeeIDref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  ClockingNumber VARCHAR(50) NULL,
+  ClockingDate DATE NOT NULL,
+  ClockingDateTime DATETIME NOT NULL,
+  OriginalClockingDateTime DATETIME NOT NULL,
+  ClockingType INT NOT NULL DEFAULT 1,
+  ClockingDeviceConfigurationIDref BIGINT NULL,
+  Location_Lat DECIMAL(10,6) NULL, Location_Long DECIMAL(10,6) NULL,
+  IsDeleted TINYINT(1) NOT NULL DEFAULT 0, IsChanged TINYINT(1) NOT NULL DEFAULT 0,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
+);
+
+-- What the calculation (clsEmployeeDAL.CalculateClockingData) stores for an employee's day: the
+-- clockings paired and rounded by the working rule, the day's totals (minutes), the hours by time
+-- category and the warnings.
+CREATE TABLE RoundedClockingData (
+  RoundedClockingID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIDref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  ClockingDate DATE NOT NULL,
+  ShiftNumber INT NOT NULL DEFAULT 1,
+  ClockingDateTime DATETIME NOT NULL,
+  IsIn TINYINT(1) NOT NULL,
+  ActualClockingIDref VARCHAR(40) NULL,
+  ClockingDataStatusIDref DECIMAL(18,0) NULL
+);
+
+CREATE TABLE ClockingDaySummary (
+  EmployeeIDref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  ClockingDate DATE NOT NULL,
+  WorkingRuleIDref BIGINT NOT NULL,
+  ShiftScheduleIDref BIGINT NULL,
+  TotalHours INT NOT NULL DEFAULT 0, PaidBreaks INT NOT NULL DEFAULT 0, UnPaidBreaks INT NOT NULL DEFAULT 0,
+  ShiftTime INT NOT NULL DEFAULT 0, AbsentDays DECIMAL(8,2) NOT NULL DEFAULT 0,
+  ClockingDataStatusIDref DECIMAL(18,0) NULL,
+  PRIMARY KEY (EmployeeIDref, ClockingDate)
+);
+
+CREATE TABLE ClockingCategoryHours (
+  EmployeeIDref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  ClockingDate DATE NOT NULL,
+  TimeCategoryIDref BIGINT NOT NULL,
+  Minutes INT NOT NULL
+);
+
+CREATE TABLE EmployeeWarning (
+  EmployeeWarningID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIDref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  ClockingDate DATE NOT NULL,
+  ClockingDataStatusIDref DECIMAL(18,0) NOT NULL,
+  IsClockingError TINYINT(1) NOT NULL DEFAULT 0
+);
+
+-- Templates to be sent from one face scanner to others (PopupFaceScanners); no device is called.
+CREATE TABLE ClockingDeviceTemplateManagement (
+  ClockingDeviceTemplateManagementID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  FromMachineID DECIMAL(18,0) NOT NULL,
+  ToMachineID VARCHAR(500) NOT NULL,
+  IsSent TINYINT(1) NOT NULL DEFAULT 0,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
+  ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
 );

@@ -43,3 +43,12 @@ INSERT INTO Company (CompanyCode, CompanyName) VALUES ('HO', 'Head Office');
 
 -- The working rule that a new employee gets when none is chosen.
 INSERT INTO WorkingRule (WorkingRuleName, StartDate, PayrollPeriodTypeID) VALUES ('Standard', '2026-01-05', 1);
+
+-- Clocking devices (clsEnum.ClockingDevices) and the import files each supports (clsEnum.ImportFileCategory).
+INSERT INTO ClockingDevice (ClockingDeviceID, ClockingDeviceName) VALUES
+  (1, 'Anviz Fingerprint Terminal'), (2, 'Hanvon Face Scanner'), (3, 'Handreader'), (4, 'Anviz Proximity Card'), (5, 'CSV Reader');
+INSERT INTO ClockingDeviceFileType (ClockingDeviceIDref, FileIDref, FileName, FileCategory)
+  SELECT d.ClockingDeviceID, f.FileCategory, f.FileName, f.FileCategory FROM ClockingDevice d JOIN (
+    SELECT 1 AS FileCategory, 'CSV file' AS FileName UNION ALL SELECT 2, 'Excel file' UNION ALL SELECT 3, 'Fixed column width text file'
+    UNION ALL SELECT 4, 'Delimited text file' UNION ALL SELECT 5, 'Fixed format file' UNION ALL SELECT 6, 'USB import file') f
+  ON f.FileCategory <> 6 OR d.ClockingDeviceID IN (1, 4);

@@ -46,6 +46,11 @@ public class AdminBaseClass : ControlBase
         return from.ToShortDateString() + "|" + to.ToShortDateString() + "|" + ((to - from).Days + 1);
     }
 
+    /// <summary>The Excel exports render grids on their own, outside the page's form.</summary>
+    public override void VerifyRenderingInServerForm(System.Web.UI.Control control)
+    {
+    }
+
     protected override void OnLoad(EventArgs e)
     {
         IMasterPage master = Master as IMasterPage;

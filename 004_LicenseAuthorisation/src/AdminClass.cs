@@ -41,6 +41,7 @@ public class AdminClass : IDisposable
         clsCommon.DisposeOf(objLicenseDAL);
         SessionUtility.IsEnableRosterToRoll = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsEnableRosterToRoll"])));
         SessionUtility.IsAllowEmployeeInformation = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsAllowEmployeeInformation"])));
+        SessionUtility.IsViewWhosIn = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsViewWhosIn"])));
         SessionUtility.IsAllowEmployeeClocking = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsAllowEmployeeClocking"])));
         DAL.clsSystemSettingsDAL objSettingsDAL = new DAL.clsSystemSettingsDAL();
         DataTable dtSettings = objSettingsDAL.Select();

@@ -1,4 +1,5 @@
 using System;
+using TAClientCommon;
 using System.Data;
 using System.Collections.Generic;
 using System.Web;

@@ -1469,6 +1469,7 @@ public class clsCommon
             case "absencecolorcodelist.aspx":
             case "clockingdatakeyinfo.aspx":
             case "clockingdatasymbol.aspx":
+            case "whosinpopup.aspx":
                 intMenuID = -1; break;
 
             case "mylicense.aspx": intMenuID = clsEnum.Menu.License_Details.GetHashCode(); break;
@@ -1524,6 +1525,7 @@ public class clsCommon
             case "viewamenddata.aspx":
             case "employeewarningsandclockingerrorlist.aspx":
             case "manageclockingdata.aspx":
+            case "viewamenddataemployee.aspx":
                 intMenuID = clsEnum.Menu.View_Employee_Timesheet.GetHashCode(); break;
 
             case "shiftplanner.aspx":

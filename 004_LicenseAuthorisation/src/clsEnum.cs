@@ -218,6 +218,12 @@ public class clsEnum
         Monthly = 4
     }
 
+    public enum ClockingType
+    {
+        Imported = 1,
+        ManualAdded = 2
+    }
+
     public enum ClockingVersion
     {
         DeletedClocking = 1,

@@ -32,7 +32,7 @@ public partial class Maintenance_viewamenddata : AdminBaseClass
     /// <summary>
     /// Calculate data for selected date range.
     /// </summary>
-    [WebMethod]
+    [WebMethod(EnableSession = true)]
     public static decimal CalculateClocking(string CalculationDate, string NewCalculationDate, string isCalculationDone)
     {
         decimal result = -1;

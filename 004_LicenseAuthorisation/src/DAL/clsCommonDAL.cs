@@ -10,6 +10,12 @@ namespace DAL
     public static class clsCommonDAL
     {
         /// <summary>The sheet's rows, in columns Field0, Field1, ...; the first row is left out when it is a header.</summary>
+        /// <summary>The sheet as it is, its first row included: the import reads its columns and, for a header row, their names.</summary>
+        public static DataTable SelectExcelSheetSchema(string filePath, bool isFirstLineHeader)
+        {
+            return SelectExcelSheetData(filePath, false);
+        }
+
         public static DataTable SelectExcelSheetData(string filePath, bool isFirstLineHeader)
         {
             DataTable dtData = new DataTable();

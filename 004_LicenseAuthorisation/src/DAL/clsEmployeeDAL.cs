@@ -5,7 +5,7 @@ using EAL;
 
 namespace DAL
 {
-    public class clsEmployeeDAL : clsDALBase
+    public partial class clsEmployeeDAL : clsDALBase
     {
         private const string EmployeeFilter = "e.EmployeeCode LIKE CONCAT('%', @EmployeeCode, '%') AND e.FirstName LIKE CONCAT('%', @FirstName, '%')"
             + " AND e.LastName LIKE CONCAT('%', @LastName, '%') AND IFNULL(e.ClockingNumber, '') LIKE CONCAT('%', @ClockingNumber, '%')"

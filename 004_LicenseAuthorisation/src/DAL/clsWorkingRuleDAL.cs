@@ -198,7 +198,7 @@ namespace DAL
         {
             DataTable dtPeriods = new DataTable();
             dtPeriods.Columns.Add("ClockingPeriod", typeof(string));
-            dtPeriods.Columns.Add("ClockingDate", typeof(string));
+            dtPeriods.Columns.Add("ClockingDate", typeof(DateTime));
             dtPeriods.Columns.Add("IsCurrentPeriod", typeof(int));
             DataTable dtRule = GetTable("SELECT StartDate, PayrollPeriodTypeID FROM WorkingRule WHERE WorkingRuleID = @WorkingRuleID", "@WorkingRuleID", objEAL.WorkingRuleID);
             if (dtRule.Rows.Count == 0)
@@ -214,7 +214,7 @@ namespace DAL
                     : start.AddDays(type == clsEnum.PayrollCalendarType.Bi_Weekly ? 14 : type == clsEnum.PayrollCalendarType.Four_Weekly ? 28 : 7);
                 DataRow row = dtPeriods.NewRow();
                 row["ClockingPeriod"] = start.ToString("dd/MM/yyyy") + " - " + next.AddDays(-1).ToString("dd/MM/yyyy");
-                row["ClockingDate"] = start.ToString("yyyy-MM-dd");
+                row["ClockingDate"] = start;
                 row["IsCurrentPeriod"] = today < next ? 1 : 0;
                 dtPeriods.Rows.InsertAt(row, 0);
                 start = next;

@@ -86,5 +86,15 @@ namespace EAL
         // The shift wizard's employees on a working rule on a day.
         public decimal WorkingRuleIDref { get; set; }
         public DateTime ShiftDate { get; set; }
+
+        // Clocking data: a day's clockings of a version (clsEnum.ClockingVersion), the timesheet's
+        // search and period, and the calculation's start.
+        public DateTime ClockingDate { get; set; }
+        public int ClockingVersion { get; set; }
+        public DataTable dtClockingData { get; set; }
+        public DateTime WorkingRulePeriodDate { get; set; }
+        public string EmployeeSearchString { get; set; }
+        public string CalculationStartDate { get; set; }
+        public bool IsSingleWorkingRule { get; set; }
     }
 }

@@ -1,0 +1,7 @@
+namespace EAL
+{
+    public class clsEmployeeLoginEAL
+    {
+        public string ActualClockingID { get; set; }
+    }
+}
