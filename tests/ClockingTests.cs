@@ -14,14 +14,14 @@ namespace Tests
     [Collection("site")]
     public class ClockingTests
     {
-        static long Reset()
+        internal static long Reset()
         {
             const string employee = "(SELECT EmployeeId FROM Employee WHERE EmployeeCode = 'TC1')";
             WebSite.Scalar("DELETE FROM ClockingData WHERE EmployeeIDref IN " + employee + "; DELETE FROM RoundedClockingData WHERE EmployeeIDref IN " + employee + ";"
                 + " DELETE FROM ClockingDaySummary WHERE EmployeeIDref IN " + employee + "; DELETE FROM ClockingCategoryHours WHERE EmployeeIDref IN " + employee + ";"
                 + " DELETE FROM EmployeeWarning WHERE EmployeeIDref IN " + employee + "; DELETE FROM AbsenceBookingHeader WHERE EmployeeIdref IN " + employee + ";"
                 + " DELETE FROM ShiftSchedule WHERE EmployeeIdRef IN " + employee + "; DELETE FROM EmployeeWorkingRule WHERE EmployeeIdRef IN " + employee + ";"
-                + " DELETE FROM EmployeeDeviceConfiguration WHERE EmployeeIDref IN " + employee + "; UPDATE Users SET EmployeeId = NULL WHERE EmployeeId IN " + employee + ";"
+                + " DELETE FROM EmployeeDeviceConfiguration WHERE EmployeeIDref IN " + employee + "; DELETE FROM EmployeeTimeSheet WHERE EmployeeIDref IN " + employee + "; UPDATE Users SET EmployeeId = NULL WHERE EmployeeId IN " + employee + ";"
                 + " DELETE FROM Employee WHERE EmployeeCode = 'TC1'; DELETE FROM WorkingRule WHERE WorkingRuleName = 'TC rule';"
                 + " INSERT IGNORE INTO TimeCategory (CategoryCode, CategoryName) VALUES ('TCN', 'TC normal'), ('TCO', 'TC overtime');"
                 + " INSERT INTO WorkingRule (WorkingRuleName, StartDate, PayrollPeriodTypeID, NormalRateTimeCategoryIDref, DuringShiftINClockingRounding, DuringShiftINClockingGrace,"
@@ -41,12 +41,12 @@ namespace Tests
             return WebSite.Count("SELECT EmployeeId FROM Employee WHERE EmployeeCode = 'TC1'");
         }
 
-        static long Rule()
+        internal static long Rule()
         {
             return WebSite.Count("SELECT WorkingRuleID FROM WorkingRule WHERE WorkingRuleName = 'TC rule'");
         }
 
-        static string Import(WebSite site, string csv)
+        internal static string Import(WebSite site, string csv)
         {
             site.Get("Admin/ImportTAFile.aspx");
             site.Select("ddlDevice", "5");
@@ -56,7 +56,7 @@ namespace Tests
         }
 
         /// <summary>The timesheet of TC1 for the week of 5 January, calculated.</summary>
-        static string Timesheet(WebSite site)
+        internal static string Timesheet(WebSite site)
         {
             site.Get("Maintenance/viewamenddata.aspx");
             site.Select("drpWorkingRules", Rule().ToString());

@@ -7,11 +7,25 @@ CREATE TABLE Languages (
   IsActive TINYINT(1) NOT NULL DEFAULT 1
 );
 
+-- The system settings (Admin/systemsettings.aspx): display units (clsEnum.DurationDisplayUnits,
+-- clsEnum.Holiday_Sick_Day_DisplayUnit), switches, page size and the absence codes of the warnings.
 CREATE TABLE SystemSettings (
   SystemSettingsID INT AUTO_INCREMENT PRIMARY KEY,
   DateCulture VARCHAR(10) NOT NULL DEFAULT 'en-GB',
+  TimeFormat VARCHAR(20) NULL,
+  DurationDisplayUnit INT NOT NULL DEFAULT 1,
+  H_S_Day_DisplayUnit INT NOT NULL DEFAULT 2,
+  IsCurrentLockDateEnable TINYINT(1) NOT NULL DEFAULT 0,
+  IsEnableLeaveRequests TINYINT(1) NOT NULL DEFAULT 0,
+  IsEnableWhoseInScreenForManualClocking TINYINT(1) NOT NULL DEFAULT 0,
+  IsEnableWhoseInScreenForMobileClocking TINYINT(1) NOT NULL DEFAULT 0,
+  IsEnableSplitScheduleShifts TINYINT(1) NOT NULL DEFAULT 0,
   IsEnableEmployeeExport TINYINT(1) NOT NULL DEFAULT 0,
-  EmployeeExportFilePath VARCHAR(500) NULL
+  EmployeeExportFilePath VARCHAR(500) NULL,
+  PageSize INT NOT NULL DEFAULT 10,
+  WarningAbsentCode DECIMAL(18,0) NULL, WarningLateCode DECIMAL(18,0) NULL, WarningForgottenCode DECIMAL(18,0) NULL,
+  WarningEarlyOutCode DECIMAL(18,0) NULL, WarningBreakExceededCode DECIMAL(18,0) NULL,
+  CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL
 );
 
 CREATE TABLE Company (
@@ -359,6 +373,8 @@ CREATE TABLE TimeCategory (
   TimeCategoryID BIGINT AUTO_INCREMENT PRIMARY KEY,
   CategoryCode VARCHAR(50) NOT NULL UNIQUE,
   CategoryName VARCHAR(200) NOT NULL,
+  -- The pay element of the payroll export (SagePayrollWizard).
+  PayElementNumber VARCHAR(50) NULL,
   Description VARCHAR(500) NOT NULL DEFAULT '',
   CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
   ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
@@ -483,4 +499,15 @@ CREATE TABLE ClockingDeviceTemplateManagement (
   IsSent TINYINT(1) NOT NULL DEFAULT 0,
   CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL,
   ModifiedBy DECIMAL(18,0) NULL, ModifiedDate DATETIME NULL
+);
+
+-- An employee's timesheet of a working rule's pay period, approved or not (approving it approves the
+-- period's shifts).
+CREATE TABLE EmployeeTimeSheet (
+  EmployeeTimeSheetID BIGINT AUTO_INCREMENT PRIMARY KEY,
+  EmployeeIDref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
+  WorkingRuleIDref BIGINT NOT NULL,
+  PeriodStartDate DATE NOT NULL,
+  IsApproved TINYINT(1) NOT NULL DEFAULT 0,
+  UNIQUE (EmployeeIDref, WorkingRuleIDref, PeriodStartDate)
 );

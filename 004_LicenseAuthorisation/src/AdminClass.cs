@@ -47,6 +47,20 @@ public class AdminClass : IDisposable
         DataTable dtSettings = objSettingsDAL.Select();
         clsCommon.DisposeOf(objSettingsDAL);
         SessionUtility.IsEnableEmployeeExport = dtSettings.Rows.Count > 0 && clsCheckDBNull.ToBool(dtSettings.Rows[0]["IsEnableEmployeeExport"]);
+        if (dtSettings.Rows.Count > 0)
+        {
+            DataRow settings = dtSettings.Rows[0];
+            SessionUtility.DurationDisplayUnit = clsCheckDBNull.ToInt(settings["DurationDisplayUnit"]);
+            SessionUtility.Holiday_SickDay_DisplayUnit = clsCheckDBNull.ToInt(settings["H_S_Day_DisplayUnit"]);
+            SessionUtility.IsEnableLeaveRequests = clsCheckDBNull.ToBool(settings["IsEnableLeaveRequests"]);
+            SessionUtility.IsEnableWhoseInScreenForManualClocking = clsCheckDBNull.ToBool(settings["IsEnableWhoseInScreenForManualClocking"]);
+            SessionUtility.IsEnableWhoseInScreenForMobileClocking = clsCheckDBNull.ToBool(settings["IsEnableWhoseInScreenForMobileClocking"]);
+            SessionUtility.IsEnableSplitScheduleShifts = clsCheckDBNull.ToBool(settings["IsEnableSplitScheduleShifts"]);
+            SessionUtility.Page_Size = clsCheckDBNull.ToInt(settings["PageSize"]);
+            SessionUtility.IsCurrentLockDateEnable = clsCheckDBNull.ToBool(settings["IsCurrentLockDateEnable"]);
+        }
+        // With the current date lock on, nothing dated before today is booked, clocked or changed.
+        SessionUtility.CurrentLockDate = DateTime.Today;
         if (languageCode != string.Empty)
         {
             SessionUtility.DefaultUICulture = languageCode;

@@ -9,6 +9,7 @@ using System.Web.UI.HtmlControls;
 using System.Net.Mail;
 using System.Web.Util;
 using TimeAttendanceClient;
+using TAClientCommon;
 
 public partial class Admin_TimesheetSummary : AdminBaseClass
 {
@@ -246,6 +247,8 @@ public partial class Admin_TimesheetSummary : AdminBaseClass
                     break;
                 }
             } 
+            // The payroll export (Reports/SagePayrollWizard.aspx) exports the period shown here.
+            Session["dtSagePayroll"] = objEmployee.SelectPayrollExportData(objEmployeeEAL, SessionUtility.UserID);
 
             if (ds.Tables.Count > 0)
             {

@@ -905,11 +905,10 @@ public class clsCommon
     {
         try
         {
-            System.Configuration.Configuration config = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
-            config.AppSettings.Settings["ProxySettingEnable"].Value = "False";
-            config.AppSettings.Settings["ProxyNetworkCredentialEnable"].Value = "False";
-            config.AppSettings.Settings["ProxyUserName"].Value = string.Empty;
-            config.AppSettings.Settings["ProxyPassword"].Value = string.Empty;
+            ApplicationConfiguration.SetSetting("ProxySettingEnable", "False");
+            ApplicationConfiguration.SetSetting("ProxyNetworkCredentialEnable", "False");
+            ApplicationConfiguration.SetSetting("ProxyUserName", string.Empty);
+            ApplicationConfiguration.SetSetting("ProxyPassword", string.Empty);
 
             WebProxy proxyObject = null;
             if (host != string.Empty && port.ToString() != string.Empty)
@@ -925,27 +924,21 @@ public class clsCommon
             {
                 if (username != string.Empty && password != string.Empty)
                 {
-                    config.AppSettings.Settings["ProxyNetworkCredentialEnable"].Value = "True";
-                    config.AppSettings.Settings["ProxyUserName"].Value = username;
-                    config.AppSettings.Settings["ProxyPassword"].Value = password;
+                    ApplicationConfiguration.SetSetting("ProxyNetworkCredentialEnable", "True");
+                    ApplicationConfiguration.SetSetting("ProxyUserName", username);
+                    ApplicationConfiguration.SetSetting("ProxyPassword", password);
                 }
                 url = proxyObject.Address.ToString();
             }
 
-            System.Net.Configuration.DefaultProxySection proxySection = (System.Net.Configuration.DefaultProxySection)config.GetSection("system.net/defaultProxy");
+            // Written as XML: Mono's Configuration.Save loses other sections of web.config.
+            object proxySection = null;
             if (url != string.Empty)
             {
-                Uri uri = new Uri(url);
-                proxySection.Proxy.ProxyAddress = uri;
-                config.AppSettings.Settings["ProxySettingEnable"].Value = "True";
+                ApplicationConfiguration.SetWebConfigValue("system.net/defaultProxy/proxy", "proxyaddress", new Uri(url).ToString());
+                ApplicationConfiguration.SetSetting("ProxySettingEnable", "True");
+                proxySection = url;
             }
-            else
-            {
-                proxySection = null;
-            }
-
-            config.Save();
-            DisposeOf(config);
 
             string webConfigPath = HttpContext.Current.Server.MapPath("~/web.config");
             System.IO.FileInfo webConfigFile = new System.IO.FileInfo(webConfigPath);
@@ -962,9 +955,10 @@ public class clsCommon
                     if (systemNetProxyNode != null)
                     {
                         systemNetNode.RemoveChild(systemNetProxyNode);
+                        // Saved only when changed: a changed web.config restarts the site.
+                        xmlDoc.Save(webConfigFile.FullName);
                     }
                 }
-                xmlDoc.Save(webConfigFile.FullName);
             }
         }
         catch (Exception ex)

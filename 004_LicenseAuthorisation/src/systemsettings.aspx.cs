@@ -398,22 +398,15 @@ public partial class Admin_systemsettings : AdminBaseClass, IRequiresSessionStat
             //Settings proxy
             clsCommon.SetProxySetting(txtProxyServer.Text.Trim(), clsCheckDBNull.ToInt(txtProxyPort.Text.Trim()), txtProxyUserName.Text.Trim(), txtProxyPassword.Text.Trim());
             //Settings SMTP
-            Configuration c = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
-            MailSettingsSectionGroup sg;
-            sg = (MailSettingsSectionGroup)c.GetSectionGroup("system.net/mailSettings");
-            sg.Smtp.Network.Host = txtSmtpHost.Text.Trim();
-            sg.Smtp.Network.Port = clsCheckDBNull.ToInt(txtSmtpPortNumber.Text.Trim());
-            sg.Smtp.Network.UserName = txtSmtpUserName.Text.Trim();
-            sg.Smtp.Network.Password = txtSmtpPasswrod.Text.Trim();
-
-            ConfigurationSection connectionStringSection = c.GetSection("system.net/mailSettings/smtp");
-            // The SMTP section, which now holds the user name and password, is encrypted with the
-            // machine's DPAPI provider before saving. Reading it back through the configuration
-            // API decrypts it on the same machine.
-            connectionStringSection.SectionInformation.ProtectSection("DataProtectionConfigurationProvider");
-            c.Save();
-           
-            clsCommon.DisposeOf(c);
+            // Written as plain attributes of web.config: Mono has no DataProtectionConfigurationProvider,
+            // and its Configuration.Save loses other sections.
+            if (txtSmtpHost.Text.Trim() != string.Empty)
+            {
+                ApplicationConfiguration.SetWebConfigValue("system.net/mailSettings/smtp/network", "host", txtSmtpHost.Text.Trim());
+                ApplicationConfiguration.SetWebConfigValue("system.net/mailSettings/smtp/network", "port", clsCheckDBNull.ToInt(txtSmtpPortNumber.Text.Trim()).ToString());
+                ApplicationConfiguration.SetWebConfigValue("system.net/mailSettings/smtp/network", "userName", txtSmtpUserName.Text.Trim());
+                ApplicationConfiguration.SetWebConfigValue("system.net/mailSettings/smtp/network", "password", txtSmtpPasswrod.Text.Trim());
+            }
             lblSuccessMessageTpWeb.Text = "Configuration parameters updated successfully.";
         }
         catch (Exception ex)
@@ -489,28 +482,7 @@ public partial class Admin_systemsettings : AdminBaseClass, IRequiresSessionStat
     private void SetAppKey(string Key, string Value)
     {
         // A missing key is added, so the first save of a new setting creates it.
-        Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
-        AppSettingsSection appsetting = (AppSettingsSection)config.GetSection("appSettings");
-
-        KeyValueConfigurationElement ConfigurationKey = appsetting.Settings[Key];
-
-        if (ConfigurationKey != null)
-            ConfigurationKey.Value = Value;
-        else
-            appsetting.Settings.Add(Key, Value);
-
-        // The appSettings section is written unprotected on every call, while the SMTP section is
-        // written protected. Each call opens, saves and refreshes the whole configuration on its
-        // own, so a save that sets ten keys writes the file ten times.
-        appsetting.SectionInformation.UnprotectSection();
-        config.Save();
-        // RefreshSection makes the next ConfigurationManager read see the new value instead of the
-        // cached section.
-        ConfigurationManager.RefreshSection("appSettings");
-
-        clsCommon.DisposeOf(ConfigurationKey);
-        clsCommon.DisposeOf(appsetting);
-        clsCommon.DisposeOf(config);
+        ApplicationConfiguration.SetSetting(Key, Value);
     }
 
     protected void btnSearch_Click(object sender, EventArgs e)

@@ -31,13 +31,17 @@ namespace AjaxControlToolkit
             get { return Controls.OfType<TabPanel>().ToArray(); }
         }
 
-        /// <summary>The tab shown: the active one, or the first visible one when that is hidden.</summary>
-        internal TabPanel ActiveTab
+        /// <summary>The tab shown: the active one, or the first visible one when that is hidden; setting it makes a tab the active one.</summary>
+        public TabPanel ActiveTab
         {
             get
             {
                 TabPanel[] tabs = Tabs;
                 return ActiveTabIndex < tabs.Length && tabs[ActiveTabIndex].Visible ? tabs[ActiveTabIndex] : tabs.FirstOrDefault(tab => tab.Visible);
+            }
+            set
+            {
+                ActiveTabIndex = Array.IndexOf(Tabs, value);
             }
         }
 

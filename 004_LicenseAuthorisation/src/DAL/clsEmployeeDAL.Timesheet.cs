@@ -62,7 +62,7 @@ namespace DAL
 
         private static void AddTable(DataSet ds, DataTable dt)
         {
-            dt.TableName = "Table" + ds.Tables.Count;
+            dt.TableName = "Result" + ds.Tables.Count;
             ds.Tables.Add(dt);
         }
 

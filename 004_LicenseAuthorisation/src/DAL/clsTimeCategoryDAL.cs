@@ -38,6 +38,12 @@ namespace DAL
                 "@CategoryCode", objEAL.CategoryCode, "@CategoryName", objEAL.CategoryName, "@Description", objEAL.Description, "@ModifiedBy", objEAL.ModifiedBy, "@ModifiedDate", objEAL.ModifiedDate, "@Id", objEAL.TimeCategoryId);
         }
 
+        /// <summary>Saves the category's pay element number.</summary>
+        public int UpdateWithPayElementNumber(clsTimeCategoryEAL objEAL)
+        {
+            return Execute("UPDATE TimeCategory SET PayElementNumber = @PayElementNumber WHERE TimeCategoryID = @Id", "@PayElementNumber", objEAL.PayElementNumber, "@Id", objEAL.TimeCategoryId);
+        }
+
         public void Delete(clsTimeCategoryEAL objEAL)
         {
             DeleteById("TimeCategory", "Time category", objEAL.TimeCategoryId);

@@ -17,6 +17,7 @@ namespace EAL
         public string CategoryCode { get; set; }
         public string CategoryName { get; set; }
         public string Description { get; set; }
+        public string PayElementNumber { get; set; }
         public decimal CreatedBy { get; set; }
         public DateTime CreatedDate { get; set; }
         public decimal ModifiedBy { get; set; }
