@@ -511,3 +511,26 @@ CREATE TABLE EmployeeTimeSheet (
   IsApproved TINYINT(1) NOT NULL DEFAULT 0,
   UNIQUE (EmployeeIDref, WorkingRuleIDref, PeriodStartDate)
 );
+
+-- A report e-mailed on a schedule (clsSendScheduleReportEmail; Report is clsEnum.ReportList): due
+-- when NextEmailSendDate has passed, then sent again EmailSendDuration days later at EmailSendTime.
+CREATE TABLE ScheduleReportEmail (
+  ScheduleReportEmailId BIGINT AUTO_INCREMENT PRIMARY KEY,
+  Report INT NOT NULL,
+  EmailRecipient VARCHAR(1000) NOT NULL,
+  ScheduleStartDate DATE NOT NULL, ScheduleEndDate DATE NULL,
+  EmailSendDuration INT NOT NULL DEFAULT 1,
+  EmailSendTime TIME NOT NULL,
+  LastEmailSendDate DATETIME NULL,
+  NextEmailSendDate DATETIME NOT NULL
+);
+
+-- A schedule's report filters, by the names clsSendScheduleReportEmail reads.
+CREATE TABLE ScheduleReportEmailParameter (
+  ScheduleReportEmailParameterId BIGINT AUTO_INCREMENT PRIMARY KEY,
+  ScheduleReportEmailIdRef BIGINT NOT NULL,
+  ReportParameterName VARCHAR(50) NOT NULL,
+  ReportParameterValue VARCHAR(1000) NULL,
+  ReportParameterValueName VARCHAR(1000) NULL,
+  FOREIGN KEY (ScheduleReportEmailIdRef) REFERENCES ScheduleReportEmail (ScheduleReportEmailId) ON DELETE CASCADE
+);

@@ -250,17 +250,17 @@ public partial class Reports_RoleTrackingAnalysis : AdminBaseClass
         string _fileExtension = string.Empty;
 
         // When the session format matches none of these, the render type and extension stay empty.
-        if (_reportFormat == (int)enemReportType.EXCEL)
+        if (_reportFormat == (int)clsEnum.Report_Format.Excel)
         {
             _renderType = "Excel";
             _fileExtension = ".xls";
         }
-        else if (_reportFormat == (int)enemReportType.PDF)
+        else if (_reportFormat == (int)clsEnum.Report_Format.PDF)
         {
             _renderType = "PDF";
             _fileExtension = ".PDF";
         }
-        else if (_reportFormat == (int)enemReportType.WORD)
+        else if (_reportFormat == (int)clsEnum.Report_Format.Word)
         {
             _renderType = "Word";
             _fileExtension = ".docx";

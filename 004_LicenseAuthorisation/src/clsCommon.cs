@@ -1464,6 +1464,7 @@ public class clsCommon
             case "clockingdatakeyinfo.aspx":
             case "clockingdatasymbol.aspx":
             case "whosinpopup.aspx":
+            case "popupemailreport.aspx":
                 intMenuID = -1; break;
 
             case "mylicense.aspx": intMenuID = clsEnum.Menu.License_Details.GetHashCode(); break;

@@ -15,6 +15,15 @@ namespace DAL
                 "@DisplayAll", displayAll, "@Id", objEAL.AbsenceCodeId);
         }
 
+        /// <summary>Every absence code (the warning codes of the warnings report).</summary>
+        public static DataSet GetAllAbsenceCode()
+        {
+            using (clsAbsenceCodeDAL dal = new clsAbsenceCodeDAL())
+            {
+                return dal.GetDataSet("SELECT AbsenceCodeID AS AbsenceCodeId, AbsenceCode FROM AbsenceCode ORDER BY AbsenceCode");
+            }
+        }
+
         /// <summary>The code with the given id (displayAll: also when inactive).</summary>
         public DataTable SelectById(decimal absenceCodeId, bool displayAll)
         {

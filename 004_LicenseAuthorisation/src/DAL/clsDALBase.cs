@@ -81,6 +81,20 @@ namespace DAL
                 + " IN (SELECT " + kind + "IdRef FROM User" + kind + " WHERE UserIdRef = @UserIdRef))";
         }
 
+        /// <summary>Employees found by code or name (or clocking number), company and department, in the user's company scope.</summary>
+        protected static readonly string ReportFilter = " (e.EmployeeCode LIKE CONCAT('%', @Search, '%') OR CONCAT(e.FirstName, ' ', e.LastName) LIKE CONCAT('%', @Search, '%')"
+            + " OR IFNULL(e.ClockingNumber, '') LIKE CONCAT('%', @Search, '%')) AND (@CompanyIdRef = 0 OR e.CompanyIdRef = @CompanyIdRef)"
+            + " AND (@DepartmentIdRef = 0 OR e.DepartmentIdRef = @DepartmentIdRef) AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ")";
+
+        /// <summary>The parameters of ReportFilter and ReportDates (a date not given is open).</summary>
+        protected static System.Collections.Generic.List<object> ReportParameters(string search, decimal companyIdRef, decimal departmentIdRef, decimal userId, DateTime from, DateTime to)
+        {
+            return new System.Collections.Generic.List<object> { "@Search", search ?? "", "@CompanyIdRef", companyIdRef, "@DepartmentIdRef", departmentIdRef, "@UserIdRef", userId,
+                "@From", from == DateTime.MinValue ? (object)null : from.Date, "@To", to == DateTime.MinValue ? (object)null : to.Date };
+        }
+
+        protected const string ReportDates = " BETWEEN IFNULL(@From, '1000-01-01') AND IFNULL(@To, '9999-12-31')";
+
         /// <summary>Runs an INSERT and returns the new row's id, or 0 when its code is taken already.</summary>
         protected decimal InsertRow(string sql, params object[] parameters)
         {

@@ -96,5 +96,15 @@ namespace EAL
         public string EmployeeSearchString { get; set; }
         public string CalculationStartDate { get; set; }
         public bool IsSingleWorkingRule { get; set; }
+
+        // Reports: the leave entitlement period, the classification grouped by (1 branch,
+        // 2 department, 3 designation, 4 grade) and its value, and a scheduled report e-mail sent.
+        public decimal EmployeeLeaveID { get; set; }
+        public decimal GroupBy { get; set; }
+        public string ClassificationTypeName { get; set; }
+        public bool IsScheduleReportSend { get; set; }
+        public decimal ScheduleReportID { get; set; }
+        public int EmailSendDuration { get; set; }
+        public string EmailSendTime { get; set; }
     }
 }
