@@ -158,7 +158,7 @@ namespace Tests
                 site.Click("btnBooking");
                 Assert.Equal("2TARH420,3TARH420", Booked("TA2"));
                 site.Get("Admin/EmployeeLeaveRequests.aspx");
-                Assert.Contains("No pending leave requests.", site.Html);
+                Assert.DoesNotContain("wedding", site.Html);
             }
         }
     }

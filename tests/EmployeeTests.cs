@@ -10,7 +10,7 @@ namespace Tests
     public class EmployeeTests
     {
         /// <summary>Deletes the employees whose code starts with the prefix, with what refers to them.</summary>
-        static void DeleteEmployees(string prefix)
+        internal static void DeleteEmployees(string prefix)
         {
             const string ids = " IN (SELECT EmployeeId FROM Employee WHERE EmployeeCode LIKE CONCAT(@p0, '%'))";
             WebSite.Scalar("DELETE FROM AppliedPattern WHERE EmployeeIDref" + ids + "; DELETE FROM SchedulePattern WHERE EmployeeIDref" + ids
@@ -19,13 +19,13 @@ namespace Tests
                 + "; DELETE FROM Employee WHERE EmployeeCode LIKE CONCAT(@p0, '%')", "@p0", prefix);
         }
 
-        static long EmployeeId(string code)
+        internal static long EmployeeId(string code)
         {
             return WebSite.Count("SELECT EmployeeId FROM Employee WHERE EmployeeCode = @p0", "@p0", code);
         }
 
         /// <summary>Adds an employee through the list's Add button and the employee screen.</summary>
-        static string AddEmployee(WebSite site, string code, string clockingNumber, params string[] fields)
+        internal static string AddEmployee(WebSite site, string code, string clockingNumber, params string[] fields)
         {
             site.Get("Admin/ManageEmployee.aspx");
             site.Click("btnAddNew");

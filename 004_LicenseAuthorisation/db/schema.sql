@@ -399,14 +399,14 @@ CREATE TABLE AbsenceCode (
 );
 
 -- A booking of one employee's absence over a date range, as the absence wizard made it, with
--- its days below; and the employees' leave requests (Status 0 pending, 1 booked, 2 unbooked).
+-- its days below; and the employees' leave requests (Status clsEnum.Status: 1 pending, 2 booked, 3 unbooked).
 CREATE TABLE AbsenceBookingHeaderRequest (
   AbsenceBookingHeaderRequestID BIGINT AUTO_INCREMENT PRIMARY KEY,
   EmployeeIdref BIGINT NOT NULL REFERENCES Employee (EmployeeId),
   AbsenceCodeIDref BIGINT NOT NULL REFERENCES AbsenceCode (AbsenceCodeID),
   AbsenceStartDate DATE NOT NULL, AbsenceEndDate DATE NOT NULL,
   BookingOption INT NOT NULL DEFAULT 1, IsFullDay TINYINT(1) NULL, IsHalfDay TINYINT(1) NULL, BookingInTime VARCHAR(8) NULL,
-  Note VARCHAR(500) NULL, Status INT NOT NULL DEFAULT 0,
+  Note VARCHAR(500) NULL, Status INT NOT NULL DEFAULT 1,
   CreatedBy DECIMAL(18,0) NULL, CreatedDate DATETIME NULL
 );
 

@@ -23,7 +23,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
     {
         get
         {
-            return TAClientCommon.clsCheckDBNull.ToDecimal(TaoUtilityClasses.clsQueryString.GetValueFromQueryString(Request.QueryString["Data"], "ID"));
+            return TAClientCommon.clsCheckDBNull.ToDecimal(clsQueryString.GetValueFromQueryString(Request.QueryString["Data"], "ID"));
         }
     }
 
@@ -35,7 +35,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
     {
         get
         {
-            return TAClientCommon.clsCheckDBNull.ToBool(TaoUtilityClasses.clsQueryString.GetValueFromQueryString(Request.QueryString["Data"], "IsPopup"));
+            return TAClientCommon.clsCheckDBNull.ToBool(clsQueryString.GetValueFromQueryString(Request.QueryString["Data"], "IsPopup"));
         }
     }
     /// <summary>
@@ -46,7 +46,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
     {
         get
         {
-            return TAClientCommon.clsCheckDBNull.ToDecimal(TaoUtilityClasses.clsQueryString.GetValueFromQueryString(Request.QueryString["Data"], "EID"));
+            return TAClientCommon.clsCheckDBNull.ToDecimal(clsQueryString.GetValueFromQueryString(Request.QueryString["Data"], "EID"));
         }
     }
 
@@ -58,7 +58,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
     {
         get
         {
-            return clsCommon.ToFormatedDate(TaoUtilityClasses.clsQueryString.GetValueFromQueryString(Request.QueryString["Data"], "ADT"));
+            return clsCommon.ToFormatedDate(clsQueryString.GetValueFromQueryString(Request.QueryString["Data"], "ADT"));
         }
     }
 
@@ -183,8 +183,8 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
         // the booking call.
         UpdateSelectedEmployeeBookingDetails();
 
-        TimeWatchDAL.DAL.clsAbsenceBookingsDAL objAbsenceBookingsDAL = new TimeWatchDAL.DAL.clsAbsenceBookingsDAL();
-        TimeWatchDAL.EAL.clsAbsenceBookingsEAL objAbsenceBookingsEAL = new TimeWatchDAL.EAL.clsAbsenceBookingsEAL();
+        DAL.clsAbsenceBookingsDAL objAbsenceBookingsDAL = new DAL.clsAbsenceBookingsDAL();
+        EAL.clsAbsenceBookingsEAL objAbsenceBookingsEAL = new EAL.clsAbsenceBookingsEAL();
         SetAbsenceBookingsEALProperty(ref objAbsenceBookingsEAL);
 
         objAbsenceBookingsDAL.BookingForLeaveRequest(objAbsenceBookingsEAL, SelectedEmployeeForLeaveRequest);
@@ -219,8 +219,8 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
 
     protected void btnUnBooking_Click(object sender, EventArgs e)
     {
-        TimeWatchDAL.DAL.clsAbsenceBookingsDAL objAbsenceBookingsDAL = new TimeWatchDAL.DAL.clsAbsenceBookingsDAL();
-        TimeWatchDAL.EAL.clsAbsenceBookingsEAL objAbsenceBookingsEAL = new TimeWatchDAL.EAL.clsAbsenceBookingsEAL();
+        DAL.clsAbsenceBookingsDAL objAbsenceBookingsDAL = new DAL.clsAbsenceBookingsDAL();
+        EAL.clsAbsenceBookingsEAL objAbsenceBookingsEAL = new EAL.clsAbsenceBookingsEAL();
         SetAbsenceBookingsEALProperty(ref objAbsenceBookingsEAL);
 
         objAbsenceBookingsDAL.UnBooking(objAbsenceBookingsEAL, SelectedEmployeeForLeaveRequest);
@@ -287,8 +287,8 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
     {
         // Clears the booking option so EnableDisable below can set it again for the new code.
         ddlAbsentOn.SelectedIndex = -1;
-        TimeWatchDAL.DAL.clsAbsenceCodeDAL objAbsenceCodeDAL = new TimeWatchDAL.DAL.clsAbsenceCodeDAL();
-        TimeWatchDAL.EAL.clsAbsenceCodeEAL objAbsenceCodeEAL = new TimeWatchDAL.EAL.clsAbsenceCodeEAL(objAbsenceCodeDAL.SelectById(TAClientCommon.clsCheckDBNull.ToDecimal(ddlAbsenceCode.SelectedValue), true));
+        DAL.clsAbsenceCodeDAL objAbsenceCodeDAL = new DAL.clsAbsenceCodeDAL();
+        EAL.clsAbsenceCodeEAL objAbsenceCodeEAL = new EAL.clsAbsenceCodeEAL(objAbsenceCodeDAL.SelectById(TAClientCommon.clsCheckDBNull.ToDecimal(ddlAbsenceCode.SelectedValue), true));
 
         // The default booking hours come from the chosen absence code's own record.
         BookingHours = TAClientCommon.clsCheckDBNull.ToTime24(objAbsenceCodeEAL.BookingHours, "en-US");
@@ -567,7 +567,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
         // empty string.
         EmployeeIdList = EmployeeIdList.TrimEnd(',');
 
-        TimeWatchDAL.DAL.clsEmployeeDAL objEmployeeDAL = new TimeWatchDAL.DAL.clsEmployeeDAL();
+        DAL.clsEmployeeDAL objEmployeeDAL = new DAL.clsEmployeeDAL();
         DataTable dtbl = objEmployeeDAL.SelectLeaveTotalByEmployeeIdList(EmployeeIdList,
                                                                          TAClientCommon.clsCheckDBNull.ToDateTime(txtStartDate.Text),
                                                                          TAClientCommon.clsCheckDBNull.ToDateTime(txtEndDate.Text),
@@ -621,11 +621,11 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
         SelectedEmployeeForLeaveRequest.Rows.Add(dr);
     }
 
-    private void SetAbsenceBookingsEALProperty(ref TimeWatchDAL.EAL.clsAbsenceBookingsEAL objAbsenceBookingsEAL)
+    private void SetAbsenceBookingsEALProperty(ref EAL.clsAbsenceBookingsEAL objAbsenceBookingsEAL)
     {
-        // A header id of zero means a new booking; a value above zero refers to the booking being
-        // edited.
-        objAbsenceBookingsEAL.AbsenceBookingHeaderID = AbsenceBookingHeaderID;
+        // Zero means a new request; a value above zero refers to the leave request being edited,
+        // which the data layer reads as the request id.
+        objAbsenceBookingsEAL.AbsenceBookingHeaderRequestID = AbsenceBookingHeaderID;
 
         objAbsenceBookingsEAL.AbsenceCodeIDref = TAClientCommon.clsCheckDBNull.ToDecimal(ddlAbsenceCode.SelectedValue);
         objAbsenceBookingsEAL.FromDate = clsCommon.ToFormatedDate(txtStartDate.Text);
@@ -659,10 +659,10 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
 
     private void FillControlForEditMode()
     {
-        TimeWatchDAL.DAL.clsAbsenceBookingsDAL objAbsenceBookingsDAL = new TimeWatchDAL.DAL.clsAbsenceBookingsDAL();
+        DAL.clsAbsenceBookingsDAL objAbsenceBookingsDAL = new DAL.clsAbsenceBookingsDAL();
 
-        DataTable dtbl = objAbsenceBookingsDAL.SelectByHeaderIdForLeaveRequests(AbsenceBookingHeaderID);
-        TimeWatchDAL.EAL.clsAbsenceBookingsEAL objAbsenceBookingsEAL = new TimeWatchDAL.EAL.clsAbsenceBookingsEAL(dtbl);
+        DataTable dtbl = objAbsenceBookingsDAL.SelectByHeaderId_ForLeaveRequests(AbsenceBookingHeaderID);
+        EAL.clsAbsenceBookingsEAL objAbsenceBookingsEAL = new EAL.clsAbsenceBookingsEAL(dtbl);
 
         if (dtbl != null && dtbl.Rows.Count > 0)
         {
@@ -715,7 +715,7 @@ public partial class AbsenceWizardForEmployeePortal : AdminBaseClass
 
     private void FillControlForAddMode()
     {
-        TimeWatchDAL.DAL.clsEmployeeDAL objEmployeeDAL = new TimeWatchDAL.DAL.clsEmployeeDAL();
+        DAL.clsEmployeeDAL objEmployeeDAL = new DAL.clsEmployeeDAL();
 
         DataTable dtbl = objEmployeeDAL.SelectById(EmployeeId, SessionUtility.AdminUserID);
 

@@ -34,6 +34,54 @@ public class AdminClass : IDisposable
         SessionUtility.IsSystemAdmin = clsCheckDBNull.ToBool(user["IsSystemAdmin"]);
         SessionUtility.EmployeeId = clsCheckDBNull.ToDecimal(user["EmployeeId"]);
         HttpContext.Current.Session["EmailAddress"] = clsCheckDBNull.ToStr(user["EmailAddress"]);
+        LoadLicenceAndSettings(objCrypto);
+        if (languageCode != string.Empty)
+        {
+            SessionUtility.DefaultUICulture = languageCode;
+        }
+        // The signed-in identity's name is the user id, which the pages save as CreatedBy and ModifiedBy.
+        FormsAuthentication.SetAuthCookie(SessionUtility.UserID.ToString(), false);
+        if (rememberMe)
+        {
+            clsCookieMgmt objCookie = new clsCookieMgmt();
+            objCookie.SetRememberMyCredentials(true, userName, password);
+        }
+        return true;
+    }
+
+    /// <summary>
+    /// Signs an employee in to employee information, the step after the licence check: the code and
+    /// password that the employee screen stores, and its employee information permission.
+    /// </summary>
+    public bool ValidateEmployeeLogin(string employeeCode, string password)
+    {
+        DAL.clsEmployeeDAL objEmployeeDAL = new DAL.clsEmployeeDAL();
+        DataTable dt = objEmployeeDAL.SelectForEmployeeLogin(employeeCode.Trim());
+        clsCommon.DisposeOf(objEmployeeDAL);
+
+        clsEncryptionDecryption objCrypto = new clsEncryptionDecryption();
+        if (dt.Rows.Count == 0 || password == string.Empty || objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dt.Rows[0]["Password"])) != password)
+        {
+            ValidationMessage = Resources.ErrorMessage.INVALID_LOGIN;
+            return false;
+        }
+        DataRow employee = dt.Rows[0];
+        if (!clsCheckDBNull.ToBool(employee["IsAllowEmployeeInformation"]))
+        {
+            ValidationMessage = Resources.ErrorMessage.NO_EMPLOYEE_INFORMATION;
+            return false;
+        }
+        SessionUtility.EmployeeId = clsCheckDBNull.ToDecimal(employee["EmployeeId"]);
+        // The portal's data calls are given the user of the employee, if one is linked to it.
+        SessionUtility.AdminUserID = clsCheckDBNull.ToDecimal(employee["UserID"]);
+        SessionUtility.IsEmployeeInformation = true;
+        LoadLicenceAndSettings(objCrypto);
+        return true;
+    }
+
+    /// <summary>The licence flags and the system settings the pages read.</summary>
+    private static void LoadLicenceAndSettings(clsEncryptionDecryption objCrypto)
+    {
         clsCommon.SetCurrentCalture();
         // The licence decides whether rosters (and with them roles) are in use.
         DAL.clsLicenseInfoDAL objLicenseDAL = new DAL.clsLicenseInfoDAL();
@@ -61,18 +109,6 @@ public class AdminClass : IDisposable
         }
         // With the current date lock on, nothing dated before today is booked, clocked or changed.
         SessionUtility.CurrentLockDate = DateTime.Today;
-        if (languageCode != string.Empty)
-        {
-            SessionUtility.DefaultUICulture = languageCode;
-        }
-        // The signed-in identity's name is the user id, which the pages save as CreatedBy and ModifiedBy.
-        FormsAuthentication.SetAuthCookie(SessionUtility.UserID.ToString(), false);
-        if (rememberMe)
-        {
-            clsCookieMgmt objCookie = new clsCookieMgmt();
-            objCookie.SetRememberMyCredentials(true, userName, password);
-        }
-        return true;
     }
 
     public void Dispose()

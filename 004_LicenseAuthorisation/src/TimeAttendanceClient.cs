@@ -4,3 +4,5 @@ namespace TA.AuthenticationLibrary { }
 namespace TA.BusinessLogicLayer { }
 namespace TA.ClientData { }
 namespace TimeAttendanceManager { }
+namespace TimeWatchDAL { }
+namespace TimeWatchBusinessLayer { }

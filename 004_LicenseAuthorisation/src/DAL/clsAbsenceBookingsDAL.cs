@@ -25,7 +25,7 @@ namespace DAL
         /// <summary>The leave request with the given id, as SelectByHeaderId gives a booking.</summary>
         public DataTable SelectByHeaderId_ForLeaveRequests(decimal absenceBookingHeaderRequestId)
         {
-            return GetTable("SELECT h.AbsenceBookingHeaderRequestID, " + HeaderColumns + " FROM AbsenceBookingHeaderRequest h JOIN Employee e ON e.EmployeeId = h.EmployeeIdref"
+            return GetTable("SELECT h.AbsenceBookingHeaderRequestID, h.Status, " + HeaderColumns + " FROM AbsenceBookingHeaderRequest h JOIN Employee e ON e.EmployeeId = h.EmployeeIdref"
                 + " JOIN AbsenceCode c ON c.AbsenceCodeID = h.AbsenceCodeIDref WHERE h.AbsenceBookingHeaderRequestID = @Id", "@Id", absenceBookingHeaderRequestId);
         }
 
@@ -33,7 +33,7 @@ namespace DAL
         public DataTable SelectPendingLeaveRequests(decimal userId)
         {
             return GetTable("SELECT h.AbsenceBookingHeaderRequestID, " + HeaderColumns + " FROM AbsenceBookingHeaderRequest h JOIN Employee e ON e.EmployeeId = h.EmployeeIdref"
-                + " JOIN AbsenceCode c ON c.AbsenceCodeID = h.AbsenceCodeIDref WHERE h.Status = 0 AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ")"
+                + " JOIN AbsenceCode c ON c.AbsenceCodeID = h.AbsenceCodeIDref WHERE h.Status = 1 AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ")"
                 + " ORDER BY h.AbsenceStartDate", "@UserIdRef", userId);
         }
 
@@ -80,7 +80,7 @@ namespace DAL
                     Execute("DELETE FROM AbsenceBookingHeader WHERE AbsenceBookingHeaderID = @Id", "@Id", headerId);
                 }
             }
-            SetRequestStatus(objEAL, 1);
+            SetRequestStatus(objEAL, (int)clsEnum.Status.Approved);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace DAL
                         "@EmployeeId", drEmployee["EmployeeId"], "@AbsenceCodeIDref", objEAL.AbsenceCodeIDref, "@FromDate", objEAL.FromDate.Date, "@ToDate", objEAL.ToDate.Date);
                 }
             }
-            SetRequestStatus(objEAL, 2);
+            SetRequestStatus(objEAL, (int)clsEnum.Status.Rejected);
         }
 
         private void SetRequestStatus(clsAbsenceBookingsEAL objEAL, int status)
@@ -113,20 +113,20 @@ namespace DAL
             }
         }
 
-        /// <summary>Stores an employee's leave request (the employee portal's booking) for each employee of the table, or saves the one whose id is set as the header id.</summary>
+        /// <summary>Stores an employee's leave request (the employee portal's booking) for each employee of the table, or saves the pending one whose request id is set.</summary>
         public void BookingForLeaveRequest(clsAbsenceBookingsEAL objEAL, DataTable dtEmployees)
         {
             foreach (DataRow drEmployee in dtEmployees.Rows)
             {
                 object[] parameters = HeaderParameters(objEAL, drEmployee["EmployeeId"]);
-                if (objEAL.AbsenceBookingHeaderID > 0)
+                if (objEAL.AbsenceBookingHeaderRequestID > 0)
                 {
                     Array.Resize(ref parameters, parameters.Length + 2);
                     parameters[parameters.Length - 2] = "@Id";
-                    parameters[parameters.Length - 1] = objEAL.AbsenceBookingHeaderID;
+                    parameters[parameters.Length - 1] = objEAL.AbsenceBookingHeaderRequestID;
                     Execute("UPDATE AbsenceBookingHeaderRequest SET AbsenceCodeIDref = @AbsenceCodeIDref, AbsenceStartDate = @AbsenceStartDate, AbsenceEndDate = @AbsenceEndDate,"
                         + " BookingOption = @BookingOption, IsFullDay = @IsFullDay, IsHalfDay = @IsHalfDay, BookingInTime = @BookingInTime, Note = @Note"
-                        + " WHERE AbsenceBookingHeaderRequestID = @Id AND EmployeeIdref = @EmployeeIdref AND Status = 0", parameters);
+                        + " WHERE AbsenceBookingHeaderRequestID = @Id AND EmployeeIdref = @EmployeeIdref AND Status = 1", parameters);
                 }
                 else
                 {
@@ -162,6 +162,34 @@ namespace DAL
                 objEAL.SortExpression, objEAL.SortDirection, objEAL.PageIndex, objEAL.PageRecord,
                 new[] { "EmployeeCode", "EmployeeName", "DepartmentName", "AbsenceCode", "AbsenceStartDate", "AbsenceEndDate", "BookedHours", "BookedDays", "EntitlementHours", "EntitlementDays", "Note", "CreatedDate" },
                 parameters.ToArray());
+        }
+
+        /// <summary>
+        /// One page of the employee's leave requests (EmployeeIdref) within the dates (open when not
+        /// given), of a status (all when 0) and of the absence codes listed (all when no list is given),
+        /// with what each asks for and the entitlement it would reduce; the count of all as a second table.
+        /// </summary>
+        public DataSet SelectBookedAbsenceDetails_ForLeaveRequests(clsAbsenceBookingsEAL objEAL, decimal userId)
+        {
+            List<object> parameters = new List<object> { "@EmployeeIdref", objEAL.EmployeeIdref, "@Status", objEAL.Status, "@Unit", SessionUtility.Holiday_SickDay_DisplayUnit,
+                "@FromDate", objEAL.FromDate == DateTime.MinValue ? new DateTime(1900, 1, 1) : objEAL.FromDate.Date, "@ToDate", objEAL.ToDate == DateTime.MinValue ? new DateTime(9999, 12, 31) : objEAL.ToDate.Date };
+            string codes = objEAL.AbsenceCodeList == null ? "" : " AND h.AbsenceCodeIDref IN " + InList(objEAL.AbsenceCodeList, "Code", parameters);
+            return GetPage("SELECT * FROM (SELECT h.AbsenceBookingHeaderRequestID, e.EmployeeCode, CONCAT(e.FirstName, ' ', e.LastName) AS EmployeeName, d.DepartmentName, c.AbsenceCode,"
+                + " h.AbsenceStartDate, h.AbsenceEndDate, @Unit AS Holiday_SickDay_DisplayUnit, h.BookingInTime AS BookedHours,"
+                + " IF(h.BookingOption = 1, (DATEDIFF(h.AbsenceEndDate, h.AbsenceStartDate) + 1) * IF(h.IsHalfDay, 0.5, 1), 0) AS BookedDays,"
+                + " CASE c.Reduce_E_H_S_DayUnit WHEN 1 THEN l.HolidayEntitlementInHours WHEN 2 THEN l.SickDaysInHours END AS EntitlementHours,"
+                + " CASE c.Reduce_E_H_S_DayUnit WHEN 1 THEN l.HolidayEntitlementInDays WHEN 2 THEN l.SickDaysInDays END AS EntitlementDays, h.Note, h.CreatedDate, h.Status"
+                + " FROM AbsenceBookingHeaderRequest h JOIN Employee e ON e.EmployeeId = h.EmployeeIdref JOIN AbsenceCode c ON c.AbsenceCodeID = h.AbsenceCodeIDref"
+                + " LEFT JOIN Department d ON d.DepartmentId = e.DepartmentIdRef LEFT JOIN EmployeeLeave l ON l.EmployeeIdRef = h.EmployeeIdref AND h.AbsenceStartDate BETWEEN l.StartDate AND l.EndDate"
+                + " WHERE h.EmployeeIdref = @EmployeeIdref AND (@Status = 0 OR h.Status = @Status) AND h.AbsenceEndDate >= @FromDate AND h.AbsenceStartDate <= @ToDate" + codes + ") AS b", "",
+                objEAL.SortExpression, objEAL.SortDirection, objEAL.PageIndex, objEAL.PageRecord,
+                new[] { "EmployeeCode", "AbsenceCode", "AbsenceStartDate", "AbsenceEndDate", "BookedHours", "BookedDays", "Note", "CreatedDate", "Status" }, parameters.ToArray());
+        }
+
+        /// <summary>The employee portal's home page: one page of all the employee's leave requests, and their count.</summary>
+        public DataSet SelectBookedAbsenceDetails_ForDashboard(clsAbsenceBookingsEAL objEAL, decimal userId)
+        {
+            return SelectBookedAbsenceDetails_ForLeaveRequests(objEAL, userId);
         }
     }
 }

@@ -25,6 +25,13 @@ namespace DAL
             return Convert.ToString(Scalar("SELECT CONCAT((SELECT COUNT(*) FROM Employee WHERE EmployeeStatus <> 'T'), ',', IFNULL((SELECT NoOfEmployee FROM LicenseInfo LIMIT 1), ''))"));
         }
 
+        /// <summary>The employee of the code, for the employee information sign-in, with the user linked to it (0 when none).</summary>
+        public DataTable SelectForEmployeeLogin(string employeeCode)
+        {
+            return GetTable("SELECT e.EmployeeId, e.Password, e.IsAllowEmployeeInformation, IFNULL((SELECT MIN(u.UserID) FROM Users u WHERE u.EmployeeId = e.EmployeeId), 0) AS UserID"
+                + " FROM Employee e WHERE e.EmployeeCode = @EmployeeCode", "@EmployeeCode", employeeCode);
+        }
+
         public DataTable SelectLeaveEntitlementPeriodsByEmployeeId(clsEmployeeEAL objEAL)
         {
             return GetTable("SELECT EmployeeLeaveID, CONCAT(DATE_FORMAT(StartDate, '%d/%m/%Y'), ' - ', DATE_FORMAT(EndDate, '%d/%m/%Y')) AS LeaveEntitlementPeriod"

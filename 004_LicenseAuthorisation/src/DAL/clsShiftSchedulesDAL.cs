@@ -78,8 +78,8 @@ namespace DAL
         private static string RotaEmployees(clsShiftSchedulesEAL objEAL, decimal userId, List<object> parameters)
         {
             parameters.AddRange(new object[] { "@CompanyIdRef", objEAL.CompanyIdRef, "@DepartmentIdRef", objEAL.DepartmentIdRef, "@PayrollCalendarIdref", objEAL.PayrollCalendarIdref,
-                "@EmployeeStatus", objEAL.EmployeeStatus ?? "", "@Search", objEAL.EmployeeSearchString ?? "", "@UserIdRef", userId, "@StartDate", objEAL.StartTime.Date, "@EndDate", objEAL.EndTime.Date });
-            return "FROM Employee e WHERE (@CompanyIdRef = 0 OR e.CompanyIdRef = @CompanyIdRef) AND (@DepartmentIdRef = 0 OR e.DepartmentIdRef = @DepartmentIdRef)"
+                "@EmployeeStatus", objEAL.EmployeeStatus ?? "", "@Search", objEAL.EmployeeSearchString ?? "", "@UserIdRef", userId, "@StartDate", objEAL.StartTime.Date, "@EndDate", objEAL.EndTime.Date, "@EmployeeIDref", objEAL.EmployeeIDref });
+            return "FROM Employee e WHERE (@EmployeeIDref = 0 OR e.EmployeeId = @EmployeeIDref) AND (@CompanyIdRef = 0 OR e.CompanyIdRef = @CompanyIdRef) AND (@DepartmentIdRef = 0 OR e.DepartmentIdRef = @DepartmentIdRef)"
                 + " AND (@PayrollCalendarIdref = 0 OR e.PayrollCalendarIdref = @PayrollCalendarIdref) AND (@EmployeeStatus = '' OR e.EmployeeStatus = @EmployeeStatus)"
                 + " AND (e.EmployeeCode LIKE CONCAT('%', @Search, '%') OR CONCAT(e.FirstName, ' ', e.LastName) LIKE CONCAT('%', @Search, '%'))"
                 + " AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ") AND EXISTS (SELECT 1 FROM EmployeeWorkingRule r WHERE r.EmployeeIdRef = e.EmployeeId"
@@ -115,6 +115,18 @@ namespace DAL
                 + " FROM ShiftSchedule s JOIN ({page}) p ON p.EmployeeId = s.EmployeeIdRef LEFT JOIN Role r1 ON r1.RoleId = s.Role LEFT JOIN Role r2 ON r2.RoleId = s.Role2"
                 + " WHERE s.ScheduleDate BETWEEN @StartDate AND @EndDate";
             return RotaPage(objEAL, userId, shift.Replace("{number}", "1") + " UNION ALL " + shift.Replace("{number}", "2") + " AND s.IsSplitShift = 1");
+        }
+
+        /// <summary>The rota of the employee portal's employee (EmployeeIDref).</summary>
+        public DataSet SelectShiftScheduleDetails_SchedulePlan_ForEmployeePortal(clsShiftSchedulesEAL objEAL, decimal userId)
+        {
+            return SelectShiftScheduleDetails_SchedulePlan(objEAL, userId);
+        }
+
+        /// <summary>The Excel sheet of the employee portal's employee's rota (EmployeeIDref).</summary>
+        public DataSet SchedulePlanner_ExportToExcel_ForEmployeePortal(clsShiftSchedulesEAL objEAL, decimal userId)
+        {
+            return SchedulePlanner_ExportToExcel(objEAL, userId);
         }
 
         private const string ShiftColumns = "EmployeeIdRef, WorkingRuleIDref, ScheduleDate, StartTime, EndTime, StartTime2, EndTime2, Role, Role2, IsMainShift, IsSplitShift,"

@@ -16,6 +16,8 @@ namespace EAL
 
         public decimal AbsenceBookingHeaderID { get; set; }
         public decimal AbsenceBookingHeaderRequestID { get; set; }
+        // A leave request's status (clsEnum.Status); 0 for all in a search.
+        public int Status { get; set; }
         public decimal EmployeeIdref { get; set; }
         public decimal AbsenceCodeIDref { get; set; }
         public DateTime FromDate { get; set; }
