@@ -157,9 +157,8 @@ namespace DAL
         /// <summary>Records a schedule's send and moves its next send on by its duration in days, at its send time.</summary>
         public void ScheduleReportEmailUpdate(clsEmployeeEAL objEAL, DateTime sentDate)
         {
-            Execute("UPDATE ScheduleReportEmail SET LastEmailSendDate = IF(@IsSent, @Sent, LastEmailSendDate), EmailSendTime = @Time,"
-                + " NextEmailSendDate = TIMESTAMP(DATE_ADD(DATE(@Sent), INTERVAL @Duration DAY), @Time) WHERE ScheduleReportEmailId = @Id",
-                "@IsSent", objEAL.IsScheduleReportSend, "@Sent", sentDate, "@Time", objEAL.EmailSendTime, "@Duration", objEAL.EmailSendDuration, "@Id", objEAL.ScheduleReportID);
+            Execute("UPDATE ScheduleReportEmail SET LastEmailSendDate = @Sent, NextEmailSendDate = TIMESTAMP(DATE_ADD(DATE(@Sent), INTERVAL @Duration DAY), @Time)"
+                + " WHERE ScheduleReportEmailId = @Id", "@Sent", sentDate, "@Time", objEAL.EmailSendTime, "@Duration", objEAL.EmailSendDuration, "@Id", objEAL.ScheduleReportID);
         }
     }
 }
