@@ -12,6 +12,8 @@
         <a id="lnkRequestAbsence" href="<%= ResolveUrl("~/AbsenceWizardForEmployeePortal.aspx") %>?Data=<%= clsQueryString.QueryStringEncode("EID=" + SessionUtility.EmployeeId.ToString() + "&ADT=" + DateTime.Today.ToShortDateString()) %>">Request absence</a>
         |
         <a id="lnkViewBookedAbsence" href="<%= ResolveUrl("~/Cmp_ViewBookedAbsenceForEmployeePortal.aspx") %>">View my absence requests</a>
+        |
+        <a id="lnkMySchedule" href="<%= ResolveUrl("~/ShiftPlannerEmployee.aspx") %>">My schedule</a>
     </p>
     <table>
         <tr>

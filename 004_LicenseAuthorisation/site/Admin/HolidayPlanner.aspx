@@ -150,6 +150,7 @@
         </div>
         <br />
         <asp:Button ID="btnGo" runat="server" Text="Go" ValidationGroup="vgPlanner" OnClick="btnGo_Click" />
+        <a id="lnkAbsenceColourCodes" href="<%= ResolveUrl("~/Common/absencecolorcodelist.aspx") %>" target="_blank">Absence colour codes</a>
     </div>
     <table style="table-layout: fixed; width: 100%">
         <tr>
