@@ -101,6 +101,29 @@ namespace Tests
         }
 
         [Fact]
+        public void I2_LeaveSummaryShowsTheHoursLeftOfAnEntitlementInHours()
+        {
+            Reset();
+            WebSite.Scalar("UPDATE EmployeeLeave SET HolidayEntitlementInHours = '150:00' WHERE EmployeeIdRef = (SELECT EmployeeId FROM Employee WHERE EmployeeCode = 'RT1')");
+            using (WebSite site = WebSite.SignedIn())
+            {
+                site.Get("Reports/LeaveSummaryReport.aspx");
+                site.Select("ddlEmployee", WebSite.Count("SELECT EmployeeId FROM Employee WHERE EmployeeCode = 'RT1'").ToString());
+                Assert.Contains("<td>150:00</td><td>1350</td><td>127:30</td>", site.Click("btnSearch"));
+            }
+        }
+
+        [Fact]
+        public void I7_PayrollExportOpenedFromTheMenuShowsItsEmptyWizard()
+        {
+            using (WebSite site = WebSite.SignedIn())
+            {
+                Assert.Contains("Enter the payroll pay element number of each time category.", site.Get("Reports/SagePayrollWizard.aspx"));
+                Assert.Contains("No hours found to export.", site.Click("btnNext"));
+            }
+        }
+
+        [Fact]
         public void I3_I4_ErrorReportListsClockingErrorsAndTheWarningsReportTheCodesTicked()
         {
             Reset();

@@ -91,6 +91,8 @@ public class AdminClass : IDisposable
         SessionUtility.IsAllowEmployeeInformation = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsAllowEmployeeInformation"])));
         SessionUtility.IsViewWhosIn = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsViewWhosIn"])));
         SessionUtility.IsAllowEmployeeClocking = dtLicense.Rows.Count > 0 && clsCheckDBNull.ToBool(objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["IsAllowEmployeeClocking"])));
+        // The reports print the licence's company in their headers.
+        SessionUtility.CompanyName = dtLicense.Rows.Count > 0 ? objCrypto.GetDecrypt(clsCheckDBNull.ToStr(dtLicense.Rows[0]["CompanyName"])) : string.Empty;
         DAL.clsSystemSettingsDAL objSettingsDAL = new DAL.clsSystemSettingsDAL();
         DataTable dtSettings = objSettingsDAL.Select();
         clsCommon.DisposeOf(objSettingsDAL);

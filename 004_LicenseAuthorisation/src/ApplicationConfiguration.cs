@@ -7,9 +7,16 @@ using TAClientCommon;
 /// </summary>
 public static class ApplicationConfiguration
 {
+    /// <summary>
+    /// The settings saved since the site started, which every page reads back: under Mono,
+    /// ConfigurationManager.AppSettings.Set changes only the current path's copy of appSettings.
+    /// </summary>
+    private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, string> savedSettings = new System.Collections.Concurrent.ConcurrentDictionary<string, string>();
+
     private static string Setting(string key)
     {
-        return clsCheckDBNull.ToStr(ConfigurationManager.AppSettings[key]);
+        string value;
+        return savedSettings.TryGetValue(key, out value) ? value : clsCheckDBNull.ToStr(ConfigurationManager.AppSettings[key]);
     }
 
     public static string AdminSiteURL { get { return Setting("AdminSiteURL"); } }
@@ -76,7 +83,6 @@ public static class ApplicationConfiguration
         element.SetAttribute("key", key);
         element.SetAttribute("value", value);
         doc.Save(file);
-        // The settings read so far take the new value too (Mono's appSettings collection can be set).
-        ConfigurationManager.AppSettings.Set(key, value);
+        savedSettings[key] = value;
     }
 }

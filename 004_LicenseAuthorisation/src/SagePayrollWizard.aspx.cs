@@ -71,7 +71,18 @@ public partial class Reports_SagePayrollWizard : AdminBaseClass
     private void BindGrid()
     {
         DataTable dataTable = new DataTable();
-        dataTable = (DataTable) Session["dtSagePayroll"];
+        if (Session["dtSagePayroll"] != null)
+        {
+            dataTable = (DataTable) Session["dtSagePayroll"];
+        }
+        else
+        {
+            // Opened from the menu before any timesheet summary: no rows, as after a summary with none.
+            foreach (string column in new string[] { "TimeCategoryID", "CategoryName", "PayElementNumber", "EmployeeCode", "PayrollNumber", "Total_Hours" })
+            {
+                dataTable.Columns.Add(column);
+            }
+        }
         DataView view = new DataView(dataTable);
         // Employee code mode exports EmployeeCode and hides display column 3. Otherwise
         // PayrollNumber is exported and column 2 is hidden.

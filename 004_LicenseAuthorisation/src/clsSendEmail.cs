@@ -58,6 +58,8 @@ public class clsSendEmail : clsEnum
         }
 
         using (MailMessage objMessage = new MailMessage())
+        // Mono's MailMessage.Dispose leaves the attachment's file open; the collection's Dispose closes it.
+        using (objMessage.Attachments)
         {
             objMessage.From = new MailAddress(ApplicationConfiguration.EmailFrom, ApplicationConfiguration.EmailFromName);
             objMessage.To.Add(emailTo.Replace(";", ","));

@@ -2,7 +2,9 @@ using Microsoft.Reporting.WebForms;
 using System;
 using System.Data;
 using System.Data.SqlTypes;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Web;
 using System.Web.Caching;
 using System.Web.UI;
@@ -131,11 +133,12 @@ TimeSpan slidingExpiration)
     /// Reads every schedule row from the database, and for each row whose NextEmailSendDate is due,
     /// renders the chosen report to PDF, emails it and records the send. All state lives in static
     /// properties shared by both callbacks. An exception anywhere is logged in the catch, and any
-    /// rows not yet processed in that run are skipped.
+    /// rows not yet processed in that run are skipped. The reports are made in the settings' date
+    /// culture, as the pages' requests make theirs, and the thread's culture is given back after.
     /// </summary>
     public static void SendMail()
     {
-        
+        CultureInfo threadCulture = Thread.CurrentThread.CurrentCulture, threadUICulture = Thread.CurrentThread.CurrentUICulture;
         try
         {
 
@@ -155,6 +158,7 @@ TimeSpan slidingExpiration)
             // later passed to the reports as CurrentCulture and DurationDisplayUnit.
             DefaultUICulture = TAClientCommon.clsCheckDBNull.ToStr(dtSys.Rows[0]["DateCulture"]);
             DurationDisplayUnit = TAClientCommon.clsCheckDBNull.ToStr(dtSys.Rows[0]["DurationDisplayUnit"]);
+            Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo(DefaultUICulture);
 
             DAL.clsEmployeeDAL Demp = new DAL.clsEmployeeDAL();
             EAL.clsEmployeeEAL Eemp = new EAL.clsEmployeeEAL();
@@ -808,6 +812,11 @@ TimeSpan slidingExpiration)
                 clsCommon.UpdateLog("", "Error Occured : " + clsCheckDBNull.ToStr(ex.InnerException.Message));
                 clsCommon.UpdateLog("", "Error Occured : " + clsCheckDBNull.ToStr(ex.InnerException.StackTrace));
             }
+        }
+        finally
+        {
+            Thread.CurrentThread.CurrentCulture = threadCulture;
+            Thread.CurrentThread.CurrentUICulture = threadUICulture;
         }
     }
 

@@ -77,10 +77,13 @@ namespace DAL
         public DataTable SelectLeaveSummaryReport(clsEmployeeEAL objEAL, bool isQuarter, decimal userId)
         {
             const string booked = "(SELECT IFNULL(SUM(b.{0}), 0) FROM AbsenceBooking b JOIN AbsenceCode a ON a.AbsenceCodeID = b.AbsenceCodeIDref WHERE a.Reduce_E_H_S_DayUnit = {1} AND" + LeaveBooked + ")";
+            // The hours left as the entitlement's hours are kept ("150:00"), from the minutes booked.
+            const string hoursLeft = "TIME_FORMAT(SEC_TO_TIME(TIME_TO_SEC(l.{0}) - 60 * {1}), '%H:%i')";
             return GetTable("SELECT e.EmployeeId AS EmployeeIdref, " + ReportEmployee + ", IF(@Quarter, @Day, l.StartDate) AS StartDate, IF(@Quarter, @QuarterEnd, l.EndDate) AS EndDate,"
                 + " l.HolidayEntitlementInDays, " + string.Format(booked, "LeaveDays", 1) + " AS HolidayDaysBooked, l.HolidayEntitlementInDays - " + string.Format(booked, "LeaveDays", 1) + " AS HolidayDaysLeft,"
                 + " l.SickDaysInDays, " + string.Format(booked, "LeaveDays", 2) + " AS SickDaysBooked, l.SickDaysInDays - " + string.Format(booked, "LeaveDays", 2) + " AS SickDaysLeft,"
-                + " l.HolidayEntitlementInHours, " + string.Format(booked, "LeaveMinutes", 1) + " AS HolidayMinutesBooked, l.SickDaysInHours, " + string.Format(booked, "LeaveMinutes", 2) + " AS SickMinutesBooked"
+                + " l.HolidayEntitlementInHours, " + string.Format(booked, "LeaveMinutes", 1) + " AS HolidayMinutesBooked, " + string.Format(hoursLeft, "HolidayEntitlementInHours", string.Format(booked, "LeaveMinutes", 1)) + " AS HolidayHoursLeft,"
+                + " l.SickDaysInHours, " + string.Format(booked, "LeaveMinutes", 2) + " AS SickMinutesBooked, " + string.Format(hoursLeft, "SickDaysInHours", string.Format(booked, "LeaveMinutes", 2)) + " AS SickHoursLeft"
                 + " FROM Employee e LEFT JOIN Company c ON c.CompanyID = e.CompanyIdRef LEFT JOIN Department d ON d.DepartmentId = e.DepartmentIdRef" + LeavePeriod
                 + " WHERE e.EmployeeStatus <> 'T' AND (@EmployeeId = 0 OR e.EmployeeId = @EmployeeId) AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ")"
                 + " ORDER BY e.EmployeeCode", LeaveParameters(objEAL, isQuarter, userId));
