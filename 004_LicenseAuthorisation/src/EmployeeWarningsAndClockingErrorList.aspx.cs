@@ -269,11 +269,24 @@ public partial class Admin_EmployeeWarningsAndClockingErrorList :AdminBaseClass
             LinkButton lbView = (LinkButton)e.Row.FindControl("lbView");
             if (lbView != null)
             {
-                // The row's employee id and code, plus this page's rule and period, are encoded
+                decimal WorkingRuleId = WorkingRuleIdRef;
+                DateTime Period = PayPeriodClockingDate;
+                // Opened from the menu, without a rule and period: the row's day's rule and the pay
+                // period holding the day (the periods come newest first).
+                if (WorkingRuleId == 0)
+                {
+                    WorkingRuleId = clsCheckDBNull.ToDecimal(drv["WorkingRuleIDref"]);
+                    foreach (DataRow drPeriod in new clsWorkingRuleDAL().SelectDatePeriods(new clsWorkingRuleEAL { WorkingRuleID = WorkingRuleId }).Rows)
+                    {
+                        Period = clsCheckDBNull.ToDateTime(drPeriod["ClockingDate"]);
+                        if (Period <= clsCheckDBNull.ToDateTime(drv["ClockingDate"])) break;
+                    }
+                }
+                // The row's employee id and code, plus the rule and period, are encoded
                 // into one value for the popup.
                 string QueryString = clsCommon.QueryStringEncode("IsPopup=true&EID=" + clsCheckDBNull.ToStr(drv["EmployeeIDref"]) +
                                     "&ECODE=" + clsCheckDBNull.ToStr(drv["EmployeeCode"]) + "&WID="
-                                    + WorkingRuleIdRef.ToString() + "&Period=" + PayPeriodClockingDate.ToShortDateString());
+                                    + WorkingRuleId.ToString() + "&Period=" + Period.ToShortDateString());
 
                 // Returning false stops the link button from posting back, so only the client-side
                 // popup opens.

@@ -921,6 +921,13 @@ public partial class Admin_ImportTAFile : AdminBaseClass
             lblErrorMessage.Text = "Can not read file.";
         }
 
+        // A text file's line of field names only names the fields; it is no data (the Excel reader skips it).
+        if (!IsSelectingHeaderRow && chkFirstLineHeader.Checked && dtFileData.Rows.Count > 0 && (ImportFileCategory == (int)clsEnum.ImportFileCategory.CSV_File
+            || ImportFileCategory == (int)clsEnum.ImportFileCategory.Deliminated_Text_File || ImportFileCategory == (int)clsEnum.ImportFileCategory.Fixed_Column_Width_Text_File))
+        {
+            dtFileData.Rows.RemoveAt(0);
+        }
+
         DataTable dtHeaderRow = new DataTable();
 
         if (IsSelectingHeaderRow)
@@ -1592,13 +1599,13 @@ public partial class Admin_ImportTAFile : AdminBaseClass
                     // A date-time width of zero gives an empty hex string here.
                     int iClockingDateTime = Convert.ToInt32(sClockingDateTime, 16);
                     // The stored value is a count of seconds added to the configured USB base
-                    // date. The result is formatted as MM/dd/yyyy HH:mm:ss, so the DateTime
-                    // validation later parses it back from text.
+                    // date. The result is formatted as yyyy-MM-dd HH:mm:ss, which the DateTime
+                    // validation later parses back from text in any culture.
                     DateTime dtClockingDateTime = dt2000.AddSeconds(Convert.ToDouble(iClockingDateTime));
 
                     DataRow dr = dtFixedColumnWise.NewRow();
                     dr["ClockingNumber"] = iClockingNumber.ToString();
-                    dr["ClockingDateTime"] = dtClockingDateTime.ToString("MM/dd/yyyy HH:mm:ss");
+                    dr["ClockingDateTime"] = dtClockingDateTime.ToString("yyyy-MM-dd HH:mm:ss");
 
                     dtFixedColumnWise.Rows.Add(dr);
                 }

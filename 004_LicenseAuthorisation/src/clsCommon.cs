@@ -2000,7 +2000,7 @@ public class clsCommon
                 {
                     foreach (System.Web.UI.Control cnt in gvRow.Controls)
                     {
-                        foreach (System.Web.UI.Control childCnt in cnt.Controls)
+                        foreach (System.Web.UI.Control childCnt in new ArrayList(cnt.Controls))
                         {
                             if (childCnt is GridView)
                             {

@@ -1,7 +1,8 @@
 <%@ Page Language="C#" MasterPageFile="~/MasterPage/AdminMaster.master" Inherits="Admin_EmployeeWarningsAndClockingErrorList" Title="Employee Warnings" %>
 <%@ Register Src="~/UserControl/ucPager.ascx" TagPrefix="uc" TagName="ucPager" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
-    <%-- Linked from the menu; may be opened with Data = encoded "IsPopup=true&DisplayErrors=..&EID=..&WID=..
+    <%-- Linked from the menu (View then takes each row's rule and pay period) and from the timesheet
+         (ucViewAmendData: its rule and period); opened with Data = encoded "IsPopup=true&DisplayErrors=..&EID=..&WID=..
          &Period=..&ClassificationID=..&ClassificationValueIdRef=.." (the code then takes PopupMaster.master).
          View opens the employee's timesheet (Maintenance/viewamenddata.aspx as a popup) in the frame below;
          closing it posts lnkBtnRefreshPage back, which reloads the list and says when a row was fixed. --%>

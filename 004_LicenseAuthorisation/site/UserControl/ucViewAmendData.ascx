@@ -129,6 +129,9 @@
     </span>
     <asp:ImageButton ID="imgBtnExport" runat="server" ImageUrl="~/images/blank.png" AlternateText="Export to Excel"
         ToolTip="Export to Excel" CausesValidation="false" OnClick="imgBtnExport_Click" />
+    <%-- The warnings and clocking errors under the rule, from the period, chosen above. --%>
+    <a href="<%= ResolveUrl("~/Admin/EmployeeWarningsAndClockingErrorList.aspx") %>?Data=<%= clsQueryString.QueryStringEncode("IsPopup=true&WID=" + drpWorkingRules.SelectedValue + "&Period=" + drpWorkingPeriod.SelectedValue) %>"
+        target="_blank">Warnings and clocking errors</a>
 </asp:Panel>
 <div id="divViewAmendPopup" style="display: none">
     <iframe id="ifrViewAmendPopup" src="about:blank" width="800" height="450" frameborder="0"></iframe>

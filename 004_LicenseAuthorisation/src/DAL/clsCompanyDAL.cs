@@ -49,16 +49,20 @@ namespace DAL
             return true;
         }
 
-        /// <summary>The clocking calculation dates of a company (0: the first one), with the licence's registration date.</summary>
+        /// <summary>
+        /// The clocking calculation dates of a company (0: the first one): the date its data is calculated up to,
+        /// the date a run calculates up to (today) and whether that run is done, with the licence's registration date.
+        /// </summary>
         public DataTable SelectLastCalculationDate(decimal companyId)
         {
-            return GetTable("SELECT c.LastCalculationDate, c.NewLastCalculationDate, c.IsCalculationDone, (SELECT RegistrationDate FROM LicenseInfo LIMIT 1) AS RegistrationDate"
+            return GetTable("SELECT c.LastCalculationDate, CURDATE() AS NewLastCalculationDate, c.IsCalculationDone, (SELECT RegistrationDate FROM LicenseInfo LIMIT 1) AS RegistrationDate"
                 + " FROM Company c WHERE @CompanyID = 0 OR c.CompanyID = @CompanyID ORDER BY c.CompanyID LIMIT 1", "@CompanyID", companyId);
         }
 
+        /// <summary>Records that the clocking data is calculated up to the date.</summary>
         public void InsertLastCalculationDate(DateTime calculationDate)
         {
-            Execute("UPDATE Company SET NewLastCalculationDate = @CalculationDate, IsCalculationDone = 0", "@CalculationDate", calculationDate);
+            Execute("UPDATE Company SET LastCalculationDate = @CalculationDate, IsCalculationDone = 1", "@CalculationDate", calculationDate);
         }
     }
 }

@@ -80,14 +80,16 @@ namespace DAL
 
         /// <summary>
         /// One page of the warnings the calculation found (clocking errors only when asked), of the
-        /// employee, rule and period given (0 or none for all), in the user's company scope, and their count.
+        /// employee, rule and period given (0 or none for all), in the user's company scope, each with
+        /// the working rule its day was calculated under, and their count.
         /// </summary>
         public DataSet SelectEmployeeWarningsCustomRecords(clsEmployeeEAL objEAL, bool displayOnlyClockingErrors, decimal userId, int classificationId, int classificationValueIdRef)
         {
-            return GetPage("SELECT w.EmployeeIDref, e.EmployeeCode, e.FirstName, e.LastName, w.ClockingDate, s.StatusName AS WarningDescription FROM EmployeeWarning w"
-                + " JOIN Employee e ON e.EmployeeId = w.EmployeeIDref JOIN ClockingDataStatus s ON s.ClockingDataStatusID = w.ClockingDataStatusIDref",
+            return GetPage("SELECT w.EmployeeIDref, e.EmployeeCode, e.FirstName, e.LastName, w.ClockingDate, s.StatusName AS WarningDescription, d.WorkingRuleIDref FROM EmployeeWarning w"
+                + " JOIN Employee e ON e.EmployeeId = w.EmployeeIDref JOIN ClockingDataStatus s ON s.ClockingDataStatusID = w.ClockingDataStatusIDref"
+                + " LEFT JOIN ClockingDaySummary d ON d.EmployeeIDref = w.EmployeeIDref AND d.ClockingDate = w.ClockingDate",
                 "WHERE (@ErrorsOnly = 0 OR w.IsClockingError = 1) AND (@EmployeeId = 0 OR w.EmployeeIDref = @EmployeeId) AND (@From IS NULL OR w.ClockingDate >= @From)"
-                + " AND (@WorkingRuleId = 0 OR EXISTS (SELECT 1 FROM ClockingDaySummary d WHERE d.EmployeeIDref = w.EmployeeIDref AND d.ClockingDate = w.ClockingDate AND d.WorkingRuleIDref = @WorkingRuleId))"
+                + " AND (@WorkingRuleId = 0 OR d.WorkingRuleIDref = @WorkingRuleId)"
                 + " AND (e.CompanyIdRef IS NULL OR " + UserScope("e.CompanyIdRef", "Company") + ")",
                 objEAL.SortExpression, objEAL.SortDirection, objEAL.PageIndex, objEAL.PageRecord, new[] { "EmployeeCode", "FirstName", "LastName", "ClockingDate", "WarningDescription" },
                 "@ErrorsOnly", displayOnlyClockingErrors, "@EmployeeId", objEAL.EmployeeId, "@WorkingRuleId", objEAL.WorkingRuleIDref,
