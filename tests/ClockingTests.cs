@@ -9,7 +9,7 @@ namespace Tests
     /// Clocking data (H1-H9), through the served site, for employee TC1 (clocking number 99101) under
     /// the rule "TC rule": weekly from Monday 5 January 2026, 15-minute rounding with 5 minutes' grace,
     /// a 10-minute round forward zone, an unpaid 30-minute break after 4 hours, and overtime past the
-    /// expected hours; shifts 09:00-17:00 on 5 to 8 January.
+    /// expected hours (its first hour in "TC overtime", then 8 hours in "TC overtime 2"); shifts 09:00-17:00 on 5 to 8 January.
     /// </summary>
     [Collection("site")]
     public class ClockingTests
@@ -23,7 +23,7 @@ namespace Tests
                 + " DELETE FROM ShiftSchedule WHERE EmployeeIdRef IN " + employee + "; DELETE FROM EmployeeWorkingRule WHERE EmployeeIdRef IN " + employee + ";"
                 + " DELETE FROM EmployeeDeviceConfiguration WHERE EmployeeIDref IN " + employee + "; DELETE FROM EmployeeTimeSheet WHERE EmployeeIDref IN " + employee + "; UPDATE Users SET EmployeeId = NULL WHERE EmployeeId IN " + employee + ";"
                 + " DELETE FROM Employee WHERE EmployeeCode = 'TC1'; DELETE FROM WorkingRule WHERE WorkingRuleName = 'TC rule';"
-                + " INSERT IGNORE INTO TimeCategory (CategoryCode, CategoryName) VALUES ('TCN', 'TC normal'), ('TCO', 'TC overtime');"
+                + " INSERT IGNORE INTO TimeCategory (CategoryCode, CategoryName) VALUES ('TCN', 'TC normal'), ('TCO', 'TC overtime'), ('TCP', 'TC overtime 2');"
                 + " INSERT INTO WorkingRule (WorkingRuleName, StartDate, PayrollPeriodTypeID, NormalRateTimeCategoryIDref, DuringShiftINClockingRounding, DuringShiftINClockingGrace,"
                 + " DuringShiftOUTClockingRounding, DuringShiftOUTClockingGrace, AfterShiftOUTClockingRounding, RoundForwardZone)"
                 + " SELECT 'TC rule', '2026-01-05', 1, TimeCategoryID, 15, 5, 15, 5, 15, 10 FROM TimeCategory WHERE CategoryCode = 'TCN';"
@@ -31,9 +31,9 @@ namespace Tests
                 + " INSERT INTO WorkingRuleBreak (WorkingRuleIDref, WorkingRuleBreakName, HoursAfterBreaks, NoOfBreaks, IsBreakApplied_Monday, IsBreakApplied_Tuesday, IsBreakApplied_Wednesday, IsBreakApplied_Thursday)"
                 + " VALUES (@rule, 'Lunch', '2026-01-01 04:00', 1, 1, 1, 1, 1);"
                 + " INSERT INTO WorkingRuleBreakDetail (WorkingRuleBreakIDref, BreakDuration, IsPaidBreak) VALUES (LAST_INSERT_ID(), 30, 0);"
-                + " INSERT INTO WorkingRuleOverTimeOption (WorkingRuleIDref, WorkingRuleOverTimeOptionName, OvertimeOptions, OverTimeCalculationType) VALUES (@rule, 'Expected', 5, 1);"
+                + " INSERT INTO WorkingRuleOverTimeOption (WorkingRuleIDref, WorkingRuleOverTimeOptionName, OvertimeOptions, OverTimeCalculationType) VALUES (@rule, 'Expected', 5, 1); SET @option = LAST_INSERT_ID();"
                 + " INSERT INTO WorkingRuleOverTimeTarget (WorkingRuleOverTimeOptionIDref, TargetType, TargetHours, TimeCategoryIdRef, OverTimeOption)"
-                + " SELECT LAST_INSERT_ID(), 1, '000:00', TimeCategoryID, 5 FROM TimeCategory WHERE CategoryCode = 'TCO';"
+                + " SELECT @option, 1, IF(CategoryCode = 'TCO', '001:00', '008:00'), TimeCategoryID, 5 FROM TimeCategory WHERE CategoryCode IN ('TCO', 'TCP') ORDER BY CategoryCode;"
                 + " INSERT INTO Employee (EmployeeCode, FirstName, LastName, ClockingNumber) VALUES ('TC1', 'Tina', 'Clock', '99101');"
                 + " INSERT INTO EmployeeWorkingRule (EmployeeIdRef, WorkingRuleIDref, EffectiveStartDate) VALUES (LAST_INSERT_ID(), @rule, '2026-01-05');"
                 + " INSERT INTO ShiftSchedule (EmployeeIdRef, WorkingRuleIDref, ScheduleDate, StartTime, EndTime) SELECT EmployeeId, @rule, d, CONCAT(d, ' 09:00'), CONCAT(d, ' 17:00') FROM Employee,"
@@ -62,6 +62,21 @@ namespace Tests
             site.Select("drpWorkingRules", Rule().ToString());
             site.Click("btnSearch", "drpWorkingPeriod", Regex.Match(site.Html, "value=\"(05/01/2026[^\"]*)\"").Groups[1].Value, "txtEmployee", "TC1");
             return site.Click("btnCalculate");
+        }
+
+        /// <summary>The amend popup of 5 January, clocked 08:53 and 18:07, opened from its amend icon on the calculated timesheet (rounded 09:00 and 18:00).</summary>
+        static WebSite Amend(WebSite site)
+        {
+            Import(site, "99101,2026-01-05 08:53:00\n99101,2026-01-05 18:07:00\n");
+            Timesheet(site);
+            WebSite popup = site.Frame();
+            popup.Get("Common/manageclockingdata.aspx?Data=" + Regex.Match(site.Html, "title=\"Amend clockings\"[^>]*ShowClockingDataPage\\(&#39;([^&]*)&#39;").Groups[1].Value);
+            return popup;
+        }
+
+        static string Clockings(long employeeId)
+        {
+            return Convert.ToString(WebSite.Scalar("SELECT GROUP_CONCAT(DATE_FORMAT(ClockingDateTime, '%H:%i') ORDER BY ClockingDateTime) FROM ClockingData WHERE EmployeeIDref = @p0 AND IsDeleted = 0", "@p0", employeeId));
         }
 
         static string Day(string html, string date)
@@ -115,6 +130,43 @@ namespace Tests
         }
 
         [Fact]
+        public void H4_OvertimePastTheExpectedHoursFillsTheTargetsInOrder()
+        {
+            Reset();
+            using (WebSite site = WebSite.SignedIn())
+            {
+                Import(site, "99101,2026-01-05 08:53:00\n99101,2026-01-05 18:37:00\n");
+                Assert.Matches("09:00 18:30 .*TC normal 07:30 TC overtime 01:00 TC overtime 2 00:30", Day(Timesheet(site), "2026-01-05"));
+            }
+        }
+
+        [Fact]
+        public void H2_H4_AmendFromTheRoundedViewChangesOnlyTheClockingChanged()
+        {
+            long tc1 = Reset();
+            using (WebSite site = WebSite.SignedIn())
+            {
+                WebSite popup = Amend(site);
+                Assert.Equal("18:00", popup.Value("gvClockingData$ctl03$txtClocking"));
+                popup.Click("btnSaveClockingData");
+                Assert.Equal("08:53,18:07", Clockings(tc1));
+                popup.Click("btnSaveClockingData", "gvClockingData$ctl03$txtClocking", "18:30", "gvClockingData$ctl03$hdnIsChanged", "1");
+                Assert.Equal("08:53,18:30", Clockings(tc1));
+            }
+        }
+
+        [Fact]
+        public void H2_UseCalculatedClockingsAsActualTakesTheRoundedTimes()
+        {
+            long tc1 = Reset();
+            using (WebSite site = WebSite.SignedIn())
+            {
+                Amend(site).Click("btnUseAsActual");
+                Assert.Equal("09:00,18:00", Clockings(tc1));
+            }
+        }
+
+        [Fact]
         public void H2_H3_H5_ClockingsAddedAmendedAndRestoredShowOnTheEmployeesTimesheet()
         {
             long tc1 = Reset();
@@ -127,13 +179,13 @@ namespace Tests
                 Assert.Contains("Clocking list contains invalid clocking time entry.",
                     site.Click("btnSaveClockingData", "gvClockingData$ctl02$txtClocking", "09:00", "gvClockingData$ctl03$txtClocking", "25:00"));
                 site.Click("btnSaveClockingData", "gvClockingData$ctl02$txtClocking", "09:00", "gvClockingData$ctl03$txtClocking", "17:00");
-                Assert.Equal("09:00,17:00", WebSite.Scalar("SELECT GROUP_CONCAT(DATE_FORMAT(ClockingDateTime, '%H:%i') ORDER BY ClockingDateTime) FROM ClockingData WHERE EmployeeIDref = @p0 AND IsDeleted = 0", "@p0", tc1));
+                Assert.Equal("09:00,17:00", Clockings(tc1));
 
                 site.Get("TestLink.aspx?to=Common/manageclockingdata.aspx&data=" + Uri.EscapeDataString("Date=2026-01-05&EId=" + tc1 + "&cType=3&btn=x&btn2=y"));
                 site.Click("btnSaveClockingData", "gvClockingData$ctl03$txtClocking", "16:30", "gvClockingData$ctl03$hdnIsChanged", "1");
-                Assert.Equal("09:00,16:30", WebSite.Scalar("SELECT GROUP_CONCAT(DATE_FORMAT(ClockingDateTime, '%H:%i') ORDER BY ClockingDateTime) FROM ClockingData WHERE EmployeeIDref = @p0 AND IsDeleted = 0", "@p0", tc1));
+                Assert.Equal("09:00,16:30", Clockings(tc1));
                 site.Click("gvClockingData$ctl02$ibDelete");
-                Assert.Equal("16:30", WebSite.Scalar("SELECT GROUP_CONCAT(DATE_FORMAT(ClockingDateTime, '%H:%i')) FROM ClockingData WHERE EmployeeIDref = @p0 AND IsDeleted = 0", "@p0", tc1));
+                Assert.Equal("16:30", Clockings(tc1));
             }
             Import(WebSite.SignedIn(), "99101,2026-01-06 09:00:00\n99101,2026-01-06 17:40:00\n");
             using (WebSite site = WebSite.SignedIn("tcself"))

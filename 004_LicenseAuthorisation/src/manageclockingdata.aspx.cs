@@ -403,7 +403,7 @@ public partial class Common_manageclockingdata : AdminBaseClass
         dTable.AcceptChanges();
         //Set the Data table for End Data App Layer with paramter.
         objEmployeeEAL.dtClockingData = dTable;
-        //Pass the Collection in Bulk Insert which will Insert all the records In database.
+        //Pass the Collection in Bulk Insert which will save the changed records in database.
         objEmployeeDAL.InsertClockingDataBulk(objEmployeeEAL);
 
         //If the data is not updated and only one clocking is added first.

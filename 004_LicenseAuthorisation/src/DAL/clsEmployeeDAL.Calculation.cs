@@ -329,8 +329,8 @@ namespace DAL
                     spans.ForEach(s => s.Category = Category(option[day.DayOfWeek.ToString().Substring(0, 3) + "TimeCategoryIDref"], normal));
                     return spans;
                 case clsEnum.WorkingRuleOvertimeOptions.Daily_Overtime_Targets_set_by_Expected_Hours:
-                    decimal overtime = ruleTargets.Length > 0 ? Category(ruleTargets[0]["TimeCategoryIdRef"], normal) : normal;
-                    return FillTargets(spans, new[] { new KeyValuePair<string, decimal>((expected / 60) + ":" + (expected % 60), normal), new KeyValuePair<string, decimal>("0", overtime) });
+                    return FillTargets(spans, new[] { new KeyValuePair<string, decimal>((expected / 60) + ":" + (expected % 60), normal) }
+                        .Concat(ruleTargets.Select(t => new KeyValuePair<string, decimal>(Convert.ToString(t["TargetHours"]), Category(t["TimeCategoryIdRef"], normal)))));
                 case clsEnum.WorkingRuleOvertimeOptions.Timebands_linked_to_rounding_zones:
                     if (shift == null)
                     {

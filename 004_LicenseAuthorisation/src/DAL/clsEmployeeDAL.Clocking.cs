@@ -42,7 +42,10 @@ namespace DAL
             return Execute("UPDATE ClockingData SET IsDeleted = 1, ModifiedDate = @Now WHERE ActualClockingID = @Id", "@Id", actualClockingId, "@Now", DateTime.Now);
         }
 
-        /// <summary>Saves the day's clockings of the grid: a stored one takes the time given, a new one is added by hand.</summary>
+        /// <summary>
+        /// Saves the changed clockings of the grid (IsChanged): a stored one takes the time given (a row of
+        /// the rounded view stands for the clocking it was rounded from), a new one is added by hand.
+        /// </summary>
         public void InsertClockingDataBulk(clsEmployeeEAL objEAL)
         {
             if (objEAL.EmployeeId <= 0 || objEAL.ClockingDate == DateTime.MinValue)
@@ -51,8 +54,13 @@ namespace DAL
             }
             foreach (DataRow dr in objEAL.dtClockingData.Rows)
             {
+                if (!Convert.ToBoolean(dr["IsChanged"]))
+                {
+                    continue;
+                }
                 DateTime time = Convert.ToDateTime(dr["ClockingDateTime"]);
-                object[] parameters = { "@Id", dr["ActualClockingID"], "@EmployeeId", objEAL.EmployeeId, "@Date", time.Date, "@Time", time, "@IsChanged", dr["IsChanged"],
+                object id = Scalar("SELECT ActualClockingIDref FROM RoundedClockingData WHERE CAST(RoundedClockingID AS CHAR) = @Id", "@Id", dr["ActualClockingID"]) ?? dr["ActualClockingID"];
+                object[] parameters = { "@Id", id, "@EmployeeId", objEAL.EmployeeId, "@Date", time.Date, "@Time", time, "@IsChanged", dr["IsChanged"],
                     "@Lat", dr.Table.Columns.Contains("Location_Lat") && Convert.ToDouble(dr["Location_Lat"]) != 0 ? dr["Location_Lat"] : null,
                     "@Long", dr.Table.Columns.Contains("Location_Long") && Convert.ToDouble(dr["Location_Long"]) != 0 ? dr["Location_Long"] : null,
                     "@Type", dr.Table.Columns.Contains("ClockingType") ? dr["ClockingType"] : (object)(int)clsEnum.ClockingType.ManualAdded, "@Now", DateTime.Now };
@@ -70,11 +78,11 @@ namespace DAL
             InsertClockingDataBulk(objEAL);
         }
 
-        /// <summary>Makes the recorded clockings of the day the actual ones again: amendments undone, clockings added by hand removed.</summary>
+        /// <summary>Makes the calculated (rounded) clockings of the day the actual ones: each clocking the calculation rounded takes its rounded time, amended.</summary>
         public void UpdteActualClockings(decimal employeeId, DateTime clockingDate)
         {
-            Execute("UPDATE ClockingData SET ClockingDateTime = OriginalClockingDateTime, ClockingDate = DATE(OriginalClockingDateTime), IsChanged = 0,"
-                + " IsDeleted = (ClockingType <> 1), ModifiedDate = @Now WHERE EmployeeIDref = @EmployeeId AND ClockingDate = @Date",
+            Execute("UPDATE ClockingData c JOIN RoundedClockingData r ON r.ActualClockingIDref = c.ActualClockingID SET c.ClockingDateTime = r.ClockingDateTime, c.IsChanged = 1,"
+                + " c.ModifiedDate = @Now WHERE r.EmployeeIDref = @EmployeeId AND r.ClockingDate = @Date AND c.ClockingDateTime <> r.ClockingDateTime",
                 "@EmployeeId", employeeId, "@Date", clockingDate.Date, "@Now", DateTime.Now);
         }
 
