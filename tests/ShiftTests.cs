@@ -54,15 +54,33 @@ namespace Tests
             return System.Net.WebUtility.HtmlDecode(html);
         }
 
-        /// <summary>Saves a shift in the shift wizard opened with the rota's Data.</summary>
-        static WebSite SaveShift(WebSite site, string data, string start, string end)
+        /// <summary>Saves a shift in the shift wizard opened with the rota's Data (with one break when its fields are given).</summary>
+        static WebSite SaveShift(WebSite site, string data, string start, string end, params string[] breakFields)
         {
             WebSite wizard = site.Frame();
             wizard.Get("Admin/ShiftWizard.aspx?Data=" + data);
             wizard.Click("btnNext2", "chkEmployeeSelect", "on");
-            wizard.Click("btnNext3", "txtStartTime", start, "txtEndTime", end);
+            if (breakFields.Length > 0) wizard.Select("drpNoOfBreaks", "1");
+            wizard.Click("btnNext3", new[] { "txtStartTime", start, "txtEndTime", end }.Concat(breakFields).ToArray());
             wizard.Click("btnSaveShift");
             return wizard;
+        }
+
+        /// <summary>Opens the popup applying the pattern to the employee from 2 to 4 February 2026 (hour targets per day) and the targets popup of its shift.</summary>
+        static WebSite ApplyPatternTargets(WebSite site, string pattern, long employee)
+        {
+            site.Get("TestLink.aspx?to=Admin/ApplyPatternTabForEmployeePopUp.aspx&data=" + Uri.EscapeDataString("OvertimeOption=1&ApplyFromDate=2026-02-02&ApplyToDate=2026-02-04&SchedulePatternID="
+                + WebSite.Scalar("SELECT SchedulePatternID FROM SchedulePattern WHERE PatternName = @p0", "@p0", pattern) + "&EmployeeIdRef=" + employee + "&WorkingRuleIdRef=1"));
+            WebSite targets = site.Frame();
+            targets.Get("Admin/NormalTimeOverTimePopUpForEmployee.aspx?Data=" + Regex.Match(site.Html, "OpenOverTimePopUp\\(&#39;([^&]*)&#39;").Groups[1].Value);
+            return targets;
+        }
+
+        /// <summary>Adds a target of the hours in the time category of the code, in the targets popup on its day.</summary>
+        static void AddTarget(WebSite targets, string hours, string category)
+        {
+            targets.Click("btnAddDays");
+            targets.Click("ibUpdate", "txtTargetHours", hours, "drpTimeCategory", WebSite.Scalar("SELECT TimeCategoryID FROM TimeCategory WHERE CategoryCode = @p0", "@p0", category).ToString());
         }
 
         [Fact]
@@ -94,6 +112,27 @@ namespace Tests
                 Assert.Equal("5@09", Shifts("TS1"));
                 site.PostBack(site.Field("DayPilotScheduler1"), "menu:0:Delete");
                 Assert.Equal("", Shifts("TS1"));
+            }
+        }
+
+        [Fact]
+        public void G1_EditedShiftKeepsItsBreak()
+        {
+            Reset();
+            long ts1 = Employee("TS1");
+            WebSite.Scalar("DELETE WorkingRule, WorkingRuleBreak FROM WorkingRule LEFT JOIN WorkingRuleBreak ON WorkingRuleBreak.WorkingRuleIDref = WorkingRule.WorkingRuleID WHERE WorkingRuleName = 'TS breaks';"
+                + " INSERT INTO WorkingRule (WorkingRuleName, StartDate) VALUES ('TS breaks', '2026-01-01'); INSERT INTO WorkingRuleBreak (WorkingRuleIDref, WorkingRuleBreakName, IsScheduled) VALUES (LAST_INSERT_ID(), 'TS lunch', 1);"
+                + " UPDATE EmployeeWorkingRule SET WorkingRuleIDref = (SELECT WorkingRuleID FROM WorkingRule WHERE WorkingRuleName = 'TS breaks') WHERE EmployeeIdRef = @p0", "@p0", ts1);
+            const string breaks = "SELECT CONCAT(s.NoOfBreaks, ' ', GROUP_CONCAT(DATE_FORMAT(b.BreakStartTime, '%H:%i'), '-', DATE_FORMAT(b.BreakEndTime, '%H:%i')))"
+                + " FROM ShiftSchedule s JOIN ShiftScheduleBreak b ON b.ShiftScheduleIDref = s.ShiftScheduleID WHERE s.EmployeeIdRef = @p0";
+            using (WebSite site = WebSite.SignedIn())
+            {
+                Rota(site, "05/01/2026", "11/01/2026");
+                SaveShift(site, PopupData(site, ts1 + "_2026-01-05"), "09:00", "17:00", "txtBreakStartTime", "12:00", "txtBreakEndTime", "12:30");
+                Assert.Equal("1 12:00-12:30", WebSite.Scalar(breaks, "@p0", ts1));
+                site.Click("btnGo");
+                SaveShift(site, PopupData(site, WebSite.Scalar("SELECT ShiftScheduleID FROM ShiftSchedule WHERE EmployeeIdRef = @p0", "@p0", ts1).ToString(), 0), "09:00", "17:00");
+                Assert.Equal("1 12:00-12:30", WebSite.Scalar(breaks, "@p0", ts1));
             }
         }
 
@@ -160,18 +199,13 @@ namespace Tests
                 + " INSERT IGNORE INTO TimeCategory (CategoryCode, CategoryName) VALUES ('TSN', 'TS Normal'), ('TSO', 'TS Over')", "@p0", ts1);
             using (WebSite site = WebSite.SignedIn())
             {
-                site.Get("TestLink.aspx?to=Admin/ApplyPatternTabForEmployeePopUp.aspx&data=" + Uri.EscapeDataString("OvertimeOption=1&ApplyFromDate=2026-02-02&ApplyToDate=2026-02-04&SchedulePatternID="
-                    + WebSite.Scalar("SELECT SchedulePatternID FROM SchedulePattern WHERE PatternName = 'TS one day'") + "&EmployeeIdRef=" + ts2 + "&WorkingRuleIdRef=1"));
+                WebSite targets = ApplyPatternTargets(site, "TS one day", ts2);
                 site.Click("btnFinishAll");
                 Assert.Contains("Each shift must have overtime target entry", site.Html);
 
-                WebSite targets = site.Frame();
-                targets.Get("Admin/NormalTimeOverTimePopUpForEmployee.aspx?Data=" + Regex.Match(site.Html, "OpenOverTimePopUp\\(&#39;([^&]*)&#39;").Groups[1].Value);
                 targets.Select("ddlDayOfWeek", "1");
-                targets.Click("btnAddDays");
-                targets.Click("ibUpdate", "txtTargetHours", "08:00", "drpTimeCategory", WebSite.Scalar("SELECT TimeCategoryID FROM TimeCategory WHERE CategoryCode = 'TSN'").ToString());
-                targets.Click("btnAddDays");
-                targets.Click("ibUpdate", "txtTargetHours", "10:00", "drpTimeCategory", WebSite.Scalar("SELECT TimeCategoryID FROM TimeCategory WHERE CategoryCode = 'TSO'").ToString());
+                AddTarget(targets, "08:00", "TSN");
+                AddTarget(targets, "10:00", "TSO");
                 targets.Click("btnFinishDayAdd");
                 Assert.Contains("Each day must have target entry for 24 hours.", targets.Html);
                 targets.Click("ibEdit");
@@ -184,6 +218,31 @@ namespace Tests
                 Assert.Equal("2@09,3@09,4@09", Shifts("TS2"));
                 Assert.Equal("10:00,14:00", WebSite.Scalar("SELECT GROUP_CONCAT(t.TargetHours ORDER BY t.TargetHours) FROM ShiftScheduleOverTimeTarget t JOIN ShiftSchedule s ON s.ShiftScheduleID = t.ShiftScheduleIDref"
                     + " WHERE s.EmployeeIdRef = @p0 AND s.ScheduleDate = '2026-02-02'", "@p0", ts2));
+            }
+        }
+
+        [Fact]
+        public void G7_PatternAppliedGivesEachShiftTheTargetsOfItsDay()
+        {
+            Reset();
+            long ts1 = Employee("TS1"), ts2 = Employee("TS2");
+            WebSite.Scalar("INSERT INTO ShiftSchedule (EmployeeIdRef, WorkingRuleIDref, ScheduleDate, StartTime, EndTime) VALUES (@p0, 1, '2026-01-05', '2026-01-05 08:00', '2026-01-05 16:00'),"
+                + " (@p0, 1, '2026-01-07', '2026-01-07 08:00', '2026-01-07 16:00'); INSERT INTO SchedulePattern (PatternName, EmployeeIDref, StartDate, EndDate) VALUES ('TS mon wed', @p0, '2026-01-05', '2026-01-07');"
+                + " INSERT IGNORE INTO TimeCategory (CategoryCode, CategoryName) VALUES ('TSN', 'TS Normal'), ('TSO', 'TS Over')", "@p0", ts1);
+            using (WebSite site = WebSite.SignedIn())
+            {
+                WebSite targets = ApplyPatternTargets(site, "TS mon wed", ts2);
+                targets.Select("ddlDayOfWeek", "1");
+                AddTarget(targets, "08:00", "TSN");
+                AddTarget(targets, "16:00", "TSO");
+                targets.Select("ddlDayOfWeek", "3");
+                AddTarget(targets, "10:00", "TSN");
+                AddTarget(targets, "14:00", "TSO");
+                targets.Click("btnFinishDayAdd");
+                site.PostBack(site.Field("lnkCloseOverTimeWindow"));
+                site.Click("btnFinishAll");
+                Assert.Equal("2 08:00,2 16:00,4 10:00,4 14:00", WebSite.Scalar("SELECT GROUP_CONCAT(DAY(s.ScheduleDate), ' ', t.TargetHours ORDER BY s.ScheduleDate, t.TargetHours)"
+                    + " FROM ShiftScheduleOverTimeTarget t JOIN ShiftSchedule s ON s.ShiftScheduleID = t.ShiftScheduleIDref WHERE s.EmployeeIdRef = @p0", "@p0", ts2));
             }
         }
     }

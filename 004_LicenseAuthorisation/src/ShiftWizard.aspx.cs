@@ -1273,12 +1273,33 @@ public partial class Admin_ShiftWizard : AdminBaseClass, System.Web.SessionState
                     dtOvertimeTarget = ds.Tables[1].Copy();
                 }
                 BindOvertimeTargetGrid();
+
+                // The rest of what the shift was saved with, so that saving the edit keeps it.
+                chkSplitShift.Checked = objEAL.IsSplitShift;
+                if (objEAL.IsSplitShift)
+                {
+                    txtShift2StartTime.Text = clsCommon.DisplayHoursBasedOnSystemSettings(objEAL.StartTime2.ToShortTimeString());
+                    txtShift2EndTime.Text = clsCommon.DisplayHoursBasedOnSystemSettings(objEAL.EndTime2.ToShortTimeString());
+                }
+                ddlRole.SelectedIndex = ddlRole.Items.IndexOf(ddlRole.Items.FindByValue(objEAL.Role.ToString()));
+                ddlShift2Role.SelectedIndex = ddlShift2Role.Items.IndexOf(ddlShift2Role.Items.FindByValue(objEAL.Role2.ToString()));
+                chkIgnoreBreakRule.Checked = objEAL.IsIgnoreBreakRule;
+                if (!string.IsNullOrEmpty(objEAL.DisplayColor))
+                {
+                    txtDisplauColourPicker.Text = objEAL.DisplayColor.Replace("#", "").Trim();
+                    cpDisplayColourPicker.SelectedColor = txtDisplauColourPicker.Text;
+                }
+                BreakSchedule();
+                drpNoOfBreaks.SelectedValue = objEAL.NoOfBreaks.ToString();
+                dtShiftScheduleBreakDetails = ds.Tables[2].Copy();
+                BindBreakGrid();
                 FillResultSummary();
             }
             clsCommon.DisposeOf(objEAL);
 
         }
-        SetDefaultDisplayColor();
+        // The shift's own colour when it was loaded, else the default of a main or optional shift.
+        SetDefaultDisplayColor(txtDisplauColourPicker.Text != "" ? txtDisplauColourPicker.Text : null);
         clsCommon.DisposeOf(ds);
         clsCommon.DisposeOf(objDAL);
         /*THIS PAGE IS CALLED IN POPUP STATUS, 

@@ -173,14 +173,18 @@ namespace DAL
                     Execute("INSERT INTO ShiftScheduleBreak (ShiftScheduleIDref, BreakStartTime, BreakEndTime, IsPaidBreak) VALUES (@Id, @Start, @End, @IsPaid)",
                         "@Id", id, "@Start", drBreak["BreakStartTime"], "@End", drBreak["BreakEndTime"], "@IsPaid", drBreak["IsPaidBreak"] == DBNull.Value ? false : drBreak["IsPaidBreak"]);
                 }
-                InsertTargets(id, objEAL.DailyOverTimeTargetsTable, null);
+                InsertTargets(id, objEAL.DailyOverTimeTargetsTable, null, null);
             }
             dtResult.Rows.Add(id);
             return dtResult;
         }
 
-        /// <summary>Stores a shift's overtime targets: the rows of the table (only those of the source shift when given).</summary>
-        private void InsertTargets(decimal shiftScheduleId, DataTable dtTargets, object sourceShiftId)
+        /// <summary>
+        /// Stores a shift's overtime targets: the rows of the table, or, when a time group is given (the
+        /// first id of the copied shifts at the same times, as the targets popups key them), those of
+        /// the group given for the copied shift's weekday (Day, 1 Monday to 7 Sunday) or for no day.
+        /// </summary>
+        private void InsertTargets(decimal shiftScheduleId, DataTable dtTargets, object groupShiftId, object day)
         {
             if (dtTargets == null)
             {
@@ -189,7 +193,8 @@ namespace DAL
             foreach (DataRow dr in dtTargets.Rows)
             {
                 if (dr.RowState == DataRowState.Deleted || Convert.ToString(dr["TargetHours"]) == ""
-                    || (sourceShiftId != null && Convert.ToString(dr["ShiftShceduleID"]) != Convert.ToString(sourceShiftId)))
+                    || (groupShiftId != null && (Convert.ToString(dr["ShiftShceduleID"]) != Convert.ToString(groupShiftId)
+                        || (Convert.ToString(dr["Day"]) != "" && Convert.ToString(dr["Day"]) != Convert.ToString(day)))))
                 {
                     continue;
                 }
@@ -199,14 +204,16 @@ namespace DAL
             }
         }
 
-        /// <summary>The shift with its employee, working rule and the rule's daily overtime option, and its overtime targets.</summary>
+        /// <summary>The shift with its employee, working rule and the rule's daily overtime option, its overtime targets, and its breaks (as the shift wizard holds them).</summary>
         public DataSet SelectShiftScheduleDetailsById(decimal shiftScheduleId)
         {
             return GetDataSet("SELECT s.ShiftScheduleID, s.EmployeeIdRef AS EmployeeIDref, e.EmployeeCode, s.WorkingRuleIDref, w.WorkingRuleName, s.StartTime, s.EndTime, s.StartTime2, s.EndTime2,"
-                + " s.IsMainShift, s.IsSplitShift, IFNULL((SELECT MIN(o.OvertimeOptions) FROM WorkingRuleOverTimeOption o WHERE o.WorkingRuleIDref = s.WorkingRuleIDref AND o.OverTimeCalculationType = 1), 0) AS OvertimeOptions"
+                + " s.Role, s.Role2, s.IsMainShift, s.IsSplitShift, s.IsIgnoreBreakRule, s.NoOfBreaks, s.DisplayColor, IFNULL((SELECT MIN(o.OvertimeOptions) FROM WorkingRuleOverTimeOption o WHERE o.WorkingRuleIDref = s.WorkingRuleIDref AND o.OverTimeCalculationType = 1), 0) AS OvertimeOptions"
                 + " FROM ShiftSchedule s JOIN Employee e ON e.EmployeeId = s.EmployeeIdRef LEFT JOIN WorkingRule w ON w.WorkingRuleID = s.WorkingRuleIDref WHERE s.ShiftScheduleID = @Id;"
                 + " SELECT t.ShiftScheduleOverTimeTargetID AS OvertimeTargetID, t.TargetHours, t.TimeCategoryIDref, c.CategoryCode AS TimeCategoryCode, t.ShiftScheduleIDref"
-                + " FROM ShiftScheduleOverTimeTarget t LEFT JOIN TimeCategory c ON c.TimeCategoryID = t.TimeCategoryIDref WHERE t.ShiftScheduleIDref = @Id", "@Id", shiftScheduleId);
+                + " FROM ShiftScheduleOverTimeTarget t LEFT JOIN TimeCategory c ON c.TimeCategoryID = t.TimeCategoryIDref WHERE t.ShiftScheduleIDref = @Id;"
+                + " SELECT 0 AS ParentRowIndex, ShiftScheduleBreakID AS ShiftScheduleBreakDetailID, ShiftScheduleIDref, BreakStartTime, BreakEndTime, IsPaidBreak FROM ShiftScheduleBreak"
+                + " WHERE ShiftScheduleIDref = @Id ORDER BY ShiftScheduleBreakID", "@Id", shiftScheduleId);
         }
 
         /// <summary>Deletes the shift; false while it is approved or other records use it.</summary>
@@ -249,11 +256,13 @@ namespace DAL
         /// Copies the shifts of one employee between two dates to another from a date on, over as
         /// many days (over the end date when given, repeating them), under the working rule given,
         /// leaving out the days the employee has shifts already; each copy takes the overtime targets
-        /// given for the shift it was copied from. The number of shifts made.
+        /// given for the day of the shift it was copied from. The number of shifts made.
         /// </summary>
         private int CopyShifts(decimal fromEmployeeId, DateTime fromDate, DateTime toDate, clsSchedulePatternsEAL objEAL, object appliedPatternId)
         {
-            DataTable dtSource = GetTable("SELECT * FROM ShiftSchedule WHERE EmployeeIdRef = @EmployeeId AND ScheduleDate BETWEEN @StartDate AND @EndDate",
+            DataTable dtSource = GetTable("SELECT s.*, WEEKDAY(s.ScheduleDate) + 1 AS DayNo, (SELECT MIN(g.ShiftScheduleID) FROM ShiftSchedule g WHERE g.EmployeeIdRef = s.EmployeeIdRef"
+                + " AND g.ScheduleDate BETWEEN @StartDate AND @EndDate AND TIME(g.StartTime) <=> TIME(s.StartTime) AND TIME(g.EndTime) <=> TIME(s.EndTime)) AS GroupShiftID"
+                + " FROM ShiftSchedule s WHERE s.EmployeeIdRef = @EmployeeId AND s.ScheduleDate BETWEEN @StartDate AND @EndDate",
                 "@EmployeeId", fromEmployeeId, "@StartDate", fromDate.Date, "@EndDate", toDate.Date);
             int length = (toDate.Date - fromDate.Date).Days + 1, made = 0;
             DateTime last = objEAL.PatternEndDate == DateTime.MinValue ? objEAL.PatternStartDate.Date.AddDays(length - 1) : objEAL.PatternEndDate.Date;
@@ -275,7 +284,7 @@ namespace DAL
                         "@DisplayColor", dr["DisplayColor"], "@AppliedPatternId", appliedPatternId, "@CreatedBy", objEAL.CreatedBy, "@CreatedDate", objEAL.CreatedDate);
                     Execute("INSERT INTO ShiftScheduleBreak (ShiftScheduleIDref, BreakStartTime, BreakEndTime, IsPaidBreak) SELECT @Id, BreakStartTime + INTERVAL @Days DAY,"
                         + " BreakEndTime + INTERVAL @Days DAY, IsPaidBreak FROM ShiftScheduleBreak WHERE ShiftScheduleIDref = @SourceId", "@Id", id, "@Days", shift.Days, "@SourceId", dr["ShiftScheduleID"]);
-                    InsertTargets(id, objEAL.dtShiftDayWiseOvertimeTargets, dr["ShiftScheduleID"]);
+                    InsertTargets(id, objEAL.dtShiftDayWiseOvertimeTargets, dr["GroupShiftID"], dr["DayNo"]);
                     made++;
                 }
             }
