@@ -152,6 +152,8 @@ namespace Tests
                 Assert.Equal("08:53,18:07", Clockings(tc1));
                 popup.Click("btnSaveClockingData", "gvClockingData$ctl03$txtClocking", "18:30", "gvClockingData$ctl03$hdnIsChanged", "1");
                 Assert.Equal("08:53,18:30", Clockings(tc1));
+                popup.Click("gvClockingData$ctl02$ibDelete");
+                Assert.Equal("18:30", Clockings(tc1));
             }
         }
 

@@ -36,10 +36,16 @@ namespace DAL
             return GetTable(sql + " EmployeeIDref = @EmployeeId AND ClockingDate = @Date ORDER BY ClockingDateTime", "@EmployeeId", objEAL.EmployeeId, "@Date", objEAL.ClockingDate.Date);
         }
 
-        /// <summary>Marks a clocking deleted (it shows among the deleted ones); nothing for an id not stored.</summary>
+        /// <summary>Marks a clocking deleted (it shows among the deleted ones; a row of the rounded view stands for the clocking it was rounded from); nothing for an id not stored.</summary>
         public int DeleteClockingData(string actualClockingId)
         {
-            return Execute("UPDATE ClockingData SET IsDeleted = 1, ModifiedDate = @Now WHERE ActualClockingID = @Id", "@Id", actualClockingId, "@Now", DateTime.Now);
+            return Execute("UPDATE ClockingData SET IsDeleted = 1, ModifiedDate = @Now WHERE ActualClockingID = @Id", "@Id", ActualClockingId(actualClockingId), "@Now", DateTime.Now);
+        }
+
+        /// <summary>The id of the clocking that the rounded view's row of the id was rounded from, else the id itself.</summary>
+        private object ActualClockingId(object id)
+        {
+            return Scalar("SELECT ActualClockingIDref FROM RoundedClockingData WHERE CAST(RoundedClockingID AS CHAR) = @Id", "@Id", id) ?? id;
         }
 
         /// <summary>
@@ -59,7 +65,7 @@ namespace DAL
                     continue;
                 }
                 DateTime time = Convert.ToDateTime(dr["ClockingDateTime"]);
-                object id = Scalar("SELECT ActualClockingIDref FROM RoundedClockingData WHERE CAST(RoundedClockingID AS CHAR) = @Id", "@Id", dr["ActualClockingID"]) ?? dr["ActualClockingID"];
+                object id = ActualClockingId(dr["ActualClockingID"]);
                 object[] parameters = { "@Id", id, "@EmployeeId", objEAL.EmployeeId, "@Date", time.Date, "@Time", time, "@IsChanged", dr["IsChanged"],
                     "@Lat", dr.Table.Columns.Contains("Location_Lat") && Convert.ToDouble(dr["Location_Lat"]) != 0 ? dr["Location_Lat"] : null,
                     "@Long", dr.Table.Columns.Contains("Location_Long") && Convert.ToDouble(dr["Location_Long"]) != 0 ? dr["Location_Long"] : null,
