@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -137,6 +138,20 @@ namespace Tests
             {
                 Import(site, "99101,2026-01-05 08:53:00\n99101,2026-01-05 18:37:00\n");
                 Assert.Matches("09:00 18:30 .*TC normal 07:30 TC overtime 01:00 TC overtime 2 00:30", Day(Timesheet(site), "2026-01-05"));
+            }
+        }
+
+        [Fact]
+        public void H4_PeriodOvertimePastTheExpectedHoursFillsTheTargetsInOrder()
+        {
+            Reset();
+            WebSite.Scalar("UPDATE WorkingRuleOverTimeOption o JOIN WorkingRuleOverTimeTarget t ON t.WorkingRuleOverTimeOptionIDref = o.WorkingRuleOverTimeOptionID"
+                + " SET o.OvertimeOptions = 6, o.OverTimeCalculationType = 2, t.OverTimeOption = 6 WHERE o.WorkingRuleIDref = @p0", "@p0", Rule());
+            using (WebSite site = WebSite.SignedIn())
+            {
+                // Four days of 9:00 worked against the week's expected 30:00: 6:00 past it, 1:00 in the first target.
+                Import(site, string.Concat(new[] { 5, 6, 7, 8 }.Select(d => "99101,2026-01-0" + d + " 08:53:00\n99101,2026-01-0" + d + " 18:37:00\n")));
+                Assert.Matches("TC normal: 30:00 Hours TC overtime: 01:00 Hours TC overtime 2: 05:00 Hours", Regex.Replace(Regex.Replace(Timesheet(site), "<[^>]+>", " "), "\\s+", " "));
             }
         }
 

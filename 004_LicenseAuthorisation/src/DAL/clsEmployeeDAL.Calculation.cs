@@ -329,8 +329,7 @@ namespace DAL
                     spans.ForEach(s => s.Category = Category(option[day.DayOfWeek.ToString().Substring(0, 3) + "TimeCategoryIDref"], normal));
                     return spans;
                 case clsEnum.WorkingRuleOvertimeOptions.Daily_Overtime_Targets_set_by_Expected_Hours:
-                    return FillTargets(spans, new[] { new KeyValuePair<string, decimal>((expected / 60) + ":" + (expected % 60), normal) }
-                        .Concat(ruleTargets.Select(t => new KeyValuePair<string, decimal>(Convert.ToString(t["TargetHours"]), Category(t["TimeCategoryIdRef"], normal)))));
+                    return FillExpectedThenTargets(spans, expected, normal, ruleTargets);
                 case clsEnum.WorkingRuleOvertimeOptions.Timebands_linked_to_rounding_zones:
                     if (shift == null)
                     {
@@ -377,14 +376,20 @@ namespace DAL
             return result;
         }
 
-        /// <summary>Splits the period's spans by the rule's pay period option: its hour targets over the period, or the expected hours as normal time and the rest in the target's category.</summary>
+        /// <summary>The expected minutes as normal time, then the overtime past them through the targets in order.</summary>
+        private static List<Span> FillExpectedThenTargets(List<Span> spans, int expected, decimal normal, IEnumerable<DataRow> targets)
+        {
+            return FillTargets(spans, new[] { new KeyValuePair<string, decimal>((expected / 60) + ":" + (expected % 60), normal) }
+                .Concat(targets.Select(t => new KeyValuePair<string, decimal>(Convert.ToString(t["TargetHours"]), Category(t["TimeCategoryIdRef"], normal)))));
+        }
+
+        /// <summary>Splits the period's spans by the rule's pay period option: its hour targets over the period, or the expected hours as normal time and the overtime past them through the targets in order.</summary>
         private static void SplitPeriod(List<Span> spans, DataRow option, DataSet dsRule, int expected, DataRow rule)
         {
             decimal normal = Category(rule["NormalRateTimeCategoryIDref"], 0);
             DataRow[] targets = dsRule.Tables[4].Select("ParentRowIndex = " + option["RowIndex"]);
             List<Span> split = Convert.ToInt32(option["OvertimeOptions"]) == (int)clsEnum.WorkingRuleOvertimeOptions.Period_overtime_target_set_by_expected_hours
-                ? FillTargets(spans, new[] { new KeyValuePair<string, decimal>((expected / 60) + ":" + (expected % 60), normal),
-                    new KeyValuePair<string, decimal>("0", targets.Length > 0 ? Category(targets[0]["TimeCategoryIdRef"], normal) : normal) })
+                ? FillExpectedThenTargets(spans, expected, normal, targets)
                 : FillTargets(spans, targets.Select(t => new KeyValuePair<string, decimal>(Convert.ToString(t["TargetHours"]), Category(t["TimeCategoryIdref"], normal))));
             spans.Clear();
             spans.AddRange(split);
