@@ -327,15 +327,15 @@ public partial class Admin_ApplyPatternTabForEmployeePopUp : AdminBaseClass
             }
 
             bool flag = true;
-            // Each normal-time target becomes a single overtime-style row with no Day (the shift's
-            // on each day) and OvertimeTargetID 0. This lets ApplyPattern take both modes through
-            // dtOvertimeTarget.
+            // Each normal-time target becomes a single overtime-style row with Day fixed at 1 and
+            // OvertimeTargetID 0. This lets ApplyPattern take both modes through dtOvertimeTarget.
             foreach (DataRow dr in dtExpectedNormalCategory.Rows)
             {
                 DataRow drNew = dtOvertimeTarget.NewRow();
                 drNew["ShiftShceduleID"] = dr["ShiftScheduleID"];
                 drNew["OvertimeTargetID"] = 0;
                 drNew["TargetHours"] = dr["TargetHours"];
+                drNew["Day"] = 1;
                 drNew["TimeCategoryIDref"] = dr["TimeCategoryID"];
                 drNew["TimeCategoryCode"] = dr["TimeCategoryCode"];
                 drNew["ShiftTime"] = dr["ShiftTime"];

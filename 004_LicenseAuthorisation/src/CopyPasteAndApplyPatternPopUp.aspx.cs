@@ -441,8 +441,8 @@ public partial class Admin_CopyPasteAndApplyPatternPopUp : AdminBaseClass, Syste
             if (IsAppliedPattern)
             {
                 // In apply mode, each normal-time row is turned into a single overtime-target row
-                // with no Day, which the data layer gives to the shift on each day. The data layer
-                // then receives both kinds of target in one table.
+                // with Day fixed at 1. The data layer then receives both kinds of target in one
+                // table.
                 foreach (DataRow dr in dtExpectedNormalCategory.Rows)
                 {
                     DataRow drTarget = dtOvertimeTarget.NewRow();
@@ -452,6 +452,7 @@ public partial class Admin_CopyPasteAndApplyPatternPopUp : AdminBaseClass, Syste
                     drTarget["ShiftShceduleID"] = dr["ShiftScheduleID"];
                     drTarget["OvertimeTargetID"] = 0;
                     drTarget["TargetHours"] = dr["TargetHours"];
+                    drTarget["Day"] = 1;
                     drTarget["TimeCategoryIDref"] = dr["TimeCategoryID"];
                     drTarget["TimeCategoryCode"] = dr["TimeCategoryCode"];
                     drTarget["ShiftTime"] = dr["ShiftTime"];

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using EAL;
 
 namespace DAL
@@ -182,7 +183,9 @@ namespace DAL
         /// <summary>
         /// Stores a shift's overtime targets: the rows of the table, or, when a time group is given (the
         /// first id of the copied shifts at the same times, as the targets popups key them), those of
-        /// the group given for the copied shift's weekday (Day, 1 Monday to 7 Sunday) or for no day.
+        /// the group given for the copied shift's weekday (Day, 1 Monday to 7 Sunday) or for no day; a
+        /// group given targets for other days only (the applied pattern's normal time, Day 1) gives them
+        /// to each of its days. A copy's targets are stored without a day: they are its day's.
         /// </summary>
         private void InsertTargets(decimal shiftScheduleId, DataTable dtTargets, object groupShiftId, object day)
         {
@@ -190,16 +193,17 @@ namespace DAL
             {
                 return;
             }
-            foreach (DataRow dr in dtTargets.Rows)
+            List<DataRow> rows = dtTargets.Rows.Cast<DataRow>().Where(dr => dr.RowState != DataRowState.Deleted && Convert.ToString(dr["TargetHours"]) != ""
+                && (groupShiftId == null || Convert.ToString(dr["ShiftShceduleID"]) == Convert.ToString(groupShiftId))).ToList();
+            Func<DataRow, bool> ofDay = dr => Convert.ToString(dr["Day"]) == "" || Convert.ToString(dr["Day"]) == Convert.ToString(day);
+            if (groupShiftId != null && rows.Any(ofDay))
             {
-                if (dr.RowState == DataRowState.Deleted || Convert.ToString(dr["TargetHours"]) == ""
-                    || (groupShiftId != null && (Convert.ToString(dr["ShiftShceduleID"]) != Convert.ToString(groupShiftId)
-                        || (Convert.ToString(dr["Day"]) != "" && Convert.ToString(dr["Day"]) != Convert.ToString(day)))))
-                {
-                    continue;
-                }
+                rows = rows.Where(ofDay).ToList();
+            }
+            foreach (DataRow dr in rows)
+            {
                 Execute("INSERT INTO ShiftScheduleOverTimeTarget (ShiftScheduleIDref, Day, TargetHours, TimeCategoryIDref) VALUES (@Id, @Day, @TargetHours, @TimeCategoryIDref)",
-                    "@Id", shiftScheduleId, "@Day", dr.Table.Columns.Contains("Day") && Convert.ToString(dr["Day"]) != "" ? dr["Day"] : null, "@TargetHours", dr["TargetHours"],
+                    "@Id", shiftScheduleId, "@Day", groupShiftId == null && dr.Table.Columns.Contains("Day") && Convert.ToString(dr["Day"]) != "" ? dr["Day"] : null, "@TargetHours", dr["TargetHours"],
                     "@TimeCategoryIDref", Convert.ToString(dr["TimeCategoryIDref"]) == "" ? null : dr["TimeCategoryIDref"]);
             }
         }
