@@ -37,6 +37,21 @@ namespace Tests
             Assert.Equal(DateTime.MinValue, clsCheckDBNull.ToDateTime("not a date", 0));
             Assert.Equal(DBNull.Value, clsCheckDBNull.dbAllowNull(""));
         }
+
+        [Fact]
+        public void ADateReadIsKeptWhateverTheThreadCulture()
+        {
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-GB");
+            try
+            {
+                Assert.Equal(new DateTime(2026, 1, 5), clsCheckDBNull.ToDateTime(new DateTime(2026, 1, 5), "en-US"));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 
     public class DICriptoTests

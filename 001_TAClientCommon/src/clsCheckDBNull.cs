@@ -320,7 +320,7 @@ namespace TAClientCommon
 
                     try
                     {
-                        dates = DateTime.Parse(ToStr(readField), culture);
+                        dates = readField is DateTime ? (DateTime)readField : DateTime.Parse(ToStr(readField), culture);
                     }
                     catch (Exception)
                     {
