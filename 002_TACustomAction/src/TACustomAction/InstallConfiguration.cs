@@ -671,8 +671,11 @@ namespace TACustomAction
         {
             clsLog.UpdateLog("DatabaseManager.DropDatabase Started");
             string queryString;
-            // This path depends on HttpContext.Current, which exists only inside a web request.
-            StreamReader drDrop = new StreamReader(HttpContext.Current.Server.MapPath("~/Attachment/DatabaseManager/dropdb.sql"));
+            // Inside a web request the path comes from HttpContext.Current; otherwise it is built
+            // from DatabaseScriptPath.
+            StreamReader drDrop = new StreamReader(HttpContext.Current != null
+                ? HttpContext.Current.Server.MapPath("~/Attachment/DatabaseManager/dropdb.sql")
+                : DatabaseScriptPath + "\\Attachment\\DatabaseManager\\dropdb.sql");
             queryString = drDrop.ReadToEnd().ToString();
 
             // The script marks the target with [#DatabaseName#]; the replacement carries its own
