@@ -30,7 +30,7 @@ public partial class Admin_AbsenceCode : AdminBaseClass
         lblErrorMsg.Text = "";
         Title = "Absence Code";
         // Runs before the controls are filled, so a user without the right for edit (ID > 0) or
-        // insert (ID = 0) is redirected first.
+        // insert (ID <= 0) is redirected first.
         SetPageAccessRights();
 
         if (!IsPostBack)
@@ -210,8 +210,8 @@ public partial class Admin_AbsenceCode : AdminBaseClass
             clsCommon.RedirectToErrorPage(Title);
             return;
         }
-        // Covers only ID = 0. A negative ID passes both checks.
-        if (!((IMasterPage)Master).HasInsertRights && AbsenceCodeID == 0)
+        // Covers ID = 0 and negative IDs, which are saved as new records.
+        if (!((IMasterPage)Master).HasInsertRights && AbsenceCodeID <= 0)
         {
             clsCommon.RedirectToErrorPage(Title);
         }
