@@ -42,7 +42,7 @@ public partial class Admin_HolidayPlanningInfoPopup : AdminBaseClass
             lblEmployeeCode.Text = clsCheckDBNull.ToStr(dt.Rows[0]["EmployeeCode"]);            
             lblAbsenceStartDate.Text = clsCommon.GetDateString(clsCheckDBNull.ToDateTime(dt.Rows[0]["AbsenceStartDate"]));
             lblAbsenceEndDate.Text = clsCommon.GetDateString(clsCheckDBNull.ToDateTime(dt.Rows[0]["AbsenceEndDate"]));
-            lblComments.Text = clsCheckDBNull.ToStr(dt.Rows[0]["Note"]);
+            lblComments.Text = HttpUtility.HtmlEncode(clsCheckDBNull.ToStr(dt.Rows[0]["Note"]));
             lblCreatedDate.Text = clsCommon.GetDateString(clsCheckDBNull.ToDateTime(dt.Rows[0]["CreatedDate"]));
 
             string strAbsenceTime = "";
