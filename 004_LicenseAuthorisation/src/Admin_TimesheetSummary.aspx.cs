@@ -238,6 +238,7 @@ public partial class Admin_TimesheetSummary : AdminBaseClass
                     if (dtbl.Rows.Count == 0 && ucPager.CurrentPageNumber > 1)
                     {
                         ucPager.CurrentPageNumber = ucPager.CurrentPageNumber - 1;
+                        objEmployeeEAL.PageIndex = ucPager.CurrentPageNumber;
                     }
                     else
                         break;
