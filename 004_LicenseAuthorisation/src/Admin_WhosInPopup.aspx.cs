@@ -93,7 +93,7 @@ public partial class Admin_WhosInPopup : AdminBaseClass
 
 
                 string strLocation = string.Empty;
-                strLocation = "'" + strLat + "|" + strLng + "|" + EmployeeName.ToString().Replace("'", "\\'") + "|" + ClockingNumber.ToString().Replace("'", "\\'") + "|"+strDate+"|"+strTime+"'";
+                strLocation = "'" + HttpUtility.JavaScriptStringEncode(strLat) + "|" + HttpUtility.JavaScriptStringEncode(strLng) + "|" + HttpUtility.JavaScriptStringEncode(EmployeeName.ToString()) + "|" + HttpUtility.JavaScriptStringEncode(ClockingNumber.ToString()) + "|"+strDate+"|"+strTime+"'";
                 strLocation = strLocation.Replace(" ' ", " ' ' ");
 
                 arrLocationObject.Add(strLocation);
