@@ -327,6 +327,7 @@ public partial class Admin_ApplyPatternTabForEmployeePopUp : AdminBaseClass
             }
 
             bool flag = true;
+            DataTable dtPreviousOvertimeTarget = dtOvertimeTarget.Copy();
             // Each normal-time target becomes a single overtime-style row with Day fixed at 1 and
             // OvertimeTargetID 0. This lets ApplyPattern take both modes through dtOvertimeTarget.
             foreach (DataRow dr in dtExpectedNormalCategory.Rows)
@@ -347,6 +348,10 @@ public partial class Admin_ApplyPatternTabForEmployeePopUp : AdminBaseClass
             if (flag)
             {
                 RefreshParentPage();
+            }
+            else
+            {
+                dtOvertimeTarget = dtPreviousOvertimeTarget;
             }
         }
         else
