@@ -77,6 +77,12 @@ public partial class Common_addaclocking : AdminBaseClass
     {
         lblErrmsg.Text = "";
 
+        if ((((IMasterPage)this.Page.Master).HasInsertRights) == false)
+        {
+            lblErrmsg.Text = "You do not have sufficient rights to insert clocking data.";
+            return;
+        }
+
         if (gvClockingData.Rows.Count == 0)
         {
             lblErrmsg.Text = "There must exists atleast one clocking entry.";
