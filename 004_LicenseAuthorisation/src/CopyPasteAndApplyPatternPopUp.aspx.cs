@@ -440,6 +440,7 @@ public partial class Admin_CopyPasteAndApplyPatternPopUp : AdminBaseClass, Syste
             bool IsSuccess = true;
             if (IsAppliedPattern)
             {
+                DataTable dtTargetBeforeNormal = dtOvertimeTarget.Copy();
                 // In apply mode, each normal-time row is turned into a single overtime-target row
                 // with Day fixed at 1. The data layer then receives both kinds of target in one
                 // table.
@@ -460,6 +461,8 @@ public partial class Admin_CopyPasteAndApplyPatternPopUp : AdminBaseClass, Syste
                     dtOvertimeTarget.AcceptChanges();
                 }
                 IsSuccess = ApplyPattern();
+                if (!IsSuccess)
+                    dtOvertimeTarget = dtTargetBeforeNormal;
             }
             else
             {
@@ -789,23 +792,23 @@ public partial class Admin_CopyPasteAndApplyPatternPopUp : AdminBaseClass, Syste
 
     private void SetWorkingRule()
     {
-        // WorkingRuleToDate is worked out for paste mode but never used. The lookup below passes
-        // ApplyFromDate as both ends of the range.
+        // WorkingRuleToDate is widened to the copied span in paste mode. The lookup below runs
+        // from ApplyFromDate to WorkingRuleToDate.
         DateTime WorkingRuleFromDate = ApplyFromDate;
-        DateTime WorkingRuleToDate;
+        DateTime WorkingRuleToDate = ApplyFromDate;
 
 
         // for include those days while checking overtime target will be same or exists
         if (!IsAppliedPattern)
         {
             WorkingRuleToDate = ApplyFromDate;
-            // This would cover the copied span. For example, copying the 1st to the 7th onto the
-            // 10th gives the 16th.
-            WorkingRuleToDate = WorkingRuleToDate.AddDays(clsCheckDBNull.ToDateTime(CopiedEndDate).Subtract(CopiedStartDate).Days);
+            // This covers the copied span; CopiedEndDate is the day after the last copied day. For
+            // example, copying the 1st to the 7th onto the 10th gives the 16th.
+            WorkingRuleToDate = WorkingRuleToDate.AddDays(Math.Max(0, clsCheckDBNull.ToDateTime(CopiedEndDate).Subtract(CopiedStartDate).Days - 1));
         }
 
         clsShiftSchedulesDAL clsShiftScheduleDAL = new clsShiftSchedulesDAL();
-        DataTable dtWorkingRuleList = clsShiftScheduleDAL.SelectWorkingRuleListByDateRangeAndEmployeeId(EmployeeIdRef, ApplyFromDate, WorkingRuleFromDate);
+        DataTable dtWorkingRuleList = clsShiftScheduleDAL.SelectWorkingRuleListByDateRangeAndEmployeeId(EmployeeIdRef, ApplyFromDate, WorkingRuleToDate);
 
         decimal WorkingRuleID = 0;
         // Rows are scanned until a second, different rule id appears. That case is marked as -1 so
