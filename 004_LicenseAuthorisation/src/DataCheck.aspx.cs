@@ -13,6 +13,7 @@ public partial class _DataCheck : System.Web.UI.Page
     {
         if (string.Compare(txtPassword.Text.Trim(), "MAINTENANCE_PASSWORD_PLACEHOLDER") == 0)
         {
+            Session["DataCheckAuthorized"] = true;
             try
             {
                 if (chkSelect.Checked)
@@ -73,6 +74,13 @@ public partial class _DataCheck : System.Web.UI.Page
 
     protected void gvResult_PageIndexChanging(object sender, System.Web.UI.WebControls.GridViewPageEventArgs e)
     {
+        // Paging runs the query again, so it needs the password to have been taken in this
+        // session; the password box is not sent back with the page.
+        if (Session["DataCheckAuthorized"] == null)
+        {
+            lblDispaly.Text = "You are not authorized";
+            return;
+        }
         gvResult.PageIndex = e.NewPageIndex;
         bindGrid();
     }
