@@ -272,6 +272,7 @@ public partial class EmployeeInformation : AdminBaseClass
                 else
                 {
                     ucPager.CurrentPageNumber = ucPager.CurrentPageNumber - 1;
+                    objclsAbsenceBookingsEAL.PageIndex = ucPager.CurrentPageNumber;
                 }
             }
             else
