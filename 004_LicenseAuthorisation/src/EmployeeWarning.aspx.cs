@@ -37,8 +37,8 @@ public partial class Reports_EmployeeWarning : AdminBaseClass
             // Stores the client id of lnkRefreshData in session. Its click handler sends the
             // report by email.
             Session["lnkRefreshData"] = lnkRefreshData.ClientID;
-            // Clears the cached table on first load. SendEmail casts this value to DataTable, so a
-            // non-null string here makes that cast throw until LoadReport replaces it.
+            // Clears the cached table on first load. SendEmail reads this value as a DataTable, so
+            // until LoadReport replaces it an e-mail request only asks for the report to be loaded.
             Session["dtEmployeeWarning"] = string.Empty;
 
         }
@@ -221,7 +221,13 @@ public partial class Reports_EmployeeWarning : AdminBaseClass
         DataTable dtEmployeeWarning = new DataTable();
 
         // Uses the table cached by LoadReport, not a new query.
-        dtEmployeeWarning = (DataTable)Session["dtEmployeeWarning"];
+        dtEmployeeWarning = Session["dtEmployeeWarning"] as DataTable;
+        if (dtEmployeeWarning == null)
+        {
+            lblEmailSendOrErrMsg.Style.Add("color", "Red");
+            lblEmailSendOrErrMsg.Text = "Please load the report before sending email.";
+            return;
+        }
 
         //Specify report path
         rvReport.LocalReport.ReportPath = "Reports/ReportFile/EmployeeWarning.rdlc";
@@ -263,7 +269,7 @@ public partial class Reports_EmployeeWarning : AdminBaseClass
         else if (intReport == 3)
         {
             reportType = "Word";
-            extension = ".docx";
+            extension = ".doc";
         }
 
 
