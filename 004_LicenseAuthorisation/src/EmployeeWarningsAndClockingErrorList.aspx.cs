@@ -319,6 +319,7 @@ public partial class Admin_EmployeeWarningsAndClockingErrorList :AdminBaseClass
     public void ucPager_OnPageIndexChange(object sender, PagerCommandEventArgs e)
     {
         BindGrid();
+        PrevRowsCount = gvEmployeeList.Rows.Count;
     }
 
     #endregion User Define Function
