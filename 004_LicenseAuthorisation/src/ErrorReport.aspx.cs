@@ -185,7 +185,13 @@ public partial class Reports_ErrorReport : AdminBaseClass
     private void SendEmail()
     {
         DataTable dt = new DataTable();
-        dt = (DataTable)Session["dtEmployeeError"];
+        dt = Session["dtEmployeeError"] as DataTable;
+        if (dt == null)
+        {
+            lblEmailSendOrErrMsg.Style.Add("color", "Red");
+            lblEmailSendOrErrMsg.Text = "Please load the report before sending email.";
+            return;
+        }
         rvReport.LocalReport.ReportPath = "Reports/ReportFile/ErrorReport.rdlc";
         rvReport.LocalReport.SetParameters(new ReportParameter("PrintedBy", SessionUtility.UserName));
         rvReport.LocalReport.SetParameters(new ReportParameter("FilterCriteria", this.GetFilterCriteria()));
@@ -210,7 +216,7 @@ public partial class Reports_ErrorReport : AdminBaseClass
         else if(iFileFormat == 3)
         {
             sFileFormat = "Word";
-            sExtension = ".docx";
+            sExtension = ".doc";
         }
         // The name carries a timestamp with a 12-hour clock ("hh") and no AM/PM, so two sends 12
         // hours apart in the same second get the same name. Any value of Report_Format other than
