@@ -216,8 +216,11 @@ public partial class Admin_ImportEmployeeList : AdminBaseClass
                                 DateTime d = DateTime.Now;
                                 // A timestamp down to the millisecond is added at the front, so
                                 // two uploads with the same name do not overwrite each other in
-                                // the user's folder.
-                                string fileName = d.ToString("yyyyMMddHHmmssfff") + "_" + Path.GetFileName(uplExcelFile.PostedFile.FileName);
+                                // the user's folder. A file that is not an Excel workbook is read as
+                                // comma-separated text and saved as .csv.
+                                string fileExtension = Path.GetExtension(uplExcelFile.PostedFile.FileName);
+                                string fileName = d.ToString("yyyyMMddHHmmssfff") + "_" + Path.GetFileNameWithoutExtension(uplExcelFile.PostedFile.FileName)
+                                    + (fileExtension.StartsWith(".xls", StringComparison.OrdinalIgnoreCase) ? fileExtension : ".csv");
                                 string fileUploadedPath = this.UploadFolder + fileName;
                                 this.UploadedFilePath = Server.MapPath(fileUploadedPath);
                                 uplExcelFile.PostedFile.SaveAs(this.UploadedFilePath);
@@ -481,14 +484,14 @@ public partial class Admin_ImportEmployeeList : AdminBaseClass
     private string ValidateColumnData(string columnName, string columnDisplayName, Type dataType, bool isRequired, ref object columnValue)
     {
         string strErrorMessage = string.Empty;
-        object objFinalValue = null;
+        object objFinalValue = DBNull.Value;
         //Validation/set data for string fields
         switch (dataType.FullName)
         {
             case "System.String":
                 {
-                    // An empty string is stored as null (objFinalValue stays null) and not as "".
-                    // In the row, null and DBNull both read back as DBNull.
+                    // An empty string is stored as DBNull (objFinalValue stays DBNull) and not as "".
+                    // In the row, it reads back as DBNull.
                     string value = clsCheckDBNull.ToStr(columnValue);
 
                     if (isRequired && value == string.Empty)
@@ -1127,10 +1130,16 @@ public partial class Admin_ImportEmployeeList : AdminBaseClass
         {
             StreamReader oTextReader = new StreamReader(this.UploadedFilePath);
             string cDelimiter = ",";
-            // Every line becomes a row, header included. StartFromLineNo is not applied here, so
-            // header text gets checked as data.
+            // Lines before the schema's StartLine (StartFromLineNo) are skipped; without one,
+            // every line is data.
+            int lineNo = 0;
             while ((sLine = oTextReader.ReadLine()) != null)
             {
+                lineNo++;
+                if (lineNo < this.StartFromLineNo)
+                {
+                    continue;
+                }
                 // The split is a plain one on commas, so quoted commas are not handled, and with
                 // cDelimiter fixed to "," the TAB branch is never taken.
                 string[] arrStrDelimiter = cDelimiter == "TAB" ? sLine.Split('\t') : sLine.Split(Convert.ToChar(cDelimiter));
@@ -1140,8 +1149,8 @@ public partial class Admin_ImportEmployeeList : AdminBaseClass
                     {
                         hasRecords = true;
                         // The first line sets the number of columns. A later line with more fields
-                        // than that makes Rows.Add throw, and the catch ends the read with the
-                        // rows read so far.
+                        // than that makes Rows.Add throw, and the catch ends the read and drops
+                        // the rows read so far.
                         for (int i = 0; i < arrStrDelimiter.Length; i++)
                         {
                             dtFileData.Columns.Add("Field" + i.ToString());
@@ -1156,6 +1165,7 @@ public partial class Admin_ImportEmployeeList : AdminBaseClass
         catch (Exception)
         {
             lblErrorMessage.Text = "Can not read file.";
+            dtFileData = new DataTable();
         }
 
         return dtFileData;
