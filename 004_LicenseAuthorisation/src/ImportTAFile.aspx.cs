@@ -363,6 +363,12 @@ public partial class Admin_ImportTAFile : AdminBaseClass
                             lbImportedFile.CommandArgument = UploadedFilePath;
                         }
                         SetFieldsView();
+                        if (SelectedFieldList == null)
+                        {
+                            lblErrorMessage.Text = lblErrorMsgSelectFields.Text;
+                            e.Cancel = true;
+                            return;
+                        }
                         SetActiveViewIndex(1);
                     }
                     else
@@ -1274,8 +1280,8 @@ public partial class Admin_ImportTAFile : AdminBaseClass
                     if (readvalues.Length > 0)
                     {
                         // Column count is fixed by the first line that is read. A later line with
-                        // more values fails the add, and the catch ends the parse with the rows
-                        // read so far.
+                        // more values fails the add, and the catch ends the parse and drops the
+                        // rows read so far.
                         if (!IsStructureCreated)
                         {
                             IsStructureCreated = true;
@@ -1294,6 +1300,7 @@ public partial class Admin_ImportTAFile : AdminBaseClass
         catch (Exception)
         {
             lblErrorMessage.Text = "Can not read file.";
+            dtFixedColumnWise = new DataTable();
         }
 
         return dtFixedColumnWise;
@@ -1345,13 +1352,13 @@ public partial class Admin_ImportTAFile : AdminBaseClass
                                 {
                                     columnLength = clsCheckDBNull.ToInt(strConfig[1]);
                                 }
-                                // A start beyond the line is clamped to the line length, and a
+                                // A start beyond the line is clamped to just past its end, and a
                                 // field that would run past the end falls back to taking the rest
                                 // of the line. A short line therefore yields a partial or empty
                                 // value instead of failing the whole row.
                                 if (columnStartIndex > inputLine.Length)
                                 {
-                                    columnStartIndex = inputLine.Length;
+                                    columnStartIndex = inputLine.Length + 1;
                                 }
                                 if (columnStartIndex + columnLength > inputLine.Length)
                                 {
@@ -1377,7 +1384,7 @@ public partial class Admin_ImportTAFile : AdminBaseClass
         }
         catch (Exception)
         {
-
+            lblErrorMessage.Text = "Can not read file.";
         }
         return dtFixedColumnWise;
     }
