@@ -66,6 +66,12 @@ namespace Tests
             DateTime before = DateTime.Now.AddSeconds(-2);
             using (WebSite site = WebSite.SignedIn())
             {
+                site.Get("Reports/LeaveReport.aspx");
+                WebSite early = site.Frame();
+                early.Get("Reports/PopupEmailReport.aspx");
+                early.Click("btnSendMail", "txtEmail", "boss@rt.example", "drpFormat", "1");
+                Assert.Contains("Please load the report before sending email.", site.PostBack(site.Field("lnkRefreshData")));
+
                 string html = Report(site, "LeaveReport.aspx", "txtEmployee", "RT");
                 Assert.Equal(2, Regex.Matches(html, "<td>RT1</td><td>Rita Report</td><td></td><td></td><td>RTHOL</td>").Count);
                 Assert.Contains("<td>RT2</td><td>Ron Report</td><td></td><td></td><td>RTSCK</td>", html);

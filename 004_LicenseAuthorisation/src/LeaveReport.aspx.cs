@@ -254,12 +254,18 @@ public partial class Reports_LeaveReport : AdminBaseClass
 
     /// <summary>
     /// Renders the cached table to a file and mails it. If no report was loaded this request
-    /// session, the cached value is an empty string and the cast throws.
+    /// session, the cached value is an empty string and the user is asked to load the report first.
     /// </summary>
     private void SendEmail()
     {
         DataTable dt = new DataTable();
-        dt = (DataTable)Session["dtLeaveReport"];
+        dt = Session["dtLeaveReport"] as DataTable;
+        if (dt == null)
+        {
+            lblEmailSendOrErrMsg.Style.Add("color", "Red");
+            lblEmailSendOrErrMsg.Text = "Please load the report before sending email.";
+            return;
+        }
 
         rvReport.LocalReport.ReportPath = "Reports/ReportFile/RptLeaveReport.rdlc";
         rvReport.LocalReport.SetParameters(new Microsoft.Reporting.WebForms.ReportParameter("PrintedBy", SessionUtility.UserName));
@@ -288,7 +294,7 @@ public partial class Reports_LeaveReport : AdminBaseClass
         else if (RType == 3) //word
         {
             reportType = "Word";
-            fileExtension = ".docx";
+            fileExtension = ".doc";
         }
         string fileName = "LeaveReport_";
         DateTime curDate = DateTime.Now;
