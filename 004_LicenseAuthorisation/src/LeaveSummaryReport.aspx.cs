@@ -114,7 +114,13 @@ public partial class Reports_LeaveSummaryReport : AdminBaseClass
     private void SendEmail()
     {
         DataTable dt = new DataTable();
-        dt = (DataTable)Session["dtLeaveSummary"];
+        dt = Session["dtLeaveSummary"] as DataTable;
+        if (dt == null)
+        {
+            lblEmailSendOrErrMsg.Style.Add("color", "Red");
+            lblEmailSendOrErrMsg.Text = "Please load the report before sending email.";
+            return;
+        }
         rvReport.LocalReport.DataSources.Clear();
         rvReport.LocalReport.SubreportProcessing += new Microsoft.Reporting.WebForms.SubreportProcessingEventHandler(LocalReport_SubreportProcessing);
         rvReport.LocalReport.ReportPath = "Reports/ReportFile/RptLeaveSummary.rdlc";
@@ -142,7 +148,7 @@ public partial class Reports_LeaveSummaryReport : AdminBaseClass
         else if (iFileFormat == 3)
         {
             sFileFormat = "Word";
-            sExtension = ".docx";
+            sExtension = ".doc";
         }
         string sFileName = "LeaveSummary_" + System.DateTime.Now.ToString("ddMMyyyyhhmmss") + sExtension;
         Session["FileName"] = sFileName;
