@@ -204,7 +204,7 @@ public partial class Common_ManageWorkingRuleBreak1 : AdminBaseClass
         txtNoOfBreakHours.Text = "";
         // The add page works on the session set's first table and adds a placeholder row that
         // btnSubmit_Click fills. RowIndex 0 is kept only until it is replaced below.
-        dtBreak = dsBreakDetails.Tables[0];
+        dtBreak = dsBreakDetails.Tables[0].Copy();
         BindBreakGrid();
         DataRow dr = dtBreak.NewRow();
         dr["WorkingRuleBreakID"] = 0;
@@ -491,6 +491,8 @@ public partial class Common_ManageWorkingRuleBreak1 : AdminBaseClass
             // rather than keep stale copies.
             dtBreak = null;
             dtBreakDetails = null;
+            foreach (DataRow drDetail in dsBreakDetails.Tables[1].Select("ParentRowIndex = " + RowIndex.ToString()))
+                dtBreakDetails.ImportRow(drDetail);
 
             clsCommon.DisposeOf(dsBreakDetailsSet);
             clsCommon.DisposeOf(dtCopyMultipleBreak);
