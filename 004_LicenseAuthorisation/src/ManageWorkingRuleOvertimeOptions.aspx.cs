@@ -934,7 +934,7 @@ public partial class Common_ManageWorkingRuleOvertimeOptions : AdminBaseClass, S
         drpOvertimeCalculationType.SelectedValue ="";
         drpOvertimeOption.SelectedValue = "";
 
-        dtOvertimeOption = dsOvertimeOptionDetails.Tables[0];
+        dtOvertimeOption = dsOvertimeOptionDetails.Tables[0].Copy();
 
         DataRow dr = dtOvertimeOption.NewRow();
 
@@ -1179,6 +1179,12 @@ public partial class Common_ManageWorkingRuleOvertimeOptions : AdminBaseClass, S
         if (clsCheckDBNull.ToInt(drpOvertimeOption.SelectedValue) != clsEnum.WorkingRuleOvertimeOptions.Targets_of_Hours_for_Pay_Period.GetHashCode())
         {
             validateMessage = clsCommon.ValidateTotalTargetHours(dtOvertimeTarget, "TargetHours", dayHours, PayrollCalendarType.ToString(), false, 1);
+
+            if (validateMessage != string.Empty)
+            {
+                lblOvertimeTargetErrMsg.Text = validateMessage;
+                return false;
+            }
         }
         else
         {
@@ -1254,6 +1260,8 @@ public partial class Common_ManageWorkingRuleOvertimeOptions : AdminBaseClass, S
         // SortDirectionType is turned into text here, so its names must be valid DataView sort
         // keywords.
         dv.Sort = gvOvertimeSortExpression + " " + gvOvertimeSortDirection;
+        dtOvertimeTarget = dv.ToTable();
+        dtOvertimeTarget.AcceptChanges();
 
         if (dv != null && dv.Count > 0)
         {
@@ -1570,6 +1578,8 @@ public partial class Common_ManageWorkingRuleOvertimeOptions : AdminBaseClass, S
     {
         DataView dv = new DataView(dtOvertimeTargetWeekday);
         dv.Sort = gvOvertimeSortExpressionWeekday + " " + gvOvertimeSortDirectionWeekday;
+        dtOvertimeTargetWeekday = dv.ToTable();
+        dtOvertimeTargetWeekday.AcceptChanges();
 
         if (dv != null && dv.Count > 0)
         {
