@@ -232,6 +232,17 @@ namespace Tests
                 site.Get("TestLink.aspx?to=Admin/NormalTimeOverTimePopUp.aspx&data=" + Uri.EscapeDataString("OverTimeOption=1&IsAppliedPattern=false&CopiedFromEmployeeIdRef="
                     + employeeId + "&CopiedStartDate=2026-01-05&CopiedEndDate=2026-01-12"));
                 Assert.Matches("value=\"1\">Monday</option>\\s*<option value=\"3\">Wednesday</option>\\s*</select>", site.Html);
+                // A row added on Wednesday and cancelled leaves Monday's two targets.
+                site.Select("ddlDayOfWeek", "1");
+                site.Click("btnAddDays");
+                site.Click("ibUpdate", "txtTargetHours", "08:00", "drpTimeCategory", Category("TFNT"));
+                site.Click("btnAddDays");
+                site.Click("ibUpdate", "txtTargetHours", "02:00", "drpTimeCategory", Category("TFOT"));
+                site.Select("ddlDayOfWeek", "3");
+                site.Click("btnAddDays");
+                site.Click("ibCancel");
+                site.Select("ddlDayOfWeek", "1");
+                Assert.Equal(2, Regex.Matches(site.Html, "lblTargetHours").Count);
 
                 site.Get("Maintenance/RecurrenceTargets.aspx");
                 Assert.Contains("txtDailyEvery", site.Html);

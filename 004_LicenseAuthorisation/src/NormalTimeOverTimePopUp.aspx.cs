@@ -649,9 +649,8 @@ public partial class Admin_NormalTimeOverTimePopUp : AdminBaseClass
         //Assing a row for a new Shift
         DataRow drTarget = dtShiftWiseOverTimeTarget.NewRow();
 
-        // A new RowID is the row count plus one, moved up by one if that id is taken; for example
-        // with ids 1 and 3 the count is 2, so 3 is taken and 4 is used. Only one step up is tried.
-        RowID = dtShiftWiseOverTimeTarget.Rows.Count + 1;
+        // A new RowID is one more than the highest RowID already in the table.
+        RowID = dtShiftWiseOverTimeTarget.AsEnumerable().Select(r => clsCheckDBNull.ToInt(r["RowID"])).DefaultIfEmpty(0).Max() + 1;
         if (dtShiftWiseOverTimeTarget.Select("RowID=" + RowID.ToString()).Length > 0)
             RowID = RowID + 1;
 
@@ -700,12 +699,7 @@ public partial class Admin_NormalTimeOverTimePopUp : AdminBaseClass
                 // working rows are copied back; otherwise the working rows are just appended.
                 if (dtOvertimeTarget.Select("ShiftShceduleID=" + ShiftScheduleID.ToString()).Length > 0)
                 {
-                    // Builds an OR filter with one term per working row, so duplicates repeat the
-                    // same term; an empty working table gives an empty filter string.
-                    var shiftId = string.Join(" OR ", dtShiftWiseOverTimeTarget.AsEnumerable()
-                    .Select(row => string.Format("ShiftShceduleID='{0}'", row["ShiftShceduleID"])).ToArray());
-
-                    foreach (DataRow dr in dtOvertimeTarget.Select(shiftId))
+                    foreach (DataRow dr in dtOvertimeTarget.Select("ShiftShceduleID=" + ShiftScheduleID.ToString()))
                     {
                         dr.Delete();
                     }
@@ -855,7 +849,10 @@ public partial class Admin_NormalTimeOverTimePopUp : AdminBaseClass
         // remaining empty rows are cleared.
         if (AddTargetHoursGridMode == "add")
         {
-            dtShiftWiseOverTimeTarget.Rows.RemoveAt(e.RowIndex);
+            foreach (DataRow r in dtShiftWiseOverTimeTarget.Select("RowID='" + gvAddTargetHours.DataKeys[e.RowIndex]["RowID"].ToString() + "'"))
+            {
+                dtShiftWiseOverTimeTarget.Rows.Remove(r);
+            }
             dtShiftWiseOverTimeTarget.AcceptChanges();
         }
 
@@ -1075,10 +1072,7 @@ public partial class Admin_NormalTimeOverTimePopUp : AdminBaseClass
                 // is not there yet.
                 if (dtOvertimeTarget.Select("ShiftShceduleID=" + ShiftScheduleID.ToString()).Length > 0)
                 {
-                    var shiftId = string.Join(" OR ", dtShiftWiseOverTimeTarget.AsEnumerable()
-                    .Select(row => string.Format("ShiftShceduleID='{0}'", row["ShiftShceduleID"])).ToArray());
-
-                    foreach (DataRow dr in dtOvertimeTarget.Select(shiftId))
+                    foreach (DataRow dr in dtOvertimeTarget.Select("ShiftShceduleID=" + ShiftScheduleID.ToString()))
                     {
                         dr.Delete();
                     }
