@@ -360,7 +360,7 @@ public partial class Admin_NormalTimeOverTimePopUpForEmployee : AdminBaseClass, 
         DataRow row = dtShiftWiseOverTimeTarget.NewRow();
 
         // Assign RowID
-        rowId = dtShiftWiseOverTimeTarget.Rows.Count + 1;
+        rowId = dtShiftWiseOverTimeTarget.AsEnumerable().Select(r => clsCheckDBNull.ToInt(r["RowID"])).DefaultIfEmpty(0).Max() + 1;
         if (dtShiftWiseOverTimeTarget.Select("RowID=" + rowId.ToString()).Length > 0)
         {
             rowId++;
@@ -394,9 +394,7 @@ public partial class Admin_NormalTimeOverTimePopUpForEmployee : AdminBaseClass, 
                 if (dtOvertimeTarget.Select("ShiftShceduleID=" + ShiftScheduleID.ToString()).Length > 0)
                 {
 
-                    string shiftID = string.Join(" OR ", dtShiftWiseOverTimeTarget.AsEnumerable().Select(row => string.Format("ShiftShceduleID='{0}'", row["ShiftShceduleID"])).ToArray());
-
-                    foreach (DataRow dr in dtOvertimeTarget.Select(shiftID))
+                    foreach (DataRow dr in dtOvertimeTarget.Select("ShiftShceduleID=" + ShiftScheduleID.ToString()))
                     {
                         dr.Delete();
                     }
@@ -459,9 +457,7 @@ public partial class Admin_NormalTimeOverTimePopUpForEmployee : AdminBaseClass, 
                 if (dtOvertimeTarget.Select("ShiftShceduleID=" + ShiftScheduleID.ToString()).Length > 0)
                 {
 
-                    string shiftID = string.Join(" OR ", dtShiftWiseOverTimeTarget.AsEnumerable().Select(row => string.Format("ShiftShceduleID='{0}'", row["ShiftShceduleID"])).ToArray());
-
-                    foreach (DataRow dr in dtOvertimeTarget.Select(shiftID))
+                    foreach (DataRow dr in dtOvertimeTarget.Select("ShiftShceduleID=" + ShiftScheduleID.ToString()))
                     {
                         dr.Delete();
                     }
@@ -672,9 +668,13 @@ public partial class Admin_NormalTimeOverTimePopUpForEmployee : AdminBaseClass, 
     {
         if (AddTargetHoursGridMode == "add")
         {
-            // e.RowIndex is the grid row of the filtered view but is used as an index into the
-            // whole table, so it lines up only when the grid and table orders match.
-            dtShiftWiseOverTimeTarget.Rows.RemoveAt(e.RowIndex);
+            // e.RowIndex is the grid row of the filtered view, so the row is found in the whole
+            // table by its RowID data key.
+            var strRow = gvAddTargetHours.DataKeys[e.RowIndex]["RowID"].ToString();
+            foreach (var row in dtShiftWiseOverTimeTarget.Select("RowID='" + strRow + "'"))
+            {
+                dtShiftWiseOverTimeTarget.Rows.Remove(row);
+            }
             dtShiftWiseOverTimeTarget.AcceptChanges();
         }
         RemoveAllEmptyRows();
