@@ -45,7 +45,7 @@ public partial class Reports_RoleTrackingAnalysis : AdminBaseClass
             // Keeps the refresh link's client id in session so code outside this page can find it;
             // lnkRefreshData_Click is what sends the e-mail.
             Session["lnkRefreshData"] = lnkRefreshData.ClientID;
-            // Clears any table from an earlier visit. SendEmail casts this entry to DataTable, so
+            // Clears any table from an earlier visit. SendEmail reads this entry as a DataTable, so
             // LoadReport must have run in this session before an e-mail is sent.
             Session["dtRoleTrackingAnalysis"] = "";
         }
@@ -231,7 +231,13 @@ public partial class Reports_RoleTrackingAnalysis : AdminBaseClass
     private void SendEmail()
     {
         DataTable _dtRoleTrackingAnalysis = new DataTable();
-        _dtRoleTrackingAnalysis = (DataTable)Session["dtRoleTrackingAnalysis"];
+        _dtRoleTrackingAnalysis = Session["dtRoleTrackingAnalysis"] as DataTable;
+        if (_dtRoleTrackingAnalysis == null)
+        {
+            this.lblEmailSendOrErrMsg.Style.Add("color", "Red");
+            this.lblEmailSendOrErrMsg.Text = "Please load the report before sending email.";
+            return;
+        }
         rvReport.LocalReport.ReportPath = "Reports/ReportFile/rptRoleTrackingAnalysis.rdlc";
 
         //Report Parameters
@@ -263,7 +269,7 @@ public partial class Reports_RoleTrackingAnalysis : AdminBaseClass
         else if (_reportFormat == (int)clsEnum.Report_Format.Word)
         {
             _renderType = "Word";
-            _fileExtension = ".docx";
+            _fileExtension = ".doc";
         }
 
 
