@@ -203,12 +203,12 @@ public partial class Reports_SagePayrollWizard : AdminBaseClass
         DataView dv = new DataView(dt);
         if (SessionUtility.rdoEmployeeCode)
         {
-            DataTable dtexct = dv.ToTable(true, new string[] { "EmployeeCode", "PayElementNumber", "Total_Hours" });
+            DataTable dtexct = dv.ToTable(false, new string[] { "EmployeeCode", "PayElementNumber", "Total_Hours" });
             ExportDataTableToCSV(dtexct);
         }
         else
         {
-            DataTable dtexct = dv.ToTable(true, new string[] { "PayrollNumber", "PayElementNumber", "Total_Hours" });
+            DataTable dtexct = dv.ToTable(false, new string[] { "PayrollNumber", "PayElementNumber", "Total_Hours" });
             ExportDataTableToCSV(dtexct);
         }
         CloseCurrentPopup();
