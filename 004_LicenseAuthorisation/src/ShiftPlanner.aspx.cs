@@ -143,6 +143,11 @@ public partial class Admin_ShiftPlanner : AdminBaseClass, System.Web.SessionStat
     {
         GetShiftScheduleDataForExport("PublishRota");
         DataSet dsEmpShiftRota = (DataSet)Session["dtShiftSchedulesForPublishRota"];
+        if (dsEmpShiftRota == null)
+        {
+            BindDayScheduler();
+            return;
+        }
         DataTable dtEmpShiftRota = dsEmpShiftRota.Tables[0];
         DataTable dtEmpShiftSchedules = dsEmpShiftRota.Tables[2];
         DataTable dtConverTohtml = new DataTable();
@@ -614,6 +619,7 @@ public partial class Admin_ShiftPlanner : AdminBaseClass, System.Web.SessionStat
                     break;
                 }
                 ucPager.CurrentPageNumber = ucPager.CurrentPageNumber - 1;
+                objShiftSchedulesEAL.PageIndex = ucPager.CurrentPageNumber;
             }
 
 
