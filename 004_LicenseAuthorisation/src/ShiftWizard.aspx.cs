@@ -433,10 +433,10 @@ public partial class Admin_ShiftWizard : AdminBaseClass, System.Web.SessionState
                 {
                         if (gvBreaks.Rows.Count > 1)
                         {
-                            // The inner loop starts at 1, so row 0 is never taken as the "other"
-                            // break. Row 0 is still compared against the others when it is the
-                            // outer row.
-                            for (int j = 1; j < gvBreaks.Rows.Count; j++)
+                            // The inner loop starts at 0, so every other row, row 0 included, is
+                            // taken as the "other" break. Row 0 is also compared against the
+                            // others when it is the outer row.
+                            for (int j = 0; j < gvBreaks.Rows.Count; j++)
                             {
                                 if (i != j)
                                 {
