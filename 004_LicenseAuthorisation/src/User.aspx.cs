@@ -112,6 +112,8 @@ public partial class Admin_User : AdminBaseClass
         else if (this.UserID > 0)
         {
             objEAL.UserId = UserID;
+            if (txtPassword.Text == "")
+                objEAL.Password = objDAL.getUserDetails(objEAL).Tables[0].Rows[0]["Password"].ToString();
             objDAL.UpdateUser(objEAL);
             
         }
@@ -301,8 +303,10 @@ public partial class Admin_User : AdminBaseClass
         objEAL.UserId = this.UserID;
         DataSet userDetailsDS = objDAL.getUserDetails(objEAL);
         DataTable dt = userDetailsDS.Tables[0];
-        txtPassword.Attributes["value"] = obj.GetDecrypt(dt.Rows[0]["Password"].ToString());
-        txtconfirmPassword.Attributes["value"] = obj.GetDecrypt(dt.Rows[0]["Password"].ToString());
+        txtPassword.Attributes["value"] = "";
+        txtconfirmPassword.Attributes["value"] = "";
+        // A blank password on save keeps the stored one, so it is not required when editing.
+        rfvpassword.Enabled = rfvconfirmpassword.Enabled = false;
         txtEmail.Text = dt.Rows[0]["EmailAddress"].ToString();
         txtfirstname.Text = dt.Rows[0]["FirstName"].ToString();
         txtLastName.Text = dt.Rows[0]["LastName"].ToString();
