@@ -217,7 +217,7 @@ public partial class Admin_UserMenuRights : AdminBaseClass
 
         // The system-admin flag is read from the first row, so every row is expected to carry the
         // same value. A system admin's rights are shown but cannot be edited.
-        if (dtCities.Rows.Count > 0)
+        if (dtCities != null && dtCities.Rows.Count > 0)
         {
             bool _isSystemAdmin = TAClientCommon.clsCheckDBNull.ToBool(dtCities.Rows[0]["IsSystemAdmin"]);
             if (_isSystemAdmin)
