@@ -245,7 +245,7 @@ public partial class Admin_ViewBookedAbsences :AdminBaseClass
         #region set parameter
 
         // The pager's current page and size are copied before the loop; if the loop later lowers
-        // CurrentPageNumber, this PageIndex is not updated with it.
+        // CurrentPageNumber, this PageIndex is updated with it.
         AbsenceBooking.PageIndex = ucPager.CurrentPageNumber;
         AbsenceBooking.PageRecord = ucPager.PageSize;
         AbsenceBooking.SortExpression = gvSortExpression;
@@ -277,6 +277,7 @@ public partial class Admin_ViewBookedAbsences :AdminBaseClass
             if (dtBookingList.Rows.Count == 0 && ucPager.CurrentPageNumber > 1)
             {
                 ucPager.CurrentPageNumber--;
+                AbsenceBooking.PageIndex = ucPager.CurrentPageNumber;
             }
             else
             {
