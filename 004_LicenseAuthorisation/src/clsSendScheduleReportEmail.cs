@@ -132,8 +132,8 @@ TimeSpan slidingExpiration)
     /// <summary>
     /// Reads every schedule row from the database, and for each row whose NextEmailSendDate is due,
     /// renders the chosen report to PDF, emails it and records the send. All state lives in static
-    /// properties shared by both callbacks. An exception anywhere is logged in the catch, and any
-    /// rows not yet processed in that run are skipped. The reports are made in the settings' date
+    /// properties shared by both callbacks. An exception while handling one row is logged and the
+    /// remaining rows are still processed. Any other exception is logged in the outer catch. The reports are made in the settings' date
     /// culture, as the pages' requests make theirs, and the thread's culture is given back after.
     /// </summary>
     public static void SendMail()
@@ -171,6 +171,8 @@ TimeSpan slidingExpiration)
             {
                 for (int i = 0; i < dsNew.Rows.Count; i++)
                 {
+                    try
+                    {
                     if (dsNew !=  null && dsNew.Rows.Count>0)
                     {
                         // Each column is read only if it is present, so a result without a column
@@ -241,6 +243,7 @@ TimeSpan slidingExpiration)
                                 // Only the second table of the per-schedule result is used. It
                                 // holds one row per saved filter, as name, value and display name.
                                 dtReportParameters = dsReport.Tables[1];
+                                ResetFilterValues();
                                 if (dtReportParameters != null && dtReportParameters.Rows.Count > 0)
                                     {
                                         for (int iParam = 0; iParam < dtReportParameters.Rows.Count; iParam++)
@@ -794,6 +797,12 @@ TimeSpan slidingExpiration)
 
 
                     }
+                    }
+                    catch (Exception exRow)
+                    {
+                        clsCommon.UpdateLog("", "Error Occured : " + exRow.Message);
+                        clsCommon.UpdateLog("", "Error Occured : " + clsCheckDBNull.ToStr(exRow.StackTrace));
+                    }
 
                 }
                
@@ -818,6 +827,39 @@ TimeSpan slidingExpiration)
             Thread.CurrentThread.CurrentCulture = threadCulture;
             Thread.CurrentThread.CurrentUICulture = threadUICulture;
         }
+    }
+
+    /// <summary>
+    /// Clears the static filter values so each schedule starts without another schedule's filters.
+    /// </summary>
+    private static void ResetFilterValues()
+    {
+        EmployeeCode = string.Empty;
+        CompanyIdRef = 0;
+        DepartmentIdRef = 0;
+        CompanyIdRefName = string.Empty;
+        DepartmentIdRefName = string.Empty;
+        ClockingNumber = string.Empty;
+        Status = string.Empty;
+        StatusName = string.Empty;
+        Warnings = string.Empty;
+        WarningsList = string.Empty;
+        WorkingRule = 0;
+        WorkingRuleName = string.Empty;
+        WorkingPeriod = DateTime.MinValue;
+        WorkingPeriodName = string.Empty;
+        GroupBy = 0;
+        GroupByName = string.Empty;
+        ClassificationType = string.Empty;
+        ClassificationTypeName = string.Empty;
+        Employee = 0;
+        EmployeeName = string.Empty;
+        LeaveEntitlement = 0;
+        LeaveEntitlementName = string.Empty;
+        ShowQuarterData = false;
+        RolesCombo = string.Empty;
+        LastDays = 0;
+        User = 0;
     }
 
     /// <summary>
