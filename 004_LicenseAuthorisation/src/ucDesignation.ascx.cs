@@ -98,6 +98,8 @@ public partial class UserControl_ucDesignation : System.Web.UI.UserControl
 
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        PageMode = string.Empty;
+        gvDesignation.EditIndex = -1;
         BindDesignationGrid();
     }
 
