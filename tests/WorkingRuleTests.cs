@@ -122,10 +122,17 @@ namespace Tests
                 // The rule is offered on the employee screen and given to a new employee.
                 site.Get("Admin/ManageEmployee.aspx");
                 site.Click("btnAddNew");
-                site.Click("btnAddWorkingRule", "txtEmployeeCode", "TF2E", "txtFirstName", "F", "txtLastName", "L", "txtClockingNumber", "93002");
+                site.Click("btnAddWorkingRule", "txtEmployeeCode", "TF2E", "txtFirstName", "F", "txtLastName", "L", "txtClockingNumber", "93002",
+                    "txtStartDate", DateTime.Today.AddDays(-30).ToString("dd/MM/yyyy"));
                 site.Click("ibUpdate", "ddlWorkingRule", id.ToString(), "txtEffectiveStartDate", DateTime.Today.ToString("dd/MM/yyyy"));
+                // A rule starting earlier ends the day before the open one, which stays open.
+                site.Click("btnAddWorkingRule");
+                site.Click("ibUpdate", "ddlWorkingRule", id.ToString(), "txtEffectiveStartDate", DateTime.Today.AddDays(-7).ToString("dd/MM/yyyy"));
                 site.Click("btnSave");
                 Assert.Equal(id, WebSite.Count("SELECT w.WorkingRuleIDref FROM EmployeeWorkingRule w JOIN Employee e ON e.EmployeeId = w.EmployeeIdRef WHERE e.EmployeeCode = 'TF2E'"));
+                Assert.Equal(DateTime.Today.AddDays(-7).ToString("yyyy-MM-dd") + " " + DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd") + ", " + DateTime.Today.ToString("yyyy-MM-dd") + " open",
+                    WebSite.Scalar("SELECT GROUP_CONCAT(CONCAT(w.EffectiveStartDate, ' ', IFNULL(w.EffectiveEndDate, 'open')) ORDER BY w.EffectiveStartDate SEPARATOR ', ')"
+                    + " FROM EmployeeWorkingRule w JOIN Employee e ON e.EmployeeId = w.EmployeeIdRef WHERE e.EmployeeCode = 'TF2E'"));
             }
         }
 

@@ -468,7 +468,7 @@ public partial class UserControl_ucEmployee : System.Web.UI.UserControl
         }
         // Adding requires insert rights and editing requires edit rights. A missing right
         // redirects to the error page.
-        if (((IMasterPage)Page.Master).HasInsertRights == false && EmployeeID == 0)
+        if (((IMasterPage)Page.Master).HasInsertRights == false && EmployeeID <= 0)
         {
             clsCommon.RedirectToErrorPage(Page.Title);
         }
@@ -1383,8 +1383,8 @@ public partial class UserControl_ucEmployee : System.Web.UI.UserControl
             {
                 // Decimal input is converted to minutes by scaling hundredths of an hour. For
                 // example, "7.50" becomes 7 and (60*50)/100 = 30, giving "007:30". A single
-                // decimal digit such as "7.5" becomes 3 minutes.
-                strMinutes = ((60 * clsCheckDBNull.ToInt(arrTimes[1])) / 100).ToString();
+                // decimal digit such as "7.5" is read as "7.50" and also becomes 30 minutes.
+                strMinutes = ((60 * clsCheckDBNull.ToInt(arrTimes[1].Trim().PadRight(2, '0'))) / 100).ToString();
             }
             else
             {
@@ -1419,7 +1419,7 @@ public partial class UserControl_ucEmployee : System.Web.UI.UserControl
         {
             // Minutes are turned into hundredths of an hour with integer division. For example,
             // "007:30" becomes "007.50", and 20 minutes gives 33.
-            strMinutes = ((100 * clsCheckDBNull.ToInt(arrTimes[1])) / 60).ToString();
+            strMinutes = ((100 * clsCheckDBNull.ToInt(arrTimes[1])) / 60).ToString().PadLeft(2, '0');
             if (strMinutes == "0")
             {
                 strMinutes = "00";
@@ -1640,7 +1640,8 @@ public partial class UserControl_ucEmployee : System.Web.UI.UserControl
         // An existing open-ended rule is closed off so it does not overlap the one being saved.
         // Its end becomes the day before the new start. For example, a rule open from 2024-01-01
         // gets end 2024-05-31 when a rule starting 2024-06-01 is saved. If the new rule does not
-        // start later, the end equals the new start.
+        // start later, the existing rule stays open-ended, and a rule starting on the same day or
+        // running into it is refused.
         strFilter = "(EffectiveEndDate IS NULL Or EffectiveEndDate = '" + DateTime.MinValue.ToString("yyyy-MM-dd") + "') and CurrentRowId <> " + strOldRecord.ToString();
         DataRow[] drCurrentWorkingRule = dtWorkingRuleDetails.Select(strFilter);
         if (drCurrentWorkingRule.Length > 0)
@@ -1652,9 +1653,10 @@ public partial class UserControl_ucEmployee : System.Web.UI.UserControl
                 // The change is kept when the caller later cancels.
                 drCurrentWorkingRule[0]["EffectiveEndDate"] = dtEffectiveStartDate.AddDays(-1);
             }
-            else
+            else if (dtEffectiveStartDate == dtNewWorkingRuleStartDate || dtEffectiveEndDate >= dtNewWorkingRuleStartDate)
             {
-                drCurrentWorkingRule[0]["EffectiveEndDate"] = dtEffectiveStartDate;
+                strErrMsg = "Any working rule date already exists in date range";
+                return false;
             }
             dtWorkingRuleDetails.AcceptChanges();
         }
