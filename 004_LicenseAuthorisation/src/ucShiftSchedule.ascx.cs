@@ -107,7 +107,10 @@ public partial class UserControl_ucShiftSchedule : System.Web.UI.UserControl
     
     public void ucPager_OnPageIndexChange(object sender, PagerCommandEventArgs e)
     {       
-        BindTable();
+        if (((IMasterPage)Page.Master).HasViewRights)
+        {
+            BindTable();
+        }
     }
     #endregion
 
@@ -374,6 +377,7 @@ public partial class UserControl_ucShiftSchedule : System.Web.UI.UserControl
                 if (dtData.Rows.Count == 0 && ucPager.CurrentPageNumber > 1)
                 {
                     ucPager.CurrentPageNumber = ucPager.CurrentPageNumber - 1;
+                    ShiftScheduleEAL.PageIndex = ucPager.CurrentPageNumber;
                     continue;
                 }
                 // Table 1 holds the total employee count in its first cell, which the pager uses
