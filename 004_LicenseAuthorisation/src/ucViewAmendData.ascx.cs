@@ -333,6 +333,7 @@ public partial class UserControl_ucViewAmendData : System.Web.UI.UserControl
 
                 ucPager.CurrentPageNumber -= 1;
                 ucPager1.CurrentPageNumber -= 1;
+                employeeEAL.PageIndex = ucPager.CurrentPageNumber;
             }
 
             ucPager.TotalRecordsCount = clsCheckDBNull.ToInt(dsClockingData.Tables[1].Rows[0][0]);
@@ -975,7 +976,7 @@ public partial class UserControl_ucViewAmendData : System.Web.UI.UserControl
             }
             else
             {
-                lblHours.Text = clsCommon.DisplayWeeklyHoursBasedOnSystemSettings(clsCommon.ConvertMinuteToHour(clsCheckDBNull.ToInt(intAbsentDays)), false) + " Hours";
+                lblHours.Text = clsCheckDBNull.ToStr(intAbsentDays) + " Day(s)";
             }
         }
     }
@@ -994,7 +995,7 @@ public partial class UserControl_ucViewAmendData : System.Web.UI.UserControl
             }
             else
             {
-                lblRoleHours.Text = clsCommon.DisplayWeeklyHoursBasedOnSystemSettings(clsCommon.ConvertMinuteToHour(clsCheckDBNull.ToInt(intAbsentDays)), false) + " Hours";
+                lblRoleHours.Text = clsCheckDBNull.ToStr(intAbsentDays) + " Day(s)";
             }
         }
     }
