@@ -19,9 +19,13 @@ public partial class UserControl_ucWorkingschedule : System.Web.UI.UserControl
     #region "Properties"
     /// <summary>
     /// Highest wizard step reached so far, 1 to 5. SetView enables every tab up to this step for a
-    /// new rule. It is static, so one value is shared by all requests in the application.
+    /// new rule. It is kept in ViewState, so each user's wizard has its own value.
     /// </summary>
-    static Int32 intCompleteTabIndexValue;
+    private Int32 intCompleteTabIndexValue
+    {
+        get { return clsCheckDBNull.ToInt(ViewState["intCompleteTabIndexValue"]); }
+        set { ViewState["intCompleteTabIndexValue"] = value; }
+    }
     //============ For Main Table ======================
     private decimal WorkingRuleID
     {
@@ -1062,7 +1066,9 @@ public partial class UserControl_ucWorkingschedule : System.Web.UI.UserControl
         {
             for (int intRow = 0; intRow < dsTimebandsOverTimeDetails.Tables[0].Rows.Count; intRow++)
             {
-                if (clsCheckDBNull.ToInt(dsTimebandsOverTimeDetails.Tables[0].Rows[intRow]) != 0)
+                if (clsCheckDBNull.ToStr(dsTimebandsOverTimeDetails.Tables[0].Rows[intRow]["WorkingRuleOverTimeOptionName"]) == "" ||
+                    clsCheckDBNull.ToInt(dsTimebandsOverTimeDetails.Tables[0].Rows[intRow]["OvertimeOptions"]) <= 0 ||
+                    clsCheckDBNull.ToInt(dsTimebandsOverTimeDetails.Tables[0].Rows[intRow]["OverTimeCalculationType"]) <= 0)
                 {
                     dsTimebandsOverTimeDetails.Tables[0].Rows[intRow].Delete();
                 }
