@@ -322,6 +322,7 @@ public partial class Maintenance_viewamenddataEmployee :
                     {
                         ucPager.CurrentPageNumber = ucPager.CurrentPageNumber - 1;
                         ucPager1.CurrentPageNumber = ucPager1.CurrentPageNumber - 1;
+                        objEAL.PageIndex = ucPager.CurrentPageNumber;
                     }
                 }
                 // Result set 1 row 0 column 0 is read as the total employee count for the pager.
@@ -437,8 +438,7 @@ public partial class Maintenance_viewamenddataEmployee :
             if (e.Item.ItemType == ListItemType.Item || e.Item.ItemType == ListItemType.AlternatingItem)
             {
                 Label lblHours = (Label)e.Item.FindControl("lblHours");
-                // When AbsentDays is non-zero, its value replaces the bound hours text. Both
-                // values go through ConvertMinuteToHour, so both are treated as minutes.
+                // When AbsentDays is non-zero, the day count replaces the bound hours text.
                 decimal decAbsentHours = clsCheckDBNull.ToDecimal(((DataRowView)e.Item.DataItem)["AbsentDays"].ToString());
                 if (decAbsentHours == 0)
                 {
@@ -446,7 +446,7 @@ public partial class Maintenance_viewamenddataEmployee :
                 }
                 else
                 {
-                    lblHours.Text = clsCommon.DisplayWeeklyHoursBasedOnSystemSettings(clsCommon.ConvertMinuteToHour(clsCheckDBNull.ToInt(decAbsentHours)),false) + " Hours";                   
+                    lblHours.Text = clsCheckDBNull.ToStr(decAbsentHours) + " Day(s)";                   
                 }
             }
         }
@@ -463,7 +463,7 @@ public partial class Maintenance_viewamenddataEmployee :
                 }
                 else
                 {
-                    lblHours.Text = clsCommon.DisplayWeeklyHoursBasedOnSystemSettings(clsCommon.ConvertMinuteToHour(clsCheckDBNull.ToInt(decAbsentHours)),false) + " Hours";
+                    lblHours.Text = clsCheckDBNull.ToStr(decAbsentHours) + " Day(s)";
                 }
             }
         }
