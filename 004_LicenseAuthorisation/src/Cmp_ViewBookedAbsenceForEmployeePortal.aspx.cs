@@ -234,6 +234,7 @@ public partial class EmployeeInformation_ViewBookedAbsenceForEmployeePortal : Ad
                 break;
 
             ucPager.CurrentPageNumber = ucPager.CurrentPageNumber - 1;
+            objAbsenceEAL.PageIndex = ucPager.CurrentPageNumber;
         }
 
         // Table 1 is expected to hold the total matching count in its first cell; export is

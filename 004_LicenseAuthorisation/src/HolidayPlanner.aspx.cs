@@ -176,6 +176,7 @@ public partial class Admin_HolidayPlanner : AdminBaseClass
                 if (dtHolidayPlanningData.Rows.Count == 0 && ucPager.CurrentPageNumber > 1)
                 {
                     ucPager.CurrentPageNumber = ucPager.CurrentPageNumber - 1;
+                    objEmployeeEAL.PageIndex = ucPager.CurrentPageNumber;
                 }
                 else
                 {
