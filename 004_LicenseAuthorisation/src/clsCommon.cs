@@ -1036,7 +1036,7 @@ public class clsCommon
                 //38.75 = 38 then calculate left 75 decimal hours to decimal minutes
 
                 //Decimal Minutes 75 =>60 - multiply by 75 - divided by 100 = 45
-                strMinutes = ((60 * clsCheckDBNull.ToInt(hrMinSpilt[1])) / 100).ToString();
+                strMinutes = ((60 * clsCheckDBNull.ToInt(hrMinSpilt[1].Trim().PadRight(2, '0'))) / 100).ToString();
             }
             else
             {
@@ -1117,7 +1117,7 @@ public class clsCommon
                 //38.75 = 38 then calculate left 75 decimal hours to decimal minutes
 
                 //Decimal Minutes 75 =>60 - multiply by 75 - divided by 100 = 45
-                strMinutes = ((60 * clsCheckDBNull.ToInt(hrMinSpilt[1])) / 100).ToString();
+                strMinutes = ((60 * clsCheckDBNull.ToInt(hrMinSpilt[1].Trim().PadRight(2, '0'))) / 100).ToString();
             }
             else
             {
