@@ -122,6 +122,8 @@ public partial class Admin_TimeCategory : AdminBaseClass
     /// <param name="e">btnSearch_Click</param>
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        PageMode = string.Empty;
+        gvTimeCategory.EditIndex = -1;
         BindTimeCategoryGrid();
         txtSearchCategoryCode.Focus();
     }

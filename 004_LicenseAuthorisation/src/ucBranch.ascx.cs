@@ -91,6 +91,8 @@ public partial class UserControl_ucBranch : System.Web.UI.UserControl
 
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        PageMode = string.Empty;
+        gvBranch.EditIndex = -1;
         BindBranchGrid();
     }
 

@@ -87,6 +87,8 @@ public partial class UserControl_ucDepartment : System.Web.UI.UserControl
 
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        PageMode = string.Empty;
+        gvDepartment.EditIndex = -1;
         BindDepartmentGrid();
     }
 

@@ -80,6 +80,8 @@ public partial class UserControl_ucGrade : System.Web.UI.UserControl
 
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        PageMode = string.Empty;
+        gvGrade.EditIndex = -1;
         BindGradeGrid();
     }
 

@@ -99,6 +99,8 @@ public partial class UserControl_ucPayrollCalendar : System.Web.UI.UserControl
 
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        PageMode = string.Empty;
+        gvPayrollCalendar.EditIndex = -1;
         BindPayrollCalendarGrid();
     }
 

@@ -80,6 +80,8 @@ public partial class UserControl_ucRole : System.Web.UI.UserControl
 
     protected void btnSearch_Click(object sender, EventArgs e)
     {
+        PageMode = string.Empty;
+        gvRole.EditIndex = -1;
         BindRoleGrid();
     }
 
