@@ -109,7 +109,7 @@ namespace Microsoft.Reporting.WebForms
             switch ((format ?? "").ToUpperInvariant())
             {
                 case "EXCEL": mimeType = "application/vnd.ms-excel"; fileNameExtension = "xls"; break;
-                case "WORD": mimeType = "application/vnd.openxmlformats-officedocument.wordprocessingml.document"; fileNameExtension = "docx"; break;
+                case "WORD": mimeType = "application/msword"; fileNameExtension = "doc"; break;
                 case "PDF": mimeType = "application/pdf"; fileNameExtension = "pdf"; break;
                 default: throw new ArgumentException("The rendering extension '" + format + "' is not supported.");
             }
