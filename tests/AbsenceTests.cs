@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Absence (E1-E7), through the served site, for employees TA1 and TA2 with 200 hours' holiday in 2026.</summary>
+    /// <summary>Absence, through the served site, for employees TA1 and TA2 with 200 hours' holiday in 2026.</summary>
     [Collection("site")]
     public class AbsenceTests
     {
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E1_E2_E3_CodeIsSavedWithItsSettingsListedAndKeptWhileInUse()
+        public void CodeIsSavedWithItsSettingsListedAndKeptWhileInUse()
         {
             Reset("TAC");
             using (WebSite site = WebSite.SignedIn())
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E4_BookingLeavesBookedDaysOutAndUnbookingGivesTheHoursBack()
+        public void BookingLeavesBookedDaysOutAndUnbookingGivesTheHoursBack()
         {
             Reset("TAW");
             using (WebSite site = WebSite.SignedIn())
@@ -111,7 +111,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E5_E6_BookingsAreSearchedExportedAndShownInThePlanner()
+        public void BookingsAreSearchedExportedAndShownInThePlanner()
         {
             Reset("TAV");
             using (WebSite site = WebSite.SignedIn())
@@ -141,7 +141,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E7_PendingLeaveRequestOpensInTheWizardAndIsBooked()
+        public void PendingLeaveRequestOpensInTheWizardAndIsBooked()
         {
             Reset("TAR");
             using (WebSite site = WebSite.SignedIn())

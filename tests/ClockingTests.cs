@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Clocking data (H1-H9), through the served site, for employee TC1 (clocking number 99101) under
+    /// Clocking data, through the served site, for employee TC1 (clocking number 99101) under
     /// the rule "TC rule": weekly from Monday 5 January 2026, 15-minute rounding with 5 minutes' grace,
     /// a 10-minute round forward zone, an unpaid 30-minute break after 4 hours, and overtime past the
     /// expected hours (its first hour in "TC overtime", then 8 hours in "TC overtime 2"); shifts 09:00-17:00 on 5 to 8 January.
@@ -88,7 +88,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H1_ImportStoresTheGoodRowsAndListsTheRefusedOnes()
+        public void ImportStoresTheGoodRowsAndListsTheRefusedOnes()
         {
             Reset();
             using (WebSite site = WebSite.SignedIn())
@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H4_CalculationRoundsTakesOffTheBreakCountsOvertimeAndFlagsTheDays()
+        public void CalculationRoundsTakesOffTheBreakCountsOvertimeAndFlagsTheDays()
         {
             long tc1 = Reset();
             WebSite.Scalar("INSERT INTO AbsenceCode (AbsenceCode) SELECT 'TCH' FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM AbsenceCode WHERE AbsenceCode = 'TCH');"
@@ -131,7 +131,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H4_OvertimePastTheExpectedHoursFillsTheTargetsInOrder()
+        public void OvertimePastTheExpectedHoursFillsTheTargetsInOrder()
         {
             Reset();
             using (WebSite site = WebSite.SignedIn())
@@ -142,7 +142,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H4_PeriodOvertimePastTheExpectedHoursFillsTheTargetsInOrder()
+        public void PeriodOvertimePastTheExpectedHoursFillsTheTargetsInOrder()
         {
             Reset();
             WebSite.Scalar("UPDATE WorkingRuleOverTimeOption o JOIN WorkingRuleOverTimeTarget t ON t.WorkingRuleOverTimeOptionIDref = o.WorkingRuleOverTimeOptionID"
@@ -156,7 +156,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H2_H4_AmendFromTheRoundedViewChangesOnlyTheClockingChanged()
+        public void AmendFromTheRoundedViewChangesOnlyTheClockingChanged()
         {
             long tc1 = Reset();
             using (WebSite site = WebSite.SignedIn())
@@ -173,7 +173,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H2_UseCalculatedClockingsAsActualTakesTheRoundedTimes()
+        public void UseCalculatedClockingsAsActualTakesTheRoundedTimes()
         {
             long tc1 = Reset();
             using (WebSite site = WebSite.SignedIn())
@@ -184,7 +184,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H2_H3_H5_ClockingsAddedAmendedAndRestoredShowOnTheEmployeesTimesheet()
+        public void ClockingsAddedAmendedAndRestoredShowOnTheEmployeesTimesheet()
         {
             long tc1 = Reset();
             ShellTests.MakeUser("tcself", 13, view: true);
@@ -216,7 +216,7 @@ namespace Tests
         }
 
         [Fact]
-        public void H6_H8_H9_LocationWhoIsInAndTemplatesForTheOtherFaceScanners()
+        public void LocationWhoIsInAndTemplatesForTheOtherFaceScanners()
         {
             long tc1 = Reset();
             WebSite.Scalar("INSERT INTO ClockingData (ActualClockingID, EmployeeIDref, ClockingNumber, ClockingDate, ClockingDateTime, OriginalClockingDateTime, Location_Lat, Location_Long)"

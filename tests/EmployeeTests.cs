@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Employees (D1-D5), through the served site.</summary>
+    /// <summary>Employees, through the served site.</summary>
     [Collection("site")]
     public class EmployeeTests
     {
@@ -36,7 +36,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D1_EmployeeIsAddedWithItsLeaveAndEditedKeepingItsPassword()
+        public void EmployeeIsAddedWithItsLeaveAndEditedKeepingItsPassword()
         {
             DeleteEmployees("TD1");
             using (WebSite site = WebSite.SignedIn())
@@ -66,7 +66,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D1_TheStoredLicenceDecidesThePermissionsShownAndTheEmployeeLimit()
+        public void TheStoredLicenceDecidesThePermissionsShownAndTheEmployeeLimit()
         {
             DeleteEmployees("TD1L");
             object[] saved = { WebSite.Scalar("SELECT NoOfEmployee FROM LicenseInfo"), WebSite.Scalar("SELECT IsAllowEmployeeInformation FROM LicenseInfo") };
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D2_D3_EmployeesAreSearchedSortedExportedTerminatedAndDeleted()
+        public void EmployeesAreSearchedSortedExportedTerminatedAndDeleted()
         {
             DeleteEmployees("TD2");
             WebSite.Scalar("UPDATE SystemSettings SET IsEnableEmployeeExport = 1");
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D4_ImportAddsTheValidRowsAndListsTheRefusedOnesWithTheirReason()
+        public void ImportAddsTheValidRowsAndListsTheRefusedOnesWithTheirReason()
         {
             DeleteEmployees("TD4");
             using (WebSite site = WebSite.SignedIn())
@@ -175,7 +175,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D5_AnEmployeesPatternsAreListedAndDeletedUnlessInUse()
+        public void AnEmployeesPatternsAreListedAndDeletedUnlessInUse()
         {
             DeleteEmployees("TD5");
             using (WebSite site = WebSite.SignedIn())

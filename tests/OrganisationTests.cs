@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Organisation, users and rights (C1-C10), through the served site.</summary>
+    /// <summary>Organisation, users and rights, through the served site.</summary>
     [Collection("site")]
     public class OrganisationTests
     {
@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C1_BranchesAreAddedEditedSearchedAndDeleted()
+        public void BranchesAreAddedEditedSearchedAndDeleted()
         {
             WebSite.Scalar("DELETE FROM Branch WHERE BranchCode LIKE 'TC1%'");
             using (WebSite site = Classifications())
@@ -47,7 +47,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_DepartmentsRefuseADuplicateCodeAndADeleteWhileInUse()
+        public void DepartmentsRefuseADuplicateCodeAndADeleteWhileInUse()
         {
             WebSite.Scalar("DELETE FROM Designation WHERE DesignationCode LIKE 'TC2%'; DELETE FROM Department WHERE DepartmentCode LIKE 'TC2%'");
             using (WebSite site = Classifications())
@@ -67,7 +67,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C3_DesignationsBelongToADepartment()
+        public void DesignationsBelongToADepartment()
         {
             WebSite.Scalar("DELETE FROM Designation WHERE DesignationCode LIKE 'TC3%'; DELETE FROM Department WHERE DepartmentCode LIKE 'TC3%';"
                 + " INSERT INTO Department (DepartmentCode, DepartmentName) VALUES ('TC3D', 'Warehouse')");
@@ -82,7 +82,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C4_GradesAreAddedAndEdited()
+        public void GradesAreAddedAndEdited()
         {
             WebSite.Scalar("DELETE FROM Grade WHERE GradeCode LIKE 'TC4%'");
             using (WebSite site = Classifications())
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_RolesAreAddedAndDeleted()
+        public void RolesAreAddedAndDeleted()
         {
             WebSite.Scalar("DELETE FROM Role WHERE RoleCode LIKE 'TC5%'");
             using (WebSite site = Classifications())
@@ -108,7 +108,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C5_DeleteIsRefusedWithoutDeleteRights()
+        public void DeleteIsRefusedWithoutDeleteRights()
         {
             WebSite.Scalar("DELETE FROM Role WHERE RoleCode = 'TC5K'; INSERT INTO Role (RoleCode, RoleName) VALUES ('TC5K', 'Keeper')");
             ShellTests.MakeUser("nodelete", 3, view: true);
@@ -123,7 +123,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C6_TheDesignationTabRefreshesItsDepartmentsAndTheRoleTabFollowsTheRosterSetting()
+        public void TheDesignationTabRefreshesItsDepartmentsAndTheRoleTabFollowsTheRosterSetting()
         {
             WebSite.Scalar("DELETE FROM Department WHERE DepartmentCode = 'TC6D'");
             using (WebSite site = Classifications())
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C7_PayrollCalendarsAreAddedWithTheirTypeAndDates()
+        public void PayrollCalendarsAreAddedWithTheirTypeAndDates()
         {
             WebSite.Scalar("DELETE FROM PayrollCalendar WHERE PayrollCalendarCode LIKE 'TC7%'");
             using (WebSite site = WebSite.SignedIn())
@@ -164,7 +164,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C8_TimeCategoriesAreAddedEditedAndDeleted()
+        public void TimeCategoriesAreAddedEditedAndDeleted()
         {
             WebSite.Scalar("DELETE FROM TimeCategory WHERE CategoryCode LIKE 'TC8%'");
             using (WebSite site = WebSite.SignedIn())
@@ -181,7 +181,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C9_UsersAreAddedWithTheirScopeEditedAndNotDuplicated()
+        public void UsersAreAddedWithTheirScopeEditedAndNotDuplicated()
         {
             WebSite.Scalar("DELETE c FROM UserCompany c JOIN Users u ON u.UserID = c.UserIdRef WHERE u.UserName = 'tc9user';"
                 + " DELETE r FROM UserRightsDetail r JOIN Users u ON u.UserID = r.UserIdRef WHERE u.UserName = 'tc9user'; DELETE FROM Users WHERE UserName = 'tc9user'");
@@ -223,7 +223,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C10_MenuRightsAreSavedForOneUserAndGovernItsPages()
+        public void MenuRightsAreSavedForOneUserAndGovernItsPages()
         {
             ShellTests.MakeUser("tc10a");
             ShellTests.MakeUser("tc10b");

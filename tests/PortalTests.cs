@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The employee portal (J1-J6, G5), through the served site.</summary>
+    /// <summary>The employee portal, through the served site.</summary>
     [Collection("site")]
     public class PortalTests
     {
@@ -44,7 +44,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J_SignInChecksTheLicenceThenTheEmployeesPasswordAndPermission()
+        public void SignInChecksTheLicenceThenTheEmployeesPasswordAndPermission()
         {
             Reset();
             using (WebSite site = new WebSite())
@@ -67,7 +67,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J1_J2_J4_ARequestIsListedOpenedByTheAdministratorsAndNoLongerOnceWithdrawn()
+        public void ARequestIsListedOpenedByTheAdministratorsAndNoLongerOnceWithdrawn()
         {
             Reset();
             using (WebSite site = SignedIn("PT1", "pw1"))
@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_BookedAbsencesListOnlyTheEmployeesOwnRequestsOfTheStatusChosen()
+        public void BookedAbsencesListOnlyTheEmployeesOwnRequestsOfTheStatusChosen()
         {
             Reset();
             using (WebSite other = SignedIn("PT2", "pw2"))
@@ -124,7 +124,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J5_J6_G5_TheEmployeesClockingLocationPopupAndOwnRota()
+        public void TheEmployeesClockingLocationPopupAndOwnRota()
         {
             Reset();
             WebSite.Scalar("INSERT INTO ClockingData (ActualClockingID, EmployeeIDref, ClockingNumber, ClockingDate, ClockingDateTime, OriginalClockingDateTime, Location_Lat, Location_Long)"

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Reports and report e-mails (I1-I5, I8, I9), through the served site.</summary>
+    /// <summary>Reports and report e-mails, through the served site.</summary>
     [Collection("site")]
     public class ReportTests
     {
@@ -60,7 +60,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I1_I8_LeaveReportListsTheDaysBookedAndIsMailedInTheFormatChosen()
+        public void LeaveReportListsTheDaysBookedAndIsMailedInTheFormatChosen()
         {
             Reset();
             DateTime before = DateTime.Now.AddSeconds(-2);
@@ -92,7 +92,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I2_LeaveSummaryShowsWhatIsLeftOfThePeriodWithTheBookingsByCode()
+        public void LeaveSummaryShowsWhatIsLeftOfThePeriodWithTheBookingsByCode()
         {
             Reset();
             using (WebSite site = WebSite.SignedIn())
@@ -107,7 +107,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I2_LeaveSummaryShowsTheHoursLeftOfAnEntitlementInHours()
+        public void LeaveSummaryShowsTheHoursLeftOfAnEntitlementInHours()
         {
             Reset();
             WebSite.Scalar("UPDATE EmployeeLeave SET HolidayEntitlementInHours = '150:00' WHERE EmployeeIdRef = (SELECT EmployeeId FROM Employee WHERE EmployeeCode = 'RT1')");
@@ -120,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I7_PayrollExportOpenedFromTheMenuShowsItsEmptyWizard()
+        public void PayrollExportOpenedFromTheMenuShowsItsEmptyWizard()
         {
             using (WebSite site = WebSite.SignedIn())
             {
@@ -130,7 +130,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I3_I4_ErrorReportListsClockingErrorsAndTheWarningsReportTheCodesTicked()
+        public void ErrorReportListsClockingErrorsAndTheWarningsReportTheCodesTicked()
         {
             Reset();
             using (WebSite site = WebSite.SignedIn())
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I5_RoleTrackingSumsTheHoursWorkedOnEachRolesShifts()
+        public void RoleTrackingSumsTheHoursWorkedOnEachRolesShifts()
         {
             Reset();
             using (WebSite site = WebSite.SignedIn())
@@ -165,7 +165,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I9_ADueScheduleIsMailedWithItsReportAndMovedOnOneNotDueIsNot()
+        public void ADueScheduleIsMailedWithItsReportAndMovedOnOneNotDueIsNot()
         {
             Reset();
             DateTime before = DateTime.Now.AddSeconds(-2);

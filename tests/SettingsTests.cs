@@ -4,12 +4,12 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>System settings, timesheet summary and payroll export (I6, I7, I10), through the served site.</summary>
+    /// <summary>System settings, timesheet summary and payroll export, through the served site.</summary>
     [Collection("site")]
     public class SettingsTests
     {
         [Fact]
-        public void I10_SettingsAreReadBackAndTheLockDateRefusesEarlierChanges()
+        public void SettingsAreReadBackAndTheLockDateRefusesEarlierChanges()
         {
             long tc1 = ClockingTests.Reset();
             try
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I10_DevicesAreAddedRefusedWhenTakenDeactivatedAndDeleted()
+        public void DevicesAreAddedRefusedWhenTakenDeactivatedAndDeleted()
         {
             WebSite.Scalar("DELETE d FROM EmployeeDeviceConfiguration d JOIN ClockingDeviceConfiguration c ON c.ClockingDeviceConfigurationID = d.ClockingDeviceConfigurationIDRef"
                 + " WHERE c.TerminalName LIKE 'TI %'; DELETE FROM ClockingDeviceConfiguration WHERE TerminalName LIKE 'TI %'");
@@ -70,7 +70,7 @@ namespace Tests
         }
 
         [Fact]
-        public void I6_I7_SummaryShowsTheCalculatedHoursIsApprovedAndExportedAsTheCsv()
+        public void SummaryShowsTheCalculatedHoursIsApprovedAndExportedAsTheCsv()
         {
             long tc1 = ClockingTests.Reset();
             using (WebSite site = WebSite.SignedIn())

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Start, sign-in and the shell (B1-B8), through the served site.</summary>
+    /// <summary>Start, sign-in and the shell, through the served site.</summary>
     [Collection("site")]
     public class ShellTests
     {
@@ -24,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B1_SignInPageShowsTheFormWithItsLanguages()
+        public void SignInPageShowsTheFormWithItsLanguages()
         {
             using (WebSite site = new WebSite())
             {
@@ -37,7 +37,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B2_SignInIsRefusedByTheLicenceServiceAndTheOutcomeIsSaved()
+        public void SignInIsRefusedByTheLicenceServiceAndTheOutcomeIsSaved()
         {
             WebSite.Scalar("UPDATE LicenseInfo SET LoginStatus = '', LicenseMessage = ''");
             using (WebSite site = new WebSite())
@@ -53,7 +53,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B2_EmptyFieldsAreCaughtByTheValidators()
+        public void EmptyFieldsAreCaughtByTheValidators()
         {
             using (WebSite site = new WebSite())
             {
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B2_BehindTheLicenceCheckTheRightPasswordOpensCompaniesAndAWrongOneIsRefused()
+        public void BehindTheLicenceCheckTheRightPasswordOpensCompaniesAndAWrongOneIsRefused()
         {
             using (WebSite site = WebSite.SignedIn())
             {
@@ -79,7 +79,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B3_TheShellShowsSupportAndVersionAndLogsOut()
+        public void TheShellShowsSupportAndVersionAndLogsOut()
         {
             using (WebSite site = WebSite.SignedIn())
             {
@@ -94,7 +94,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B3_MenuRightsDecideBetweenThePageAndTheUnauthorizedPage()
+        public void MenuRightsDecideBetweenThePageAndTheUnauthorizedPage()
         {
             MakeUser("clerk1");
             using (WebSite site = WebSite.SignedIn("clerk1"))
@@ -122,7 +122,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B3_SmallShellPagesShowTheirContent()
+        public void SmallShellPagesShowTheirContent()
         {
             using (WebSite site = WebSite.SignedIn())
             {
@@ -133,7 +133,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B4_ForgotPasswordMailsAKnownUserAndRefusesAnUnknownOne()
+        public void ForgotPasswordMailsAKnownUserAndRefusesAnUnknownOne()
         {
             MakeUser("forgetful");
             using (WebSite site = new WebSite())
@@ -149,7 +149,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B5_MyLicenceShowsTheStoredLicence()
+        public void MyLicenceShowsTheStoredLicence()
         {
             using (WebSite site = WebSite.SignedIn())
             {
@@ -162,7 +162,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B6_RegistrationShowsTheLicenceServiceRefusal()
+        public void RegistrationShowsTheLicenceServiceRefusal()
         {
             using (WebSite site = new WebSite())
             {
@@ -173,7 +173,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B7_DataCheckRunsQueriesOnlyWithTheMaintenancePassword()
+        public void DataCheckRunsQueriesOnlyWithTheMaintenancePassword()
         {
             using (WebSite site = new WebSite())
             {
@@ -187,7 +187,7 @@ namespace Tests
         }
 
         [Fact]
-        public void B8_CompaniesAreAddedEditedSearchedAndDeleted()
+        public void CompaniesAreAddedEditedSearchedAndDeleted()
         {
             WebSite.Scalar("DELETE FROM Company WHERE CompanyCode LIKE 'T8%'");
             using (WebSite site = WebSite.SignedIn())

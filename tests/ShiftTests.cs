@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Shifts and rota (G1-G4, G6-G8), through the served site, for employees TS1 and TS2 on the Standard rule.</summary>
+    /// <summary>Shifts and rota, through the served site, for employees TS1 and TS2 on the Standard rule.</summary>
     [Collection("site")]
     public class ShiftTests
     {
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G1_G4_ShiftIsAddedFromTheRotaShownAndDeletedWithTheCodesRefusals()
+        public void ShiftIsAddedFromTheRotaShownAndDeletedWithTheCodesRefusals()
         {
             Reset();
             ShellTests.MakeUser("tsnodelete", 14, view: true);
@@ -116,7 +116,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G1_EditedShiftKeepsItsBreak()
+        public void EditedShiftKeepsItsBreak()
         {
             Reset();
             long ts1 = Employee("TS1");
@@ -137,7 +137,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G4_RotaIsExportedAndPublishedToTheEmployeesWithAnAddress()
+        public void RotaIsExportedAndPublishedToTheEmployeesWithAnAddress()
         {
             Reset();
             WebSite.Scalar("INSERT INTO ShiftSchedule (EmployeeIdRef, WorkingRuleIDref, ScheduleDate, StartTime, EndTime) SELECT EmployeeId, 1, '2026-01-06', '2026-01-06 07:00', '2026-01-06 15:00'"
@@ -159,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G2_G3_G6_PatternSavedFromTheRotaIsAppliedAndPastedOnTheRightDays()
+        public void PatternSavedFromTheRotaIsAppliedAndPastedOnTheRightDays()
         {
             Reset();
             long ts1 = Employee("TS1"), ts2 = Employee("TS2");
@@ -190,7 +190,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G7_G8_PatternAppliedWithDailyTargetsNeedsThemForEveryDayAndShift()
+        public void PatternAppliedWithDailyTargetsNeedsThemForEveryDayAndShift()
         {
             Reset();
             long ts1 = Employee("TS1"), ts2 = Employee("TS2");
@@ -222,7 +222,7 @@ namespace Tests
         }
 
         [Fact]
-        public void G7_PatternAppliedGivesEachShiftTheTargetsOfItsDay()
+        public void PatternAppliedGivesEachShiftTheTargetsOfItsDay()
         {
             Reset();
             long ts1 = Employee("TS1"), ts2 = Employee("TS2");

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Working rules (F1-F6), through the served site.</summary>
+    /// <summary>Working rules, through the served site.</summary>
     [Collection("site")]
     public class WorkingRuleTests
     {
@@ -88,7 +88,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F2_F3_F4_RuleMadeThroughTheWizardIsStoredReadBackAndGivenToAnEmployee()
+        public void RuleMadeThroughTheWizardIsStoredReadBackAndGivenToAnEmployee()
         {
             DeleteRules("TF2");
             using (WebSite site = WebSite.SignedIn())
@@ -137,7 +137,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F1_ListSearchesRefusesADuplicateNameAndKeepsARuleInUse()
+        public void ListSearchesRefusesADuplicateNameAndKeepsARuleInUse()
         {
             DeleteRules("TF1");
             using (WebSite site = WebSite.SignedIn())
@@ -167,7 +167,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F3_BreakPopupRefusesARepeatedNameAndGraceAboveRounding()
+        public void BreakPopupRefusesARepeatedNameAndGraceAboveRounding()
         {
             DeleteRules("TF3");
             using (WebSite site = WebSite.SignedIn())
@@ -180,7 +180,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F4_OvertimeOptionRulesAndTimeBandsSameAsMondayForEveryDay()
+        public void OvertimeOptionRulesAndTimeBandsSameAsMondayForEveryDay()
         {
             DeleteRules("TF4");
             using (WebSite site = WebSite.SignedIn())
@@ -228,7 +228,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F5_F6_TargetsPopupOffersTheDaysOfTheCopiedShiftsAndRecurrenceShowsThePatternChosen()
+        public void TargetsPopupOffersTheDaysOfTheCopiedShiftsAndRecurrenceShowsThePatternChosen()
         {
             DeleteRules("TF5");
             WebSite.Scalar("INSERT INTO Employee (EmployeeCode, FirstName, LastName, ClockingNumber) VALUES ('TF5E', 'F', 'L', '93005');"
