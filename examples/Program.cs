@@ -7,17 +7,17 @@ using TAClientCommon;
 
 namespace Examples
 {
-    /// <summary>One short example for each small part: k1 reads values, k2 makes and checks licence keys, k3 runs the installer's part.</summary>
+    /// <summary>One short example for each small part: read-values reads values, licence-keys makes and checks licence keys, install runs the installer's part.</summary>
     public static class Program
     {
         public static int Main(string[] args)
         {
             switch (args.Length > 0 ? args[0] : "")
             {
-                case "k1": ReadValues(); return 0;
-                case "k2": MakeKeys(); return 0;
-                case "k3": return Install(args);
-                default: Console.WriteLine("usage: Examples.exe k1|k2|k3 [TARGETSITE=.. TARGETVDIR=.. DATABASESERVERDATA=..]"); return 1;
+                case "read-values": ReadValues(); return 0;
+                case "licence-keys": MakeKeys(); return 0;
+                case "install": return Install(args);
+                default: Console.WriteLine("usage: Examples.exe read-values|licence-keys|install [TARGETSITE=.. TARGETVDIR=.. DATABASESERVERDATA=..]"); return 1;
             }
         }
 
