@@ -440,8 +440,8 @@ public partial class Admin_ShiftWizard : AdminBaseClass, System.Web.SessionState
                             {
                                 if (i != j)
                                 {
-                                    DateTime Newobj = clsCheckDBNull.ToDateTime(lblShiftDate.Text + " " + ((TextBox)gvBreaks.Rows[j].FindControl("txtBreakStartTime")).Text);
-                                    DateTime Newobj1 = clsCheckDBNull.ToDateTime(lblShiftDate.Text + " " + ((TextBox)gvBreaks.Rows[j].FindControl("txtBreakEndTime")).Text);
+                                    DateTime otherBreakStart = clsCheckDBNull.ToDateTime(lblShiftDate.Text + " " + ((TextBox)gvBreaks.Rows[j].FindControl("txtBreakStartTime")).Text);
+                                    DateTime otherBreakEnd = clsCheckDBNull.ToDateTime(lblShiftDate.Text + " " + ((TextBox)gvBreaks.Rows[j].FindControl("txtBreakEndTime")).Text);
 
                                     TextBox obNewtxtBreakStartTime = (TextBox)gvBreaks.Rows[j].FindControl("txtBreakStartTime");
                                     TextBox objNewtxtBreakEndTime = (TextBox)gvBreaks.Rows[j].FindControl("txtBreakEndTime");
@@ -450,18 +450,18 @@ public partial class Admin_ShiftWizard : AdminBaseClass, System.Web.SessionState
                                     objNewtxtBreakEndTime.ForeColor = ColorTranslator.FromHtml("");
                                     // This applies the same after-midnight move to the other break
                                     // before the two are compared.
-                                    if (Newobj < Starttime && Newobj1 < Shift2Starttime && Newobj < EndTime && Newobj < Shift2EndTime)
+                                    if (otherBreakStart < Starttime && otherBreakEnd < Shift2Starttime && otherBreakStart < EndTime && otherBreakStart < Shift2EndTime)
                                     {
-                                        Newobj = Newobj.AddDays(1);
-                                        Newobj1 = Newobj1.AddDays(1);
+                                        otherBreakStart = otherBreakStart.AddDays(1);
+                                        otherBreakEnd = otherBreakEnd.AddDays(1);
                                     }
                                     // The overlap test runs only when both breaks lie within the
                                     // same shift window. Touching endpoints count as an overlap
                                     // because the comparisons are inclusive.
-                                    if (Starttime <= BreakStartTimes && Starttime <= Newobj && EndTime >= BreakEndTimes && EndTime >= Newobj1
-                                        || (Shift2Starttime <= BreakStartTimes && Shift2Starttime <= Newobj && Shift2EndTime >= BreakEndTimes && Shift2EndTime >= Newobj1))
+                                    if (Starttime <= BreakStartTimes && Starttime <= otherBreakStart && EndTime >= BreakEndTimes && EndTime >= otherBreakEnd
+                                        || (Shift2Starttime <= BreakStartTimes && Shift2Starttime <= otherBreakStart && Shift2EndTime >= BreakEndTimes && Shift2EndTime >= otherBreakEnd))
                                     {
-                                        if ((Newobj >= BreakStartTimes && Newobj <= BreakEndTimes) || (Newobj1 >= BreakStartTimes && Newobj1 <= BreakEndTimes))
+                                        if ((otherBreakStart >= BreakStartTimes && otherBreakStart <= BreakEndTimes) || (otherBreakEnd >= BreakStartTimes && otherBreakEnd <= BreakEndTimes))
                                         {
                                             lblErrmsg.Text = "Break Start Time and End Time should not overlap the other break.";
                                             obNewtxtBreakStartTime.ForeColor = ColorTranslator.FromHtml("#FF0000");

@@ -199,12 +199,12 @@ public partial class Admin_UserMenuRights : AdminBaseClass
     private void BindRightsGrid(DataTable dtHeader = null)
     {
         DAL.clsUserRightsDetailDAL objDAL = new DAL.clsUserRightsDetailDAL();
-        DataTable dtCities = objDAL.GetUserMenuRightsDetail(TAClientCommon.clsCheckDBNull.ToDecimal(ddlUser.SelectedValue));
+        DataTable dtMenuRights = objDAL.GetUserMenuRightsDetail(TAClientCommon.clsCheckDBNull.ToDecimal(ddlUser.SelectedValue));
         // When no rows come back, binding null shows the empty-data template, and cell spacing is
         // dropped so no stray gap appears.
-        if (dtCities != null && dtCities.Rows.Count > 0)
+        if (dtMenuRights != null && dtMenuRights.Rows.Count > 0)
         {
-            gvRights.DataSource = dtCities;
+            gvRights.DataSource = dtMenuRights;
             gvRights.DataBind();
             gvRights.CellSpacing = 1;
         }
@@ -217,9 +217,9 @@ public partial class Admin_UserMenuRights : AdminBaseClass
 
         // The system-admin flag is read from the first row, so every row is expected to carry the
         // same value. A system admin's rights are shown but cannot be edited.
-        if (dtCities != null && dtCities.Rows.Count > 0)
+        if (dtMenuRights != null && dtMenuRights.Rows.Count > 0)
         {
-            bool _isSystemAdmin = TAClientCommon.clsCheckDBNull.ToBool(dtCities.Rows[0]["IsSystemAdmin"]);
+            bool _isSystemAdmin = TAClientCommon.clsCheckDBNull.ToBool(dtMenuRights.Rows[0]["IsSystemAdmin"]);
             if (_isSystemAdmin)
             {
                 gvRights.Enabled = false;
@@ -233,7 +233,7 @@ public partial class Admin_UserMenuRights : AdminBaseClass
             ScriptManager.RegisterStartupScript(Page, GetType(), "CheckAll", "resetHeaderCheckBoxes(null);", true);
         }
         clsCommon.DisposeOf(objDAL);
-        clsCommon.DisposeOf(dtCities);
+        clsCommon.DisposeOf(dtMenuRights);
     }
 
     #endregion

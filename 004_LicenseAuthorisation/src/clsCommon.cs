@@ -423,13 +423,13 @@ public class clsCommon
     }
 
 
-    public static void FillCompanyDropdown(DropDownList ddlDepartment, string strSelectString, string strSelectValue = "", bool blnSelectMessage = true)
+    public static void FillCompanyDropdown(DropDownList ddlCompany, string strSelectString, string strSelectValue = "", bool blnSelectMessage = true)
     {
 
         DAL.clsCompanyDAL objCompanyDAL = new DAL.clsCompanyDAL();
         EAL.clsCompanyEAL objCompanyEAL = new EAL.clsCompanyEAL();
         objCompanyEAL.UserIdRef = SessionUtility.UserID;
-        FillDropDownList(ddlDepartment, objCompanyDAL.SelectCustomRecords(objCompanyEAL).Tables[0], "CompanyName", "CompanyID", strSelectString, strSelectValue, blnSelectMessage, true);
+        FillDropDownList(ddlCompany, objCompanyDAL.SelectCustomRecords(objCompanyEAL).Tables[0], "CompanyName", "CompanyID", strSelectString, strSelectValue, blnSelectMessage, true);
 
         DisposeOf(objCompanyDAL);
     }

@@ -304,8 +304,8 @@ TimeSpan slidingExpiration)
                                                 EWork.WorkingRuleID = WorkingRule;
                                                 System.Data.DataTable dtdate = DWork.SelectDatePeriods(EWork);
 
-                                                DateTime dt11 = DateTime.MinValue;
-                                                DateTime dt21 = DateTime.MinValue;
+                                                DateTime currentPeriodStart = DateTime.MinValue;
+                                                DateTime offsetPeriodStart = DateTime.MinValue;
                                                 for (int idate = 0; idate < dtdate.Rows.Count; idate++) 
                                                 {
                                                     // Only the row flagged as the current period is used
@@ -314,22 +314,22 @@ TimeSpan slidingExpiration)
                                                     bool HaveCurrent = clsCheckDBNull.ToBool(dtdate.Rows[idate]["IsCurrentPeriod"]); ;
                                                     if (HaveCurrent == true)
                                                     {
-                                                        dt11 = clsCheckDBNull.ToDateTime(dtdate.Rows[idate]["ClockingDate"]);
+                                                        currentPeriodStart = clsCheckDBNull.ToDateTime(dtdate.Rows[idate]["ClockingDate"]);
                                                         // The offset is a row offset into the period list.
                                                         // For example, if the current period is row 5 and
                                                         // the value is -2, the ClockingDate of row 3 is
                                                         // used. The index must fall inside the table.
-                                                        dt21 = clsCheckDBNull.ToDateTime(dtdate.Rows[idate + (clsCheckDBNull.ToInt(dtReportParameters.Rows[iParam]["ReportParameterValue"]))]["ClockingDate"]);
+                                                        offsetPeriodStart = clsCheckDBNull.ToDateTime(dtdate.Rows[idate + (clsCheckDBNull.ToInt(dtReportParameters.Rows[iParam]["ReportParameterValue"]))]["ClockingDate"]);
 
 
                                                         // An offset of 0 means the current period itself.
                                                         if (clsCheckDBNull.ToInt(dtReportParameters.Rows[iParam]["ReportParameterValue"]) == 0)
                                                         {
-                                                            WorkingPeriod = dt11;
+                                                            WorkingPeriod = currentPeriodStart;
                                                         }
                                                         else
                                                         {
-                                                            WorkingPeriod = dt21;
+                                                            WorkingPeriod = offsetPeriodStart;
                                                             
                                                         }
 
@@ -1204,15 +1204,15 @@ TimeSpan slidingExpiration)
         {
             EEmployee.EmployeeLeaveID = clsCheckDBNull.ToDecimal(LeaveEntitlement);
         }
-        System.Data.DataTable dt11 = new System.Data.DataTable();
-        dt11 = DEmployee.SelectLeaveSummarySubReport(EEmployee,ShowQuarterData,User);
+        System.Data.DataTable dtSubLeaveSummary = new System.Data.DataTable();
+        dtSubLeaveSummary = DEmployee.SelectLeaveSummarySubReport(EEmployee,ShowQuarterData,User);
 
         // The name must match the dataset name declared in the subreport definition.
-        e.DataSources.Add(new ReportDataSource("dsSubLeaveSummary", dt11));
+        e.DataSources.Add(new ReportDataSource("dsSubLeaveSummary", dtSubLeaveSummary));
 
         clsCommon.DisposeOf(DEmployee);
         clsCommon.DisposeOf(EEmployee);
-        clsCommon.DisposeOf(dt11);
+        clsCommon.DisposeOf(dtSubLeaveSummary);
 
     }
 }
