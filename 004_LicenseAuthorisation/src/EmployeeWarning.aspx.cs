@@ -256,17 +256,17 @@ public partial class Reports_EmployeeWarning : AdminBaseClass
         string reportType = string.Empty;
         string strFilename = string.Empty;
 
-        if (intReport == 1)
+        if (intReport == (int)clsEnum.Report_Format.Excel)
         {
             reportType = "Excel";
             extension = ".xls";
         }
-        else if (intReport == 2)
+        else if (intReport == (int)clsEnum.Report_Format.PDF)
         {
             reportType = "PDF";
             extension = ".PDF";
         }
-        else if (intReport == 3)
+        else if (intReport == (int)clsEnum.Report_Format.Word)
         {
             reportType = "Word";
             extension = ".doc";

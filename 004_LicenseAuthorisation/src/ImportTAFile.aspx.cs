@@ -469,7 +469,7 @@ public partial class Admin_ImportTAFile : AdminBaseClass
         }
 
         // Category 6 has no sample file, so the download link stays hidden.
-        if (ImportFileCategory == 6)
+        if (ImportFileCategory == (int)clsEnum.ImportFileCategory.USB_Import_File)
         {
             lbDownloadSampleFile.Visible = false;
         }

@@ -281,17 +281,17 @@ public partial class Reports_LeaveReport : AdminBaseClass
         int RType = clsCheckDBNull.ToInt(Session["Report_Format"]);
         string reportType = string.Empty;
         string fileExtension = string.Empty;
-        if (RType == 1)       //excel
+        if (RType == (int)clsEnum.Report_Format.Excel)
         {
             reportType = "Excel";
             fileExtension = ".xls";
         }
-        else if (RType == 2) //PDF
+        else if (RType == (int)clsEnum.Report_Format.PDF)
         {
             reportType = "PDF";
             fileExtension = ".PDF";
         }
-        else if (RType == 3) //word
+        else if (RType == (int)clsEnum.Report_Format.Word)
         {
             reportType = "Word";
             fileExtension = ".doc";

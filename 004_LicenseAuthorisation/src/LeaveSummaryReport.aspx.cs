@@ -135,17 +135,17 @@ public partial class Reports_LeaveSummaryReport : AdminBaseClass
         int iFileFormat = TAClientCommon.clsCheckDBNull.ToInt(Session["Report_Format"]);
         string sFileFormat = string.Empty;
         string sExtension = string.Empty;
-        if (iFileFormat == 1)
+        if (iFileFormat == (int)clsEnum.Report_Format.Excel)
         {
             sFileFormat = "Excel";
             sExtension = ".xls";
         }
-        else if (iFileFormat == 2)
+        else if (iFileFormat == (int)clsEnum.Report_Format.PDF)
         {
             sFileFormat = "PDF";
             sExtension = ".PDF";
         }
-        else if (iFileFormat == 3)
+        else if (iFileFormat == (int)clsEnum.Report_Format.Word)
         {
             sFileFormat = "Word";
             sExtension = ".doc";

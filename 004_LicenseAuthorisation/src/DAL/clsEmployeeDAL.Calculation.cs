@@ -81,8 +81,8 @@ namespace DAL
                 + " DELETE FROM ClockingCategoryHours WHERE EmployeeIDref = @EmployeeId AND ClockingDate BETWEEN @Start AND @End;"
                 + " DELETE FROM EmployeeWarning WHERE EmployeeIDref = @EmployeeId AND ClockingDate BETWEEN @Start AND @End", period);
 
-            DataRow daily = dsRule.Tables[3].Select("OverTimeCalculationType = 1").FirstOrDefault();
-            DataRow periodic = dsRule.Tables[3].Select("OverTimeCalculationType = 2").FirstOrDefault();
+            DataRow daily = dsRule.Tables[3].Select("OverTimeCalculationType = " + (int)clsEnum.WorkingRuleOvertimeCalculationType.Daily).FirstOrDefault();
+            DataRow periodic = dsRule.Tables[3].Select("OverTimeCalculationType = " + (int)clsEnum.WorkingRuleOvertimeCalculationType.Payroll_Period).FirstOrDefault();
             List<Span> periodSpans = new List<Span>();
             List<int> periodExpected = new List<int>();
             for (DateTime day = start; day <= end; day = day.AddDays(1))
@@ -110,7 +110,7 @@ namespace DAL
         /// <summary>The last day of the rule's pay period that starts on the date: a week, two, four, or a month on.</summary>
         private DateTime PeriodEnd(decimal workingRuleId, DateTime start)
         {
-            int periodType = Convert.ToInt32(Scalar("SELECT PayrollPeriodTypeID FROM WorkingRule WHERE WorkingRuleID = @Id", "@Id", workingRuleId) ?? 1);
+            int periodType = Convert.ToInt32(Scalar("SELECT PayrollPeriodTypeID FROM WorkingRule WHERE WorkingRuleID = @Id", "@Id", workingRuleId) ?? (int)clsEnum.PayrollCalendarType.Weekly);
             return (periodType == (int)clsEnum.PayrollCalendarType.Monthly ? start.AddMonths(1)
                 : start.AddDays(periodType == (int)clsEnum.PayrollCalendarType.Bi_Weekly ? 14 : periodType == (int)clsEnum.PayrollCalendarType.Four_Weekly ? 28 : 7)).AddDays(-1);
         }
