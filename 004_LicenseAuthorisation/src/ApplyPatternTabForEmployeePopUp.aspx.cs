@@ -327,7 +327,7 @@ public partial class Admin_ApplyPatternTabForEmployeePopUp : AdminBaseClass
             }
 
             bool flag = true;
-            DataTable dtPreviousOvertimeTarget = dtOvertimeTarget.Copy();
+            DataTable dtOvertimeTargetBeforeNormal = dtOvertimeTarget.Copy();
             // Each normal-time target becomes a single overtime-style row with Day fixed at 1 and
             // OvertimeTargetID 0. This lets ApplyPattern take both modes through dtOvertimeTarget.
             foreach (DataRow dr in dtExpectedNormalCategory.Rows)
@@ -351,7 +351,7 @@ public partial class Admin_ApplyPatternTabForEmployeePopUp : AdminBaseClass
             }
             else
             {
-                dtOvertimeTarget = dtPreviousOvertimeTarget;
+                dtOvertimeTarget = dtOvertimeTargetBeforeNormal;
             }
         }
         else

@@ -440,7 +440,7 @@ public partial class Admin_CopyPasteAndApplyPatternPopUp : AdminBaseClass, Syste
             bool IsSuccess = true;
             if (IsAppliedPattern)
             {
-                DataTable dtTargetBeforeNormal = dtOvertimeTarget.Copy();
+                DataTable dtOvertimeTargetBeforeNormal = dtOvertimeTarget.Copy();
                 // In apply mode, each normal-time row is turned into a single overtime-target row
                 // with Day fixed at 1. The data layer then receives both kinds of target in one
                 // table.
@@ -462,7 +462,7 @@ public partial class Admin_CopyPasteAndApplyPatternPopUp : AdminBaseClass, Syste
                 }
                 IsSuccess = ApplyPattern();
                 if (!IsSuccess)
-                    dtOvertimeTarget = dtTargetBeforeNormal;
+                    dtOvertimeTarget = dtOvertimeTargetBeforeNormal;
             }
             else
             {
