@@ -8,7 +8,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$(pwd)
-SITE="$ROOT/004_LicenseAuthorisation/site"
+SITE="$ROOT/LicenseAuthorisation/site"
 XUNIT="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 RUN=/tmp/timeattendance
 MAIL=/var/tmp/timeattendance-mail
@@ -37,8 +37,8 @@ database() {
       CREATE USER IF NOT EXISTS 'ta'@'127.0.0.1' IDENTIFIED BY 'ta';
       CREATE USER IF NOT EXISTS 'ta'@'localhost' IDENTIFIED BY 'ta';
       GRANT ALL ON timeattendance.* TO 'ta'@'127.0.0.1'; GRANT ALL ON timeattendance.* TO 'ta'@'localhost';"
-    mariadb timeattendance < 004_LicenseAuthorisation/db/schema.sql
-    mariadb timeattendance < 004_LicenseAuthorisation/db/seed.sql
+    mariadb timeattendance < LicenseAuthorisation/db/schema.sql
+    mariadb timeattendance < LicenseAuthorisation/db/seed.sql
   fi
 }
 
