@@ -90,6 +90,17 @@ namespace Tests
                 site.Click("btnExport");
                 Assert.Contains(",N1,07.50\n", site.Html.Replace("\r", ""));
                 Assert.Contains(",O1,01.00\n", site.Html.Replace("\r", ""));
+
+                // Equal hours in two categories that share a pay element are two lines.
+                WebSite.Scalar("UPDATE ClockingCategoryHours h JOIN TimeCategory t ON t.TimeCategoryID = h.TimeCategoryIDref SET h.Minutes = 60"
+                    + " WHERE h.EmployeeIDref = @p0 AND t.CategoryName = 'TC normal'", "@p0", tc1);
+                site.Get("Admin/TimesheetSummary.aspx");
+                site.Select("drpWorkingRules", ClockingTests.Rule().ToString());
+                site.Click("btnSearch", "drpWorkingPeriod", Regex.Match(site.Html, "value=\"(05/01/2026[^\"]*)\"").Groups[1].Value, "txtEmployee", "TC1");
+                site.Get("Reports/SagePayrollWizard.aspx");
+                site.Click("btnNext", site.RowControl("TC normal", "txtPayElementNumber"), "P1", site.RowControl("TC overtime", "txtPayElementNumber"), "P1");
+                site.Click("btnExport");
+                Assert.Equal(2, Regex.Matches(site.Html.Replace("\r", ""), ",P1,01.00\n").Count);
             }
         }
     }
