@@ -794,7 +794,6 @@ public partial class Admin_CopyPasteAndApplyPatternPopUp : AdminBaseClass, Syste
     {
         // WorkingRuleToDate is widened to the copied span in paste mode. The lookup below runs
         // from ApplyFromDate to WorkingRuleToDate.
-        DateTime WorkingRuleFromDate = ApplyFromDate;
         DateTime WorkingRuleToDate = ApplyFromDate;
 
 
