@@ -932,12 +932,10 @@ public class clsCommon
             }
 
             // Written as XML: Mono's Configuration.Save loses other sections of web.config.
-            object proxySection = null;
             if (url != string.Empty)
             {
                 ApplicationConfiguration.SetWebConfigValue("system.net/defaultProxy/proxy", "proxyaddress", new Uri(url).ToString());
                 ApplicationConfiguration.SetSetting("ProxySettingEnable", "True");
-                proxySection = url;
             }
 
             string webConfigPath = HttpContext.Current.Server.MapPath("~/web.config");
@@ -948,7 +946,7 @@ public class clsCommon
                 xmlDoc.Load(webConfigFile.FullName);
 
                 XmlNode systemNetNode = xmlDoc.SelectSingleNode("configuration//system.net");
-                if (systemNetNode != null && proxySection == null)
+                if (systemNetNode != null && url == string.Empty)
                 {
                     XmlNode systemNetProxyNode = systemNetNode.SelectSingleNode("defaultProxy");
 
