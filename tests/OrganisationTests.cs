@@ -189,7 +189,7 @@ namespace Tests
             using (WebSite site = WebSite.SignedIn())
             {
                 site.Get("Admin/ManageUsers.aspx");
-                site.Get("Admin/" + WebUtilityDecode(Regex.Match(site.Html, "href=\"(User.aspx[^\"]*)\"[^>]*>Add user").Groups[1].Value));
+                site.Get("Admin/" + System.Net.WebUtility.HtmlDecode(Regex.Match(site.Html, "href=\"(User.aspx[^\"]*)\"[^>]*>Add user").Groups[1].Value));
                 string company = Regex.Match(site.Html, "name=\"([^\"]*cblCompany\\$\\d+)\"[^>]*value=\"" + headOffice + "\"").Groups[1].Value;
                 site.Click("btnSave", "txtfirstname", "Tess", "txtLastName", "Nine", "txtsername", "tc9user", "txtPassword", "Secret9",
                     "txtconfirmPassword", "Secret9", "txtEmail", "tess@example.com", company, headOffice.ToString());
@@ -197,12 +197,12 @@ namespace Tests
                 Assert.Contains("tc9user", site.Html);
                 Assert.Equal(headOffice, WebSite.Scalar("SELECT c.CompanyIdRef FROM UserCompany c JOIN Users u ON u.UserID = c.UserIdRef WHERE u.UserName = 'tc9user'"));
 
-                site.Get("Admin/" + WebUtilityDecode(site.RowHref("tc9user")));
+                site.Get("Admin/" + System.Net.WebUtility.HtmlDecode(site.RowHref("tc9user")));
                 Assert.Contains("value=\"Tess\"", site.Html);
                 site.Click("btnSave", "txtLastName", "Ninety", "txtPassword", "Secret9", "txtconfirmPassword", "Secret9");
                 Assert.Equal("Ninety", WebSite.Scalar("SELECT LastName FROM Users WHERE UserName = 'tc9user'"));
 
-                site.Get("Admin/" + WebUtilityDecode(Regex.Match(site.Html, "href=\"(User.aspx[^\"]*)\"[^>]*>Add user").Groups[1].Value));
+                site.Get("Admin/" + System.Net.WebUtility.HtmlDecode(Regex.Match(site.Html, "href=\"(User.aspx[^\"]*)\"[^>]*>Add user").Groups[1].Value));
                 site.Click("btnSave", "txtfirstname", "Other", "txtLastName", "Person", "txtsername", "tc9user", "txtPassword", "x1",
                     "txtconfirmPassword", "x1", "txtEmail", "other@example.com");
                 Assert.Contains("User with this name already exist.", site.Html);
@@ -215,11 +215,6 @@ namespace Tests
                 Assert.Contains("Head Office", site.Html);
                 Assert.DoesNotContain("Other Nine Ltd", site.Html);
             }
-        }
-
-        static string WebUtilityDecode(string value)
-        {
-            return System.Net.WebUtility.HtmlDecode(value);
         }
 
         [Fact]

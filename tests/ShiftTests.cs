@@ -44,14 +44,9 @@ namespace Tests
         /// <summary>The encoded Data the rota holds for a day cell ("employee_yyyy-MM-dd"), or for a shift's edit (0) and optional shift (1).</summary>
         static string PopupData(WebSite site, string key, int shiftLink = -1)
         {
-            string data = WebUtility(Regex.Match(site.Html, "id=\"hidPopupData\" name=\"hidPopupData\" value=\"([^\"]*)\"").Groups[1].Value);
+            string data = System.Net.WebUtility.HtmlDecode(Regex.Match(site.Html, "id=\"hidPopupData\" name=\"hidPopupData\" value=\"([^\"]*)\"").Groups[1].Value);
             return shiftLink < 0 ? Regex.Match(data, "\"" + key + "\":\"([^\"]*)\"").Groups[1].Value
                 : Regex.Match(data, "\"" + key + "\":\\[\"([^\"]*)\",\"([^\"]*)\"\\]").Groups[1 + shiftLink].Value;
-        }
-
-        static string WebUtility(string html)
-        {
-            return System.Net.WebUtility.HtmlDecode(html);
         }
 
         /// <summary>Saves a shift in the shift wizard opened with the rota's Data (with one break when its fields are given).</summary>
