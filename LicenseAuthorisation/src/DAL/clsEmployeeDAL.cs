@@ -241,8 +241,8 @@ namespace DAL
             foreach (DataRow dr in dt.Rows)
             {
                 string[] hours = Convert.ToString(dr["HolidayEntitlementInHours"]).Split(':');
-                int minutes;
-                decimal entitlement = inHours ? (int.TryParse(hours[0], out minutes) ? minutes * 60 : 0) + (hours.Length > 1 && int.TryParse(hours[1], out minutes) ? minutes : 0)
+                int part;
+                decimal entitlement = inHours ? (int.TryParse(hours[0], out part) ? part * 60 : 0) + (hours.Length > 1 && int.TryParse(hours[1], out part) ? part : 0)
                     : (dr["HolidayEntitlementInDays"] == DBNull.Value ? 0 : Convert.ToDecimal(dr["HolidayEntitlementInDays"]));
                 decimal absence = Convert.ToDecimal(inHours ? dr["AbsenceMinutes"] : dr["AbsenceDays"]);
                 dtTotals.Rows.Add(dr["EmployeeId"], dr["EmployeeCode"], dr["EmployeeName"], entitlement, absence, entitlement - absence, (endDate.Date - startDate.Date).Days + 1, bookingHours);
